@@ -1,0 +1,383 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.UI;
+
+public partial class GameManager : MonoBehaviour {
+
+    void Awake() {
+        levelRequirements.Clear();
+        for (int i = 0; i < 100; i++) {
+
+            float a = 1.33f;
+            a -= 0.005f * i;
+            if (a < 1.1f) {
+                a = 1.1f;
+            }
+
+            if (i == 0) { levelRequirements.Add(0); } else if (i == 1) { levelRequirements.Add(50); } else {
+                int b = (int)(levelRequirements[i - 1] + ((float)levelRequirements[i - 1] - (float)levelRequirements[i - 2]) * a);
+                if (b % 5 != 0) { b++; } if (b % 5 != 0) { b++; } if (b % 5 != 0) { b++; } if (b % 5 != 0) { b++; }
+                levelRequirements.Add(b);
+            }
+        }
+
+        if (!PlayerPrefs.HasKey("CompletedTutorial")) {
+            PlayerPrefs.DeleteAll();
+            tutorialPhaseNumber = 0;
+            welcomeScreen.SetActive(true);
+            playerLevelHolder.SetActive(false);
+            storeHolder.SetActive(false);
+            welcomeScreenStartButton.SetActive(false);
+        } else {
+            tutorialPhaseNumber = 999;
+            tutorialIsOn = false;
+            welcomeScreen.SetActive(false);
+            welcomeScreenStartButton.SetActive(false);
+        }
+
+        if (testVersion) { PlayerPrefs.SetInt("PlayedB", 1); }
+        if (PlayerPrefs.GetInt("PlayedB") == 1) { betaBackgroundStoreItem.SetActive(true); } else { betaBackgroundStoreItem.SetActive(false); }
+
+        if (PlayerPrefs.HasKey("completedAutomaticWeaponAction")) { completedAutomaticWeaponTip = true; } else { completedAutomaticWeaponTip = false; }
+        if (PlayerPrefs.HasKey("completedEquipWeaponAction")) { completedEquipWeaponAction = true; } else { completedEquipWeaponAction = false; }
+        if (PlayerPrefs.HasKey("completedEquipItemAction")) { completedEquipItemAction = true; } else { completedEquipItemAction = false; }
+        if (PlayerPrefs.HasKey("completedPlayAction")) { completedPlayAction = true; } else { completedPlayAction = false; }
+        if (PlayerPrefs.HasKey("completedUpgradeAction")) { completedUpgradeAction = true; } else { completedUpgradeAction = false; }
+
+        if (PlayerPrefs.HasKey("selectedBackground")) { WorldManager.selectedBackgroundNumber = PlayerPrefs.GetInt("selectedBackground"); } else { WorldManager.selectedBackgroundNumber = 0; }
+        WorldManager.Instance.ChangeBackground(WorldManager.selectedBackgroundNumber);
+        if (PlayerPrefs.HasKey("PiggyBankOn")) {
+            if (PlayerPrefs.GetInt("PiggyBankOn") == 1) { piggyBankIsActivated = true; doubleCoinsIndicator.SetActive(true); } else { piggyBankIsActivated = false; doubleCoinsIndicator.SetActive(false); }
+        } else { piggyBankIsActivated = false; doubleCoinsIndicator.SetActive(false); }
+        if (PlayerPrefs.HasKey("SafetyShirtOn")) {
+            if (PlayerPrefs.GetInt("SafetyShirtOn") == 1) { safetyShirtIsActivated = true; } else { safetyShirtIsActivated = false; }
+        } else { safetyShirtIsActivated = false; }
+
+        if (PlayerPrefs.HasKey("FitJorgOn")) {
+            if (PlayerPrefs.GetInt("FitJorgOn") == 1) { fitJorgIsActivated = true; } else { fitJorgIsActivated = false; }
+        } else { fitJorgIsActivated = false; }
+
+        if (!PlayerPrefs.HasKey("GamesSinceAd")) { gamesSinceAd = 0; } else { gamesSinceAd = PlayerPrefs.GetInt("GamesSinceAd"); }
+
+        doubleXpDuration = PlayerPrefs.GetFloat(DataManager.instance.doubleXpDurationFunnyString);
+        doubleXpDuration -= 10f;
+        if (doubleXpDuration < 0f) { doubleXpDuration = 0f; }
+        UpdateDoubleXpIndicator();
+
+        Translator.languageNumber = PlayerPrefs.GetInt("LanguageNumber");
+        if (Translator.languageNumber == 0) {
+            Translator.languageNumber = 1;
+            PlayerPrefs.SetInt("LanguageNumber", Translator.languageNumber);
+        }
+        Translator.instance.UpdateStaticTexts();
+
+        if (!PlayerPrefs.HasKey("AudioOn")) { PlayerPrefs.SetInt("AudioOn", 1); SoundManager.instance.UnmuteAudio(); } else { if(PlayerPrefs.GetInt("AudioOn") == 1) { SoundManager.instance.UnmuteAudio(); } else { SoundManager.instance.MuteAudio(); } }
+        if (!PlayerPrefs.HasKey("AdsOn")) { PlayerPrefs.SetInt("AdsOn", 1); }
+
+        experience = PlayerPrefs.GetInt(DataManager.instance.xpFunnyString);
+        currency = PlayerPrefs.GetInt(DataManager.instance.currencyFunnyString);
+        currencyRecord = PlayerPrefs.GetInt(DataManager.instance.currencyRecordString);
+        waveRecord = PlayerPrefs.GetInt(DataManager.instance.waveRecordFunnyString);
+
+        UpdateWaveRecordBelowCurrencyText();
+        if (waveRecord > 1 && !waveRecordCurrencyCrown.activeInHierarchy) { waveRecordCurrencyCrown.SetActive(true); waveRecordUnderCurrencyText.gameObject.SetActive(true); }
+
+        wavePercentageRecord = PlayerPrefs.GetFloat(DataManager.instance.wavePercentageFloatFunnyString);
+
+        int counter = 0;
+        int childCount = enemiesHolder.transform.childCount;
+        foreach (Transform child in enemiesHolder.transform) {
+            counter++;
+            Instantiate(child.gameObject, enemiesHolder.transform);
+            if (counter > childCount * 5) { break; }
+        }
+
+        int counter2 = 0;
+        int childCount2 = remainsHolder.transform.childCount;
+        foreach (Transform child in remainsHolder.transform) {
+            counter2++;
+            Instantiate(child.gameObject, remainsHolder.transform);
+            if (counter2 > childCount2 * 5) { break; }
+        }
+
+        int counter3 = 0;
+        int childCount3 = ammosHolder.transform.childCount;
+        foreach (Transform child in ammosHolder.transform) {
+            counter3++;
+            Instantiate(child.gameObject, ammosHolder.transform);
+            if (counter3 > childCount3 * 50) { break; }
+        }
+
+        int counter4 = 0;
+        int childCount4 = crateHolder.transform.childCount;
+        foreach (Transform child in crateHolder.transform) {
+            counter4++;
+            Instantiate(child.gameObject, crateHolder.transform);
+            if (counter4 > childCount4 * 5) { break; }
+        }
+
+        greenHealth = greenHealthTemp;
+        orangeHealth = orangeHealthTemp;
+        yellowHealth = yellowHealthTemp;
+        redHealth = redHealthTemp;
+
+        instance = this;
+
+        foreach (Transform child in enemiesHolder.transform) { enemies.Add(child.gameObject); }
+        foreach (Transform child in bossesHolder.transform) { bosses.Add(child.gameObject); }
+
+        playerCharacter.SetActive(false);
+
+        slingShotBandLine1.sortingLayerName = "Rubber";
+        slingShotBandLine2.sortingLayerName = "Rubber2";
+        touchFeedbackLine.sortingLayerName = "TouchFeedback";
+
+        UpdateCurrencyText();
+        UpdateExperienceBarsAndLevels();
+        UpdateOwnageTexts();
+
+        CanvasGroup storeWeaponCanvasG = weaponArsenal.GetComponent<CanvasGroup>();
+        CanvasGroup storeAccessoryCanvasG = accessoryArsenal.GetComponent<CanvasGroup>();
+        storeWeaponCanvasG.alpha = 1;
+        storeWeaponCanvasG.interactable = true;
+        storeWeaponCanvasG.blocksRaycasts = true;
+        storeAccessoryCanvasG.alpha = 0;
+        storeAccessoryCanvasG.interactable = false;
+        storeAccessoryCanvasG.blocksRaycasts = false;
+        storeWeapons.SetActive(true);
+        storeAccessories.SetActive(false);
+
+        float screenRatio = (float)Screen.height / (float)Screen.width;
+        thunderCamera.orthographicSize = 14.3f * screenRatio;
+        skyLevel = 21f * screenRatio;
+    }
+
+    public void StartGame() {
+        bool canStartGame = true;
+
+        if (!completedPlayAction && tutorialPhaseNumber > 900) { completedPlayAction = true; PlayerPrefs.SetInt("completedPlayAction", 1); }
+
+        StopCoroutine("ShowPlayGuideAfterSeconds");
+        playTipObject.SetActive(false);
+
+        if (playerLevel + 1 >= WeaponManager.levelRequirementForWeaponSlot2 || PlayerPrefs.GetInt("hasPurchasedSecondWeaponSlot") == 1) {
+            if (WeaponManager.selectedWeapon1 == WeaponManager.selectedWeapon2 && WeaponManager.selectedWeapon1 != 0) { canStartGame = false; }
+        }
+        if (playerLevel + 1 >= WeaponManager.levelRequirementForWeaponSlot3 || PlayerPrefs.GetInt("hasPurchasedThirdWeaponSlot") == 1) {
+            if (WeaponManager.selectedWeapon1 == WeaponManager.selectedWeapon3 && WeaponManager.selectedWeapon1 != 0) { canStartGame = false; }
+        }
+        if (playerLevel + 1 >= WeaponManager.levelRequirementForWeaponSlot4 || PlayerPrefs.GetInt("hasPurchasedFourthWeaponSlot") == 1) {
+            if (WeaponManager.selectedWeapon1 == WeaponManager.selectedWeapon4 && WeaponManager.selectedWeapon1 != 0) { canStartGame = false; }
+        }
+        if (playerLevel + 1 >= WeaponManager.levelRequirementForWeaponSlot3 || PlayerPrefs.GetInt("hasPurchasedThirdWeaponSlot") == 1) {
+            if (WeaponManager.selectedWeapon2 == WeaponManager.selectedWeapon3 && WeaponManager.selectedWeapon2 != 0) { canStartGame = false; }
+        }
+        if (playerLevel + 1 >= WeaponManager.levelRequirementForWeaponSlot4 || PlayerPrefs.GetInt("hasPurchasedFourthWeaponSlot") == 1) {
+            if (WeaponManager.selectedWeapon2 == WeaponManager.selectedWeapon4 && WeaponManager.selectedWeapon2 != 0) { canStartGame = false; }
+        }
+        if (playerLevel + 1 >= WeaponManager.levelRequirementForWeaponSlot4 || PlayerPrefs.GetInt("hasPurchasedFourthWeaponSlot") == 1) {
+            if (WeaponManager.selectedWeapon3 == WeaponManager.selectedWeapon4 && WeaponManager.selectedWeapon3 != 0) { canStartGame = false; }
+        }
+
+        if (canStartGame) {
+
+            xpTreeBonusAmount = 1f;
+            if (PlayerPrefs.GetInt("hasPurchasedXpTree1") == 1) {
+                xpTreeBonusAmount = 1.2f;
+                if (PlayerPrefs.GetInt("hasPurchasedXpTree2") == 1) {
+                    xpTreeBonusAmount = 1.4f;
+                    if (PlayerPrefs.GetInt("hasPurchasedXpTree3") == 1) {
+                        xpTreeBonusAmount = 1.6f;
+                        if (PlayerPrefs.GetInt("hasPurchasedXpTree4") == 1) {
+                            xpTreeBonusAmount = 1.8f;
+                            if (PlayerPrefs.GetInt("hasPurchasedXpTree5") == 1) {
+                                xpTreeBonusAmount = 2f;
+                                if (PlayerPrefs.GetInt("hasPurchasedXpTree6") == 1) {
+                                    xpTreeBonusAmount = 2.2f;
+                                    if (PlayerPrefs.GetInt("hasPurchasedXpTree7") == 1) {
+                                        xpTreeBonusAmount = 2.4f;
+                                        if (PlayerPrefs.GetInt("hasPurchasedXpTree8") == 1) {
+                                            xpTreeBonusAmount = 2.6f;
+                                            if (PlayerPrefs.GetInt("hasPurchasedXpTree9") == 1) {
+                                                xpTreeBonusAmount = 2.8f;
+                                                if (PlayerPrefs.GetInt("hasPurchasedXpTree10") == 1) {
+                                                    xpTreeBonusAmount = 3f;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            foreach (Transform child in xpTreesHolder.transform) {
+                child.gameObject.SetActive(false);
+            }
+            if (xpTreeBonusAmount == 1.2f) { xpTreesHolder.transform.GetChild(0).gameObject.SetActive(true); }
+            if (xpTreeBonusAmount == 1.4f) { xpTreesHolder.transform.GetChild(1).gameObject.SetActive(true); }
+            if (xpTreeBonusAmount == 1.6f) { xpTreesHolder.transform.GetChild(2).gameObject.SetActive(true); }
+            if (xpTreeBonusAmount == 1.8f) { xpTreesHolder.transform.GetChild(3).gameObject.SetActive(true); }
+            if (xpTreeBonusAmount == 2f) { xpTreesHolder.transform.GetChild(4).gameObject.SetActive(true); }
+            if (xpTreeBonusAmount == 2.2f) { xpTreesHolder.transform.GetChild(5).gameObject.SetActive(true); }
+            if (xpTreeBonusAmount == 2.4f) { xpTreesHolder.transform.GetChild(6).gameObject.SetActive(true); }
+            if (xpTreeBonusAmount == 2.6f) { xpTreesHolder.transform.GetChild(7).gameObject.SetActive(true); }
+            if (xpTreeBonusAmount == 2.8f) { xpTreesHolder.transform.GetChild(8).gameObject.SetActive(true); }
+            if (xpTreeBonusAmount == 3f) { xpTreesHolder.transform.GetChild(9).gameObject.SetActive(true); }
+
+            afterGameRewardScreen = false;
+            pebblesSelected = false;
+            rockPileWorld.SetActive(false);
+            DataManager.instance.AnalyticsTotalGames();
+            DataManager.instance.AddData(DataManager.instance.totalGamesString, 1);
+            equipWeaponTipObject.SetActive(false);
+            equipItemTipObject.SetActive(false);
+            playerCharacter.SetActive(true);
+            foreach (GameObject itemToShowOnlyOnMenu in itemsToShowOnlyOnMenu) { itemToShowOnlyOnMenu.SetActive(false); }
+
+            // Piggy bank in the menu gizmo
+            if (PlayerPrefs.GetInt("PiggyBankOn") == 1) {
+                piggyBankIsActivated = true; doubleCoinsIndicator.SetActive(true); piggyBankWorld.SetActive(true);
+            } else { piggyBankIsActivated = false; doubleCoinsIndicator.SetActive(false); piggyBankWorld.SetActive(false); }
+
+            // Safety shirt appearance
+            if (PlayerPrefs.GetInt("SafetyShirtOn") == 1) {
+                safetyShirtIsActivated = true;
+                jorgLegRenderer.sprite = safetyLeg;
+                jorgLegRenderer2.sprite = safetyLeg;
+                jorgLegRenderer3.sprite = safetyLeg;
+                jorgLegRenderer4.sprite = safetyLeg;
+                lowerBody.sprite = safetyLowerBody;
+                lowerBody2.sprite = safetyLowerBody;
+                jorgShirtRenderer.sprite = safetyShirt; jorgShirtRenderer2.sprite = safetyShirt;
+            } else {
+                jorgLegRenderer.sprite = normalLeg;
+                jorgLegRenderer2.sprite = normalLeg;
+                jorgLegRenderer3.sprite = normalLeg;
+                jorgLegRenderer4.sprite = normalLeg;
+                lowerBody.sprite = normalLowerBody;
+                lowerBody2.sprite = normalLowerBody;
+                jorgShirtRenderer.sprite = whiteShirt; jorgShirtRenderer2.sprite = whiteShirt;
+                safetyShirtIsActivated = false;
+            }
+
+            if (PlayerPrefs.GetInt("FitJorgOn") == 1) {
+                fitJorgIsActivated = true;
+                jorgShirtObject.transform.localScale = new Vector2(1f, 1f);
+                jorgShirtObject2.transform.localScale = new Vector2(1f, 1f);
+                lowerBody.enabled = false;
+                lowerBody2.enabled = false;
+            } else {
+                jorgShirtObject.transform.localScale = new Vector2(1f, -1f);
+                jorgShirtObject2.transform.localScale = new Vector2(1f, -1f);
+                lowerBody.enabled = true;
+                lowerBody2.enabled = true;
+                fitJorgIsActivated = false;
+            }
+
+            // Zoom camera / Doxp / Enable button holders
+            mainCameraAnimator.SetInteger("State", 1);
+            if (waveRecord > 1 && doubleXpDuration <= 0f) { activateDoubleXpThing.SetInteger("State", 1); }
+            nextSpawnIsInstant = false;
+            oldPlayerLevel = playerLevel;
+            moonHiscoreCrown.SetActive(false);
+
+            WeaponManager.instance.UpdateArsenalBonuses();
+            WeaponManager.instance.UpdateArsenalButtonAvailability(true, false);
+
+            gameOn = true;
+            WeaponManager.weaponInUse = 1;
+            spawnFixer = 0f;
+            zombiesFreezedTime = 0f;
+            flares = 1;
+            if (WeaponManager.instance.accessoryEnabledList[5] == 1) { flares++; }
+            if (WeaponManager.instance.accessoryEnabledList[11] == 1) { flares += 2; }
+            if (WeaponManager.instance.accessoryEnabledList[17] == 1) { flares += 3; }
+
+            currentWave = 0;
+
+            armor = 0;
+            if (!tutorialIsOn) { StartWave(); }
+            // Set score UI active
+            storeHolder.SetActive(false);
+            ingameHolder.SetActive(true);
+            WeaponManager.instance.UpdateArsenalButtonColors("Brown");
+
+            // Reset ingame tracker values
+            gameOn = true;
+            reachedHiscoreThisGame = false;
+            coinsThisGame = 0;
+            experienceThisGame = 0;
+            killsThisGame = 0;
+            rockKillsThisGame = 0;
+            killsThisGameSecond = 0;
+            shotsThisGame = 0;
+            damageThisGame = 0;
+            specialCurrencyThisGame = 0;
+            unlockedAccessoryThisGame = -1;
+            experienceFromDamageThisGame = 0;
+            experienceFromBossesThisGame = 0;
+            experienceFromLootThisGame = 0;
+            coinsFromKillsThisGame = 0;
+            coinsFromLootThisGame = 0;
+            coinsFromRoundBonusThisGame = 0;
+
+            // Set ammo amounts
+            weapon1ammoAmount = WeaponManager.instance.weaponAmmoBases[WeaponManager.selectedWeapon1];
+            weapon1ammoAmount += WeaponManager.selectedWeapon1AmmoBonus * WeaponManager.instance.weaponAmmoIncreaseByLevel[WeaponManager.selectedWeapon1];
+            if (playerLevel + 1 >= WeaponManager.levelRequirementForWeaponSlot2 || PlayerPrefs.GetInt("hasPurchasedSecondWeaponSlot") == 1) {
+                weapon2ammoAmount = WeaponManager.instance.weaponAmmoBases[WeaponManager.selectedWeapon2];
+                weapon2ammoAmount += WeaponManager.selectedWeapon2AmmoBonus * WeaponManager.instance.weaponAmmoIncreaseByLevel[WeaponManager.selectedWeapon2];
+            } else { weapon2ammoAmount = 0; }
+            if (playerLevel + 1 >= WeaponManager.levelRequirementForWeaponSlot3 || PlayerPrefs.GetInt("hasPurchasedThirdWeaponSlot") == 1) {
+                weapon3ammoAmount = WeaponManager.instance.weaponAmmoBases[WeaponManager.selectedWeapon3];
+                weapon3ammoAmount += WeaponManager.selectedWeapon3AmmoBonus * WeaponManager.instance.weaponAmmoIncreaseByLevel[WeaponManager.selectedWeapon3];
+            } else { weapon3ammoAmount = 0; }
+            if (playerLevel + 1 >= WeaponManager.levelRequirementForWeaponSlot4 || PlayerPrefs.GetInt("hasPurchasedFourthWeaponSlot") == 1) {
+                weapon4ammoAmount = WeaponManager.instance.weaponAmmoBases[WeaponManager.selectedWeapon4];
+                weapon4ammoAmount += WeaponManager.selectedWeapon4AmmoBonus * WeaponManager.instance.weaponAmmoIncreaseByLevel[WeaponManager.selectedWeapon4];
+            } else { weapon4ammoAmount = 0; }
+
+            WeaponManager.instance.SetArsenalWeapon1();
+
+            // Armor boosts and mini indicators
+            WeaponManager.instance.UpdateAccessoryEnables();
+            if (WeaponManager.instance.accessoryEnabledList[2] == 1) { armor += 25; }
+            if (WeaponManager.instance.accessoryEnabledList[6] == 1) { armor += 50; }
+            if (WeaponManager.instance.accessoryEnabledList[10] == 1) { armor += 200; }
+            if (WeaponManager.instance.accessoryEnabledList[4] == 1) { blizzardHolder.GetComponent<ParticleSystem>().Play(); }
+
+            UpdateAmmo();
+            UpdateArmor();
+            UpdateOwnageTexts();
+
+            iapArsenal.SetActive(false);
+            settingsArsenal.SetActive(false);
+            backgroundsArsenal.SetActive(false);
+            CanvasGroup storeWeaponCanvasG = weaponArsenal.GetComponent<CanvasGroup>();
+            CanvasGroup storeAccessoryCanvasG = accessoryArsenal.GetComponent<CanvasGroup>();
+            storeWeaponCanvasG.alpha = 1;
+            storeWeaponCanvasG.interactable = true;
+            storeWeaponCanvasG.blocksRaycasts = true;
+            storeAccessoryCanvasG.alpha = 0;
+            storeAccessoryCanvasG.interactable = false;
+            storeAccessoryCanvasG.blocksRaycasts = false;
+
+        } else {
+            WeaponManager.selectedWeapon1 = 0;
+            WeaponManager.selectedWeapon2 = 0;
+            WeaponManager.selectedWeapon3 = 0;
+            WeaponManager.selectedWeapon4 = 0;
+            WeaponManager.instance.UpdateArsenalVisuals();
+            WeaponManager.instance.SaveArsenals(true, false);
+        }
+    }
+
+    IEnumerator ActivateMenuTipAfter5seconds() {
+        yield return new WaitForSeconds(5f);
+        menuTipObject.SetActive(true);
+    }
+}
