@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;  // To use the unity ad service
 using UnityEngine.Purchasing;      // To use the unity iap service

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Collections;
-using UnityEngine.UI.Extensions;
 using System;
 
 public partial class GameManager : MonoBehaviour

@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using UnityEngine.Events;
-using UnityEngine.SocialPlatforms.GameCenter;
 using GooglePlayGames;
-using GooglePlayGames.BasicApi;
 
 public class GooglePlayCrap : MonoBehaviour
 {

@@ -1,0 +1,271 @@
+// The scene's user interface: every screen and UI part the scripts' fields name, under the Canvas (screen pixels,
+// 1920 x 1080). Screens hold their parts; those the game shows later start hidden. The store lists are in Scene.Store.cs.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scene
+{
+    static void BuildUi()
+    {
+        BuildTopBar();
+        BuildStore();
+        BuildArsenals();
+        BuildIngame();
+        BuildTutorialAndWelcome();
+        BuildEndScreens();
+        BuildDialogs();
+    }
+
+    // An object named after a script's field, under the parent, set to that field: the object itself for a
+    // GameObject field, else a new component of the field's type (Text, Image, Animator, ...) on it.
+    static GameObject Ui(Component owner, string field, GameObject parent, bool active = true, float x = 0, float y = 0)
+    {
+        GameObject o = Make(field, parent, x, y, active);
+        Bind(owner, field, o);
+        return o;
+    }
+
+    static void Bind(Component owner, string field, GameObject o)
+    {
+        FieldInfo f = owner.GetType().GetField(field, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
+        if (f == null) { Console.Error.WriteLine("scene: " + owner.GetType().Name + " has no field " + field); return; }
+        object value = o;
+        if (f.FieldType != typeof(GameObject)) { value = o.AddComponent(f.FieldType); }
+        f.SetValue(f.IsStatic ? null : owner, value);
+    }
+
+    static GameObject Gm(string field, GameObject parent, bool active = true) { return Ui(gameManager, field, parent, active); }
+    static GameObject Wm(string field, GameObject parent, bool active = true) { return Ui(weaponManager, field, parent, active); }
+    static GameObject Tr(string field, GameObject parent, bool active = true) { return Ui(translator, field, parent, active); }
+    static GameObject Gp(string field, GameObject parent, bool active = true) { return Ui(googlePlayCrap, field, parent, active); }
+
+    // A GameObject field's object that carries an Animator (switches, bubbles).
+    static GameObject Animated(GameObject o)
+    {
+        o.AddComponent<Animator>();
+        return o;
+    }
+
+    // A fixed label of the scene (a mark with no script text of its own).
+    static Text Label(string name, GameObject parent, string text)
+    {
+        Text t = Make<Text>(name, parent);
+        t.text = text;
+        return t;
+    }
+
+    // Level, experience, coins and wave record: hidden on the welcome screen, shown in the menu and in games.
+    static void BuildTopBar()
+    {
+        GameObject level = Gm("playerLevelHolder", canvas);
+        level.AddComponent<CanvasGroup>();
+        Tr("levelText", level);
+        Gm("playerLevelText", level);
+        Gm("experienceAmount", level);
+        Gm("experienceBar", level);
+        GameObject doubleXp = Gm("doubleXpIndicator", level, false);
+        Gm("doubleXpIndicatorText", doubleXp);
+        Gm("doubleXpDurationText", level, false);
+
+        GameObject coins = Gm("currencyHolder", level);
+        coins.AddComponent<CanvasGroup>();
+        Gm("currencyAnimator", coins);
+        Gm("currencyText", coins);
+        Gm("spentMoney", coins);
+        Gm("waveRecordCurrencyCrown", coins, false);
+        Gm("waveRecordUnderCurrencyText", coins, false);
+        Label("mark", Gm("doubleCoinsIndicator", coins, false), "2X");
+        GameObject adForCoins = Gm("watchAdForCoinsFlashAnimator", coins);
+        gameManager.coinRewardFromAdTexts.Add(Make<Text>("coinRewardFromAdText", adForCoins));
+    }
+
+    // The arsenal bar: weapon slots (also the in-game weapon buttons), accessory slots, and the tabs' own bars.
+    static void BuildArsenals()
+    {
+        GameObject bar = Wm("arsenalsAnimator", canvas);
+        GameObject weapons = Gm("weaponArsenal", bar);
+        weapons.AddComponent<CanvasGroup>();
+        GameObject accessories = Gm("accessoryArsenal", bar);
+        accessories.AddComponent<CanvasGroup>();
+        weaponManager.arsenalButtonImages = new List<Image>();
+        for (int n = 1; n <= 4; n++)
+        {
+            GameObject button = Make("arsenalButton" + n, weapons);
+            weaponManager.arsenalButtonImages.Add(button.AddComponent<Image>());
+            Wm("arsenalWeapon" + n + "image", button);
+            Wm("arsenal" + n + "selected", button, false);
+
+            GameObject slot = Wm("accessoryArsenal" + n, accessories);
+            Wm("accessoryArsenal" + n + "image", slot);
+            Wm("accessoryArsenal" + n + "plus", slot);
+        }
+        Tr("iapStoreArsenalText", Gm("iapArsenal", bar, false));
+        Tr("settingsArsenalText", Gm("settingsArsenal", bar, false));
+        Gm("backgroundsArsenal", bar, false);
+    }
+
+    // What a game shows: ammo, flares, armor, pause, wave, moon, boss health, picked-up loot, tips.
+    static void BuildIngame()
+    {
+        GameObject ingame = Gm("ingameHolder", canvas, false);
+        for (int n = 1; n <= 4; n++) { Gm("weapon" + n + "ammoText", ingame); }
+
+        GameObject flare = Gm("ingameFlareHolder", ingame);
+        Wm("flareButtonIngameImage", flare);
+        Wm("flareSelected", flare, false);
+        gameManager.flaresAmountTexts.Add(Make<Text>("flaresAmountText", flare));
+        Gm("ingameFlareTimer", flare);
+        Gm("ingameFlaresTimerCircleAnimator", flare);
+        Gm("ingameFlaresFlash", flare);
+        Gm("ingameFlareHolderPointingHand", flare, false);
+
+        GameObject armor = Gm("ingameArmorHolder", ingame);
+        Gm("armorText", armor);
+        Gm("armorFlashAnim", armor);
+        Wm("pauseButtonIngameImage", Gm("ingamePauseHolder", ingame));
+
+        Gm("waveText", Gm("waveTextHolderWithAnim", ingame, false));
+        GameObject boss = Gm("bossUiHolder", ingame, false);
+        Gm("bossUiHealthText", boss);
+        Gm("bossUiHealthBar", boss);
+
+        GameObject moon = Gm("moonHolder", ingame, false);
+        Gm("moonRoundText", moon);
+        Gm("moonBossRoundImage", moon);
+        Gm("moonNormalImage", moon);
+        Gm("moonHiscoreCrown", moon, false);
+        Gm("moonPathAnimator", Gm("hiscoreMoonpathHolder", ingame, false));
+        Make("target", Gm("moonTargetObject", ingame));
+
+        Gm("outOfAmmoText", Gm("outOfAmmoHolder", ingame, false));
+        GameObject loot = Gm("pickedUpItemHolder", ingame, false);
+        Gm("pickedUpItemText", loot);
+        foreach (string item in new[] { "Flare", "Armor", "Coins", "Ammo", "Experience" }) { Gm("pickedUpItem" + item, loot, false); }
+        gameManager.pickedUpItemAmmo.AddComponent<Image>();
+
+        GameObject autoTip = Gm("automaticWeaponTip", ingame, false);
+        Tr("automaticWeaponTipText", autoTip);
+        Tr("automaticWeaponTipDescText", autoTip);
+        Tr("doubleXpButtonText", Gm("activateDoubleXpThing", ingame));
+    }
+
+    static void BuildTutorialAndWelcome()
+    {
+        GameObject tutorial = Gm("tutorialScreen", canvas, false);
+        Gm("tutorialHelpText", Gm("tutorialHelpAnimator", tutorial));
+        gameManager.tutorialShootingHelpHandCanvasGrp = Gm("tutorialShootingHelpHand", tutorial, false).AddComponent<CanvasGroup>();
+        gameManager.tutorialShootingHelpHandFastCanvasGrp = Gm("tutorialShootingHelpHandFast", tutorial, false).AddComponent<CanvasGroup>();
+
+        GameObject welcome = Gm("welcomeScreen", canvas, false);
+        foreach (string language in new[] { "English", "German", "Finnish" }) { Animated(Gm("welcomeScreen" + language + "Bubble", welcome)); }
+        Tr("welcomeScreenStartText", Gm("welcomeScreenStartButton", welcome, false));
+    }
+
+    // Game over, pause and reward screens.
+    static void BuildEndScreens()
+    {
+        GameObject over = Gm("gameOverScreen", canvas, false);
+        Gm("gameOverWaveCount", Gm("gameOverWaveCountObject", over));
+        Tr("gameOverScreenSurvived", Gm("gameOverSurvivedObject", over));
+        Tr("gameOverScreenWaves", Gm("gameOverWavesObject", over));
+        Tr("gameOverScreenTutorialCompeleted", Gm("gameOverTutorialCompletedObject", over, false));
+        Label("mark", Gm("gameOverNewWaveRecord", over, false), "new record");
+        foreach (string text in new[] { "gameOverExperience", "gameOverExperienceFromDamageText", "gameOverExperienceFromBossesText",
+            "gameOverExperienceFromLootText", "gameOverCoins", "gameOverCoinsFromKillsText", "gameOverCoinsFromLootText",
+            "gameOverCoinsFromRoundBonusText", "gameOverKills", "gameOverSpecialCurrency" }) { Gm(text, over); }
+
+        // The offers: one at a time.
+        Tr("gameOverScreenWatchAdToContinue", Gm("gameOverContinueWithAd", over, false));
+        Tr("gameOverScreenPiggyBank", Gm("gameOverPiggyBankAd", over, false));
+        Tr("gameOverScreenSecondWeapon", Gm("gameOverSecondWeaponSlot", over, false));
+        Tr("gameOverScreenThirdWeapon", Gm("gameOverThirdWeaponSlot", over, false));
+        Gm("gameOverSafetyShirt", over, false);
+        Tr("gameOverScreenSecondAcce", Gm("gameOverSecondAccessorySlot", over, false));
+        Tr("gameOverScreenThirdAcce", Gm("gameOverThirdAccessorySlot", over, false));
+        gameManager.coinRewardFromAdTexts.Add(Make<Text>("coinRewardFromAdText", Gm("gameOverWatchAdForCoins", over, false)));
+        Tr("gameOverScreenDoubleXp", Gm("gameOverWatchAdForDoubleXp", over, false));
+
+        Gm("gameOverScreenFacebookTempatationFlash", Gm("gameOverScreenFacebookButton", over, false));
+        Gp("leaderBoardButtonEndScreen", over, false);
+        Gp("achievementButtonEndScreen", over, false);
+        Gp("vellemexButtonEndScreen", over);
+        Tr("menuTipText", Gm("menuTipObject", over, false));
+
+        GameObject pause = Gm("pauseScreen", canvas, false);
+        Gm("pauseWaveCount", pause);
+        Tr("pauseScreenWave", pause);
+        Tr("pauseScreenPaused", pause);
+        Tr("pauseScreenEndGame", pause);
+
+        GameObject reward = Gm("rewardScreen", canvas, false);
+        GameObject levelUp = Gm("rewardScreenLevelHolder", reward, false);
+        Tr("rewardScreenLevelUp", levelUp);
+        Gm("rewardScreenLevelText", levelUp);
+        GameObject coins = Gm("rewardScreenCoinHolder", reward, false);
+        Tr("rewardScreenReward", coins);
+        Gm("rewardScreenCoinText", coins);
+        GameObject unlock = Gm("rewardScreenWeaponUnlock", reward, false);
+        Tr("rewardScreenUnlock", unlock);
+        Gm("rewardScreenWeaponImage", unlock);
+        Gm("rewardScreenGemsHolder", reward, false);
+    }
+
+    // The dialogs over the menu or a game, the pop-up message and the hidden debug texts.
+    static void BuildDialogs()
+    {
+        GameObject purchase = Gm("purchaseScreen", canvas, false);
+        Gm("purchaseScreenTitle", purchase);
+        Gm("purchaseScreenInfo", purchase);
+        Gm("purchaseScreenPrice", purchase);
+        Gm("purchaseScreenRemoveAdsText", purchase);
+        GameObject requirement = Gm("purchaseScreenLevelRequirementHolder", purchase);
+        Tr("purchaseScreenUnlockAt", requirement);
+        Gm("purchaseScreenLevelRequirement", requirement);
+        Gm("purchaseScreenLevelRequirementHolder2", purchase);
+        Gm("purchaseScreenPiggyBankImage", purchase, false);
+        Gm("purchaseScreenFitJorgImage", purchase, false);
+        Gm("purchaseScreenSafetyShirtImage", purchase, false);
+        Gm("purchaseScreenXpTreeImage", Gm("purchaseScreenXpTreeImageObject", purchase, false));
+        Tr("purchaseScreenUnlockNow", purchase);
+
+        GameObject upgrade = Gm("upgradeConfirmationHolder", canvas, false);
+        foreach (string perk in new[] { "Ammo", "Crit", "Piercing", "TrapDamage", "Damage", "Firerate" })
+        {
+            Gm("upgradeConfirmation" + perk + "Symbol1", upgrade, false);
+            Gm("upgradeConfirmation" + perk + "Symbol2", upgrade, false);
+        }
+        Gm("upgradeConfirmationWeaponName", upgrade);
+        Gm("upgradeConfirmationMessage", upgrade);
+        Gm("upgradeConfirmationCurrentAmount", upgrade);
+        Gm("upgradeConfirmationDesc", upgrade);
+        Tr("upgradeScreenUpgradeText", upgrade);
+
+        GameObject ad = Gm("adConfirmationScreen", canvas, false);
+        Gm("coinRwardFromAdText", Gm("adConfirmationCoinsHolder", ad, false));
+        Gm("adConfirmationDoubleXpHolder", ad, false);
+        Tr("adConfirmationInfo", ad);
+        Tr("cantGetAdsQuestionText", Gm("cantGetAdsQuestion", canvas, false));
+        GameObject cantGetAds = Gm("cantGetAdsInfo", canvas, false);
+        Tr("cantGetAdsInfoText", cantGetAds);
+        Tr("cantGetAdsTryAgainLaterText", cantGetAds);
+
+        GameObject facebook = Gm("openFacebookHolder", canvas, false);
+        Tr("thisGameIsDevelopedText", facebook);
+        Tr("likeOnFacebookText", facebook);
+        Tr("joinTheDiscussionText", facebook);
+        GameObject rate = Gm("askForRateScreen", canvas, false);
+        Tr("askForRateMessageText", rate);
+        Tr("askForRateRateText", rate);
+        Tr("quitGameText", Gm("wannaQuitScreen", canvas, false));
+        GameObject login = Gp("googlePlayLogInHolder", canvas, false);
+        Tr("googlePlaySignInText", login);
+        Tr("googlePlayMessageText", login);
+
+        Gm("popUpText", Gm("popUpAnimator", canvas));
+        Gm("debugText1", canvas, false);
+        Wm("debugText", canvas, false);
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for Unity's EventSystem (the selected UI object).
+namespace UnityEngine.EventSystems
+{
+    public sealed class EventSystem : MonoBehaviour
+    {
+        static EventSystem assigned;
+
+        // The one set, else the first enabled EventSystem on an active object.
+        public static EventSystem current
+        {
+            get
+            {
+                if (assigned != null) return assigned;
+                foreach (GameObject go in Engine.ActiveObjects())
+                {
+                    EventSystem es = go.GetComponent<EventSystem>();
+                    if (es != null && es.enabled) return es;
+                }
+                return null;
+            }
+            set => assigned = value;
+        }
+
+        public GameObject currentSelectedGameObject { get; private set; }
+
+        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
+    }
+}

@@ -1,0 +1,151 @@
+// Stand-in for Unity's 2D physics: Rigidbody2D, Collider2D/CircleCollider2D, Collision2D and the physics step
+// (bodies move, then pairs of colliders that begin to touch get OnTriggerEnter2D / OnCollisionEnter2D).
+// Plain: no collision response, no rotation dynamics.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum ForceMode2D
+    {
+        Force = 0,
+        Impulse = 1
+    }
+
+    public sealed class Rigidbody2D : Component
+    {
+        Vector2 pendingForce;
+
+        public Vector2 velocity { get; set; }
+        public float gravityScale { get; set; } = 1f;
+        public float mass { get; set; } = 1f;
+        public bool isKinematic { get; set; }
+        public bool freezeRotation { get; set; }
+
+        // Impulse changes the velocity at once; Force acts over the next physics step.
+        public void AddForce(Vector2 force, ForceMode2D mode)
+        {
+            if (mode == ForceMode2D.Impulse) velocity += force / mass;
+            else pendingForce += force;
+        }
+
+        // A kinematic body keeps its velocity (no gravity, no forces); a dynamic one falls at 9.81 * gravityScale.
+        internal void Move(float dt)
+        {
+            if (!isKinematic)
+                velocity += (new Vector2(0f, -9.81f * gravityScale) + pendingForce / mass) * dt;
+            pendingForce = new Vector2(0f, 0f);
+            transform.position = transform.position + (Vector3)(velocity * dt);
+        }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        static int lastId;
+        int id;
+
+        public bool isTrigger { get; set; }
+
+        internal int Id => id != 0 ? id : (id = ++lastId);
+        internal override void AfterCopy() { id = 0; }
+        internal virtual float WorldRadius => 0f;
+    }
+
+    public sealed class CircleCollider2D : Collider2D
+    {
+        public float radius { get; set; } = 0.5f;
+
+        // The radius grows with the larger of the object's world x/y scale, as Unity's does.
+        internal override float WorldRadius
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
+            }
+        }
+    }
+
+    public sealed class Collision2D
+    {
+        internal Collision2D(GameObject other) { gameObject = other; }
+
+        // The other object.
+        public GameObject gameObject { get; }
+    }
+
+    internal static class Physics2DWorld
+    {
+        static readonly HashSet<(int, int)> touching = new HashSet<(int, int)>();
+
+        internal static void Step(float dt)
+        {
+            var bodies = new List<Rigidbody2D>();
+            var colliders = new List<Collider2D>();
+            foreach (GameObject go in Engine.ActiveObjects())
+            {
+                foreach (Component c in go.components)
+                {
+                    if (c is Rigidbody2D rb) bodies.Add(rb);
+                    else if (c is Collider2D col && col.enabled) colliders.Add(col);
+                }
+            }
+
+            // Centres before the bodies move, so a fast body is tested along its path (no tunnelling).
+            var before = new Vector2[colliders.Count];
+            for (int i = 0; i < colliders.Count; i++) before[i] = colliders[i].transform.position;
+            foreach (Rigidbody2D rb in bodies) rb.Move(dt);
+            var after = new Vector2[colliders.Count];
+            for (int i = 0; i < colliders.Count; i++) after[i] = colliders[i].transform.position;
+
+            var now = new HashSet<(int, int)>();
+            var begun = new List<(Collider2D, Collider2D)>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider2D a = colliders[i], b = colliders[j];
+                    if (a.gameObject == b.gameObject) continue;
+                    float reach = a.WorldRadius + b.WorldRadius;
+                    if (!PathsMeet(before[i] - before[j], after[i] - after[j], reach)) continue;
+                    var key = a.Id < b.Id ? (a.Id, b.Id) : (b.Id, a.Id);
+                    now.Add(key);
+                    if (!touching.Contains(key)) begun.Add((a, b));
+                }
+            }
+            touching.Clear();
+            touching.UnionWith(now);
+
+            foreach ((Collider2D a, Collider2D b) in begun)
+            {
+                if (a.isTrigger || b.isTrigger)
+                {
+                    Tell(a.gameObject, "OnTriggerEnter2D", b);
+                    Tell(b.gameObject, "OnTriggerEnter2D", a);
+                }
+                else
+                {
+                    Tell(a.gameObject, "OnCollisionEnter2D", new Collision2D(b.gameObject));
+                    Tell(b.gameObject, "OnCollisionEnter2D", new Collision2D(a.gameObject));
+                }
+            }
+        }
+
+        // Whether the offset between two centres, moving straight from 'from' to 'to', comes within 'reach' of zero.
+        static bool PathsMeet(Vector2 from, Vector2 to, float reach)
+        {
+            Vector2 d = to - from;
+            float len2 = d.x * d.x + d.y * d.y;
+            float t = len2 == 0f ? 0f : Math.Max(0f, Math.Min(1f, -(from.x * d.x + from.y * d.y) / len2));
+            return (from + d * t).magnitude <= reach;
+        }
+
+        // The message goes to the enabled scripts of an object still active (an earlier message may have changed that).
+        static void Tell(GameObject go, string message, object argument)
+        {
+            if (!go.activeInHierarchy) return;
+            foreach (Component c in go.components.ToArray())
+                if (c is MonoBehaviour mb && mb.enabled) Engine.Send(mb, message, argument);
+        }
+    }
+}
