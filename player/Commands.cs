@@ -18,17 +18,21 @@ public static class Commands
         line = line.Trim();
         if (line.Length == 0 || line.StartsWith("#")) { return !Engine.QuitRequested; }
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        switch (words[0])
+        try
         {
-            case "press": Press(words); break;
-            case "drag": Drag(words); break;
-            case "key": Key(words); break;
-            case "scroll": Scroll(words); break;
-            case "wait": Wait(words.Length > 1 ? Number(words[1]) : 1f); break;
-            case "show": Show(); break;
-            case "world": World(); break;
-            default: Engine.Print("unknown command: " + line); break;
+            switch (words[0])
+            {
+                case "press": Press(words); break;
+                case "drag": Drag(words); break;
+                case "key": Key(words); break;
+                case "scroll": Scroll(words); break;
+                case "wait": Wait(words.Length > 1 ? Number(words[1]) : 1f); break;
+                case "show": Show(); break;
+                case "world": World(); break;
+                default: Engine.Print("unknown command: " + line); break;
+            }
         }
+        catch (NotANumber e) { Engine.Print("not a number: " + e.Message); }
         return !Engine.QuitRequested;
     }
 
@@ -41,7 +45,15 @@ public static class Commands
 
     static float Number(string word)
     {
-        return float.Parse(word, CultureInfo.InvariantCulture);
+        float number;
+        if (!float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) { throw new NotANumber(word); }
+        return number;
+    }
+
+    // A command's number that isn't one: the command does nothing and says so.
+    class NotANumber : Exception
+    {
+        public NotANumber(string word) : base(word) { }
     }
 
     // press <Component>.<Method> [argument] [on <path>]
@@ -63,6 +75,7 @@ public static class Commands
         {
             GameObject selected = on + 1 < words.Length ? Find(words[on + 1]) : null;
             if (selected == null) { return; }
+            if (!selected.activeInHierarchy) { Engine.Print("not on screen: " + words[on + 1]); return; }
             EventSystem.current.SetSelectedGameObject(selected);
         }
         object[] args = new object[0];
@@ -121,29 +134,58 @@ public static class Commands
         Wait(0.1f);
     }
 
-    // Each active UI object with a Text (path and text) or an Animator (path and its State).
+    // Each active UI object (not under a CanvasGroup faded to alpha 0) with a Text (path and text), an Animator (path
+    // and its State) or an Image that shows a sprite or a colour other than white (path, sprite name, colour).
     static void Show()
     {
         GameObject canvas = Engine.Roots.FirstOrDefault(o => o.name == Scene.CanvasName);
-        foreach (GameObject o in Descendants(canvas).Where(o => o.activeInHierarchy))
+        foreach (GameObject o in Descendants(canvas).Where(o => o.activeInHierarchy && !FadedOut(o)))
         {
             Text text = o.GetComponent<Text>();
             if (text != null && !string.IsNullOrEmpty(text.text)) { Engine.Print(PathOf(o) + ": " + text.text.Replace("\n", " ")); }
             Animator animator = o.GetComponent<Animator>();
             if (animator != null) { Engine.Print(PathOf(o) + " [State " + animator.GetInteger("State") + "]"); }
+            Image image = o.GetComponent<Image>();
+            if (image != null && (image.sprite != null || !White(image.color)))
+            {
+                List<string> looks = new List<string>();
+                if (image.sprite != null) { looks.Add("image " + image.sprite.name); }
+                if (!White(image.color)) { looks.Add("colour " + string.Join(" ", new[] { image.color.r, image.color.g, image.color.b }.Select(c => c.ToString("0.00", CultureInfo.InvariantCulture)))); }
+                Engine.Print(PathOf(o) + " [" + string.Join(", ", looks) + "]");
+            }
         }
     }
 
-    // Each active world object that carries one of the game's scripts, with its position (and health, for enemies).
+    static bool White(Color c)
+    {
+        return c.r == 1f && c.g == 1f && c.b == 1f;
+    }
+
+    static bool FadedOut(GameObject o)
+    {
+        for (Transform t = o.transform; t != null; t = t.parent)
+        {
+            CanvasGroup group = t.gameObject.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha <= 0f) { return true; }
+        }
+        return false;
+    }
+
+    // Each active world object that carries one of the game's scripts, with its position (and health, for enemies),
+    // and the scenery the scripts switch: the theme's world (WorldManager.worlds) and the worn accessories, the pebble
+    // pile (rockPileWorld), a dead zombie's remains; and each world text shown (damage numbers, a trap's counter).
     static void World()
     {
         GameObject world = Engine.Roots.FirstOrDefault(o => o.name == Scene.WorldName);
         foreach (GameObject o in Descendants(world).Where(o => o.activeInHierarchy))
         {
             MonoBehaviour script = o.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().Assembly == typeof(GameManager).Assembly);
-            if (script == null) { continue; }
+            bool scenery = Scene.worldManager.worlds.Contains(o) || o.transform.parent == Scene.weaponManager.accessoryWorldItems.transform
+                || o == Scene.gameManager.rockPileWorld || (o.transform.parent != null && o.transform.parent.parent == Scene.gameManager.remainsHolder.transform);
+            TextMesh label = o.GetComponent<TextMesh>();
+            if (script == null && !scenery && label == null) { continue; }
             Vector3 p = o.transform.position;
-            string line = PathOf(o) + " " + script.GetType().Name + " at (" + p.x.ToString("0.00", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0.00", CultureInfo.InvariantCulture) + ")";
+            string line = PathOf(o) + (script == null ? "" : " " + script.GetType().Name) + (label == null ? "" : " \"" + label.text + "\"") + " at (" + p.x.ToString("0.00", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0.00", CultureInfo.InvariantCulture) + ")";
             EnemyScript enemy = script as EnemyScript;
             if (enemy != null) { line += " health " + enemy.health; }
             Engine.Print(line);

@@ -9,7 +9,7 @@ public static partial class Scene
 {
     // The enemy kinds a wave picks from (tag = EnemyScript.enemyIdentifier), with health, first wave and speed.
     public static readonly string[] EnemyKinds = { "Regular", "Runner", "Fatty", "Bat", "Helmet" };
-    public static readonly int[] EnemyHealths = { 10, 6, 30, 8, 20 };
+    public static readonly int[] EnemyHealths = { 6, 4, 20, 4, 12 };
     public static readonly int[] EnemyFirstWaves = { 1, 2, 3, 4, 6 };
     public static readonly float[] EnemySpeeds = { 0.8f, 1.8f, 0.5f, 1.2f, 0.8f };
     // The bosses of waves 5, 10, 15 (later boss waves take the last one again).
@@ -46,8 +46,8 @@ public static partial class Scene
         w.weaponPurchasePrices = new List<int> { 0, 500, 1000, 1500, 2000, 2500, 3000, 3500, 4000 };
         // A new weapon every fifth level (GameManager.ShowRewardScreen shows weaponSprites[level / 5]).
         w.weaponLevelRequirements = new List<int> { 1, 5, 10, 15, 20, 25, 30, 35, 40 };
-        w.weaponAmmoBases = new List<int> { 30, 20, 100, 15, 40, 10, 8, 8, 6 };
-        w.weaponAmmoIncreaseByLevel = new List<int> { 5, 4, 20, 3, 8, 2, 2, 2, 1 };
+        w.weaponAmmoBases = new List<int> { 50, 20, 100, 15, 40, 10, 8, 8, 6 };
+        w.weaponAmmoIncreaseByLevel = new List<int> { 10, 4, 20, 3, 8, 2, 2, 2, 1 };
         w.weaponFireRateBases = new List<float> { 0.5f, 0.5f, 0.15f, 0.5f, 0.3f, 0.5f, 0.5f, 0.5f, 0.5f };
         w.weaponFireRateDecreaseByLevel = new List<float> { 0.02f, 0.02f, 0.01f, 0.02f, 0.02f, 0.02f, 0.02f, 0.02f, 0.02f };
         w.weaponPowerBases = new List<int> { 2, 3, 1, 5, 3, 10, 1, 12, 15 };
@@ -74,6 +74,12 @@ public static partial class Scene
         w.xpTreeSprites = Enumerable.Range(1, 10).Select(i => new Sprite("xpTree" + i)).ToList();
         w.rockSprite = new Sprite("rock");
         w.flareAmmoSprite = new Sprite("flareAmmo");
+        w.twoSwords = new Sprite("twoSwords");
+        w.threeSwords = new Sprite("threeSwords");
+        w.fourSwords = new Sprite("fourSwords");
+        w.twoShields = new Sprite("twoShields");
+        w.threeShields = new Sprite("threeShields");
+        w.fourShields = new Sprite("fourShields");
 
         w.arsenalButtonBlack = new Color(0.1f, 0.1f, 0.1f);
         w.arsenalButtonBrown = new Color(0.45f, 0.3f, 0.15f);

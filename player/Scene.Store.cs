@@ -1,6 +1,7 @@
 // The scene's store menu: the tabs, the weapon, accessory, theme and in-app lists with the children the scripts
 // index (WeaponManager, WeaponElementScript), and the settings with their switches and statistics.
 // List items stand 600 px apart from the middle of the screen (x = 960), so the first one is highlighted.
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -173,7 +174,7 @@ public static partial class Scene
         Gp("settingsGooglePlaySwitch", Gp("settingsGooglePlayLoginButton", page));
         Tr("settingsRestorePurchasesText", Gp("settingsRestorePurchasesButton", page));
         Gp("vellemexButtonSettings", page);
-        Gm("settingsScreenFacebookTempatationFlash", page, false);
+        Label("mark", Gm("settingsScreenFacebookTempatationFlash", page, false), "!");
 
         GameObject statistics = Gm("settingsStatistics", settings, false);
         foreach (string name in new[] { "totalKillsText", "totalBossKillsText", "totalDamageText", "totalShotsText", "totalGamesText", "totalWavesCompletedText" })
@@ -182,5 +183,53 @@ public static partial class Scene
         }
         Bind(googlePlayCrap, "settingsSettingsButton", Gm("settingsSettingsButton", settings, false));
         Bind(googlePlayCrap, "settingsStatisticsButton", Gm("settingsStatisticsButton", settings));
+    }
+}
+
+// Stands in for the arsenal bar's animation clips that open the weapon slots: State 10/11 shows one slot, 20/21 two,
+// 30/31 three, 40/41 four (WeaponManager.UpdateArsenalButtonAvailability); the others are slid off the screen.
+public class SlotsShownByAnimatorState : MonoBehaviour
+{
+    public Animator animator;
+    public List<GameObject> slots;
+
+    void Awake()
+    {
+        Update();
+    }
+
+    void Update()
+    {
+        int open = animator.GetInteger("State") / 10;
+        for (int i = 0; i < slots.Count; i++)
+        {
+            if (slots[i].activeSelf != i < open) { slots[i].SetActive(i < open); }
+        }
+    }
+}
+
+// Stands in for an animation clip started by a trigger: the trigger's transition takes it and the clip shows a part
+// for a while (the watch-an-ad-for-coins button's "Flash").
+public class ShownByTrigger : MonoBehaviour
+{
+    public Animator animator;
+    public string trigger;
+    public GameObject shown;
+    public float seconds = 1f;
+    float left;
+
+    void Update()
+    {
+        if (animator.GetBool(trigger))
+        {
+            animator.ResetTrigger(trigger);
+            left = seconds;
+            shown.SetActive(true);
+        }
+        else if (left > 0f)
+        {
+            left -= Time.deltaTime;
+            if (left <= 0f) { shown.SetActive(false); }
+        }
     }
 }

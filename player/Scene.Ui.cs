@@ -21,9 +21,9 @@ public static partial class Scene
 
     // An object named after a script's field, under the parent, set to that field: the object itself for a
     // GameObject field, else a new component of the field's type (Text, Image, Animator, ...) on it.
-    static GameObject Ui(Component owner, string field, GameObject parent, bool active = true, float x = 0, float y = 0)
+    static GameObject Ui(Component owner, string field, GameObject parent, bool active = true)
     {
-        GameObject o = Make(field, parent, x, y, active);
+        GameObject o = Make(field, parent, 0, 0, active);
         Bind(owner, field, o);
         return o;
     }
@@ -47,6 +47,14 @@ public static partial class Scene
     {
         o.AddComponent<Animator>();
         return o;
+    }
+
+    // What an animation clip of the scene did: the object shows while the animator's State ends in 1.
+    static void ShownBy(GameObject animated, GameObject shown)
+    {
+        ShownByAnimatorState clip = animated.AddComponent<ShownByAnimatorState>();
+        clip.animator = animated.GetComponent<Animator>();
+        clip.shown = shown;
     }
 
     // A fixed label of the scene (a mark with no script text of its own).
@@ -80,6 +88,11 @@ public static partial class Scene
         Label("mark", Gm("doubleCoinsIndicator", coins, false), "2X");
         GameObject adForCoins = Gm("watchAdForCoinsFlashAnimator", coins);
         gameManager.coinRewardFromAdTexts.Add(Make<Text>("coinRewardFromAdText", adForCoins));
+        ShownByTrigger flash = adForCoins.AddComponent<ShownByTrigger>();
+        flash.animator = gameManager.watchAdForCoinsFlashAnimator;
+        flash.trigger = "Flash";
+        flash.shown = Label("flash", adForCoins, "flash").gameObject;
+        flash.shown.SetActive(false);
     }
 
     // The arsenal bar: weapon slots (also the in-game weapon buttons), accessory slots, and the tabs' own bars.
@@ -91,9 +104,13 @@ public static partial class Scene
         GameObject accessories = Gm("accessoryArsenal", bar);
         accessories.AddComponent<CanvasGroup>();
         weaponManager.arsenalButtonImages = new List<Image>();
+        SlotsShownByAnimatorState slots = bar.AddComponent<SlotsShownByAnimatorState>();
+        slots.animator = weaponManager.arsenalsAnimator;
+        slots.slots = new List<GameObject>();
         for (int n = 1; n <= 4; n++)
         {
             GameObject button = Make("arsenalButton" + n, weapons);
+            slots.slots.Add(button);
             weaponManager.arsenalButtonImages.Add(button.AddComponent<Image>());
             Wm("arsenalWeapon" + n + "image", button);
             Wm("arsenal" + n + "selected", button, false);
@@ -149,7 +166,9 @@ public static partial class Scene
         GameObject autoTip = Gm("automaticWeaponTip", ingame, false);
         Tr("automaticWeaponTipText", autoTip);
         Tr("automaticWeaponTipDescText", autoTip);
-        Tr("doubleXpButtonText", Gm("activateDoubleXpThing", ingame));
+        GameObject doubleXp = Gm("activateDoubleXpThing", ingame);
+        ShownBy(doubleXp, Tr("doubleXpButtonText", doubleXp, false));
+        ShownBy(weaponManager.arsenalsAnimator.gameObject, ingame);
     }
 
     static void BuildTutorialAndWelcome()
@@ -188,7 +207,7 @@ public static partial class Scene
         gameManager.coinRewardFromAdTexts.Add(Make<Text>("coinRewardFromAdText", Gm("gameOverWatchAdForCoins", over, false)));
         Tr("gameOverScreenDoubleXp", Gm("gameOverWatchAdForDoubleXp", over, false));
 
-        Gm("gameOverScreenFacebookTempatationFlash", Gm("gameOverScreenFacebookButton", over, false));
+        Label("mark", Gm("gameOverScreenFacebookTempatationFlash", Gm("gameOverScreenFacebookButton", over, false)), "!");
         Gp("leaderBoardButtonEndScreen", over, false);
         Gp("achievementButtonEndScreen", over, false);
         Gp("vellemexButtonEndScreen", over);
@@ -264,8 +283,24 @@ public static partial class Scene
         Tr("googlePlaySignInText", login);
         Tr("googlePlayMessageText", login);
 
-        Gm("popUpText", Gm("popUpAnimator", canvas));
+        GameObject popUp = Gm("popUpAnimator", canvas);
+        ShownBy(popUp, Gm("popUpText", popUp, false));
         Gm("debugText1", canvas, false);
         Wm("debugText", canvas, false);
+    }
+}
+
+// Stands in for the scene's animation clips that show and hide a part: the arsenal bar's animator slides the in-game
+// display in (State 11, 21, 31, 41: a game or its end screen) and out (10, 20, ...: the menu); the double-XP button
+// and the pop-up message show at State 1 and hide at 0.
+public class ShownByAnimatorState : MonoBehaviour
+{
+    public Animator animator;
+    public GameObject shown;
+
+    void Update()
+    {
+        bool on = animator.GetInteger("State") % 10 == 1;
+        if (shown.activeSelf != on) { shown.SetActive(on); }
     }
 }

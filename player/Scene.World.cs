@@ -12,6 +12,8 @@ public static partial class Scene
     // a drag's release gives a bullet the impulse (aim point - launcher) * 7 * 2 * power (power = the drag's
     // length in screen fractions for the slingshot, 1 to 1.6 for guns), so a slingshot drag of a sixth of the
     // screen sends a 1-kg pebble about 10 units/s and a gun shoots about 56 units/s.
+    // Slingshot drags that hit a zombie walking in on the right at x 1.5..7.5: drag 400 400 100 350, at x 5.5..10.5:
+    // drag 400 400 100 300 (mostly headshots on the nearer half); on the left: drag 1520 400 1820 350 / 1820 300.
     public const float LauncherX = 0f, LauncherY = 1f, AimPointDistance = 4f;
     public const float ZombieRadius = 1f, BossRadius = 1.5f, BulletRadius = 0.2f, CrateRadius = 1f, PlayerRadius = 0.6f;
     public const float HeadshotAboveY = 0.5f, BossHeadshotAboveY = 1f;
@@ -66,8 +68,8 @@ public static partial class Scene
         g.jorgShirtRenderer2 = left[3].AddComponent<SpriteRenderer>();
         g.head1 = right[4];
         g.head2 = left[4];
-        g.hardHat1 = Make("hardHat", right[4], 0, 0.3f, false);
-        g.hardHat2 = Make("hardHat", left[4], 0, 0.3f, false);
+        g.hardHat1 = Make("hardHat1", right[4], 0, 0.3f, false);
+        g.hardHat2 = Make("hardHat2", left[4], 0, 0.3f, false);
 
         // The launcher: GameManager.Update turns the middle towards the drag; the rotator, its child out on the
         // local x axis, gives the aim (its world position minus the middle's).
@@ -132,7 +134,7 @@ public static partial class Scene
         ammo.collideri = bulletCollider;
         bullet.AddComponent<TrailRenderer>();
         ammo.rotationTest = Make("rotationTest", bullet);
-        ammo.ammoImage = Make<SpriteRenderer>("image", bullet);
+        ammo.ammoImage = Make<SpriteRenderer>("ammoImage", bullet);
         ammo.hitParticles = Make<ParticleSystem>("hitParticles", bullet);
         ammo.luckyParticles = Make<ParticleSystem>("luckyParticles", bullet);
         ammo.flareParticles = Make<ParticleSystem>("flareParticles", bullet);
@@ -144,7 +146,7 @@ public static partial class Scene
         GameObject crate = Make("crate", Bound(g, "crateHolder", world), 0, 12, false);
         CrateScript c = crate.AddComponent<CrateScript>();
         c.sr = crate.AddComponent<SpriteRenderer>();
-        c.paraSr = Make<SpriteRenderer>("parachute", crate, 0, 1.2f);
+        c.paraSr = Make<SpriteRenderer>("paraSr", crate, 0, 1.2f);
         c.colli = crate.AddComponent<CircleCollider2D>();
         c.colli.radius = CrateRadius;
         c.colli.isTrigger = true;
@@ -162,7 +164,7 @@ public static partial class Scene
         Make<SpriteRenderer>("rose", Bound(g, "rosesHolder", world), 0, 0, false);
 
         // Damage numbers: each child of the holder has its TextMesh at child 0.
-        GameObject texts = Make("damageTextsHolder", world);
+        GameObject texts = Make("textHolder", world);
         damageTexts.textHolder = texts;
         Make<TextMesh>("text", Make("damageText", texts, 0, 0, false));
     }
@@ -190,8 +192,8 @@ public static partial class Scene
         e.healthBarHolder = Make("healthBarHolder", z, 0, 1.4f);
         e.healthBar = Make("healthBar", e.healthBarHolder);
         e.healthBarSpriteRenderer = e.healthBar.AddComponent<SpriteRenderer>();
-        e.headKnock = Make<Animation>("head", z, 0, 0.7f);
-        e.rewardVisualItemsParent = Make("loot", z, 0, 0.3f);
+        e.headKnock = Make<Animation>("headKnock", z, 0, 0.7f);
+        e.rewardVisualItemsParent = Make("rewardVisualItemsParent", z, 0, 0.3f);
         foreach (string reward in RewardIds) { Make<SpriteRenderer>(reward, e.rewardVisualItemsParent, 0, 0, false); }
         e.tutorialHand = Make("tutorialHand", z, 0, 2f, false);
         return e;
@@ -251,7 +253,8 @@ public static partial class Scene
         foreach (string part in new[] { "RightLegTest", "LowerBodyTest", "LeftLegTest", "headTest" }) { Bound(g, pose + part, legged); }
         Bound(g, pose + "Eye1", head, -0.1f, 0.1f, false);
         Bound(g, pose + "Eye2", head, 0.1f, 0.1f, false);
-        return new[] { rightLeg, leftLeg, lowerBody, Make("shirt", lowerBody, 0, 0.3f), head };
+        string shirt = side == "Right" ? "jorgShirtObject" : "jorgShirtObject2";
+        return new[] { rightLeg, leftLeg, lowerBody, Make(shirt, lowerBody, 0, 0.3f), head };
     }
 
     // An object named after a GameObject field of the script, set to it.

@@ -16,11 +16,13 @@ public sealed class GameHost : IDisposable
 
     public readonly string PrefsFile;
 
-    // A launch of the game; the same prefs file as an earlier host's continues its progress.
-    public GameHost(string prefsFile = null)
+    // A launch of the game; the same prefs file as an earlier host's continues its progress. A new one may start
+    // after a completed tutorial: with the one key that the tutorial's end saves (GameManager.EndGame).
+    public GameHost(string prefsFile = null, bool afterTutorial = false)
     {
         ownPrefs = prefsFile == null;
         PrefsFile = prefsFile ?? Path.Combine(Path.GetTempPath(), "slingshot-" + Guid.NewGuid().ToString("N") + ".prefs");
+        if (afterTutorial) { File.WriteAllText(PrefsFile, "i\tCompletedTutorial\t1\n"); }
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", PrefsFile);
         context = new Isolated();
         foreach (string name in new[] { "UnityStubs", "Slingshot", "Player" }) { context.LoadFromAssemblyName(new AssemblyName(name)); }

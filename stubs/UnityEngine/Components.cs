@@ -59,6 +59,9 @@ namespace UnityEngine
         public void SetInteger(string name, int value) => integers[name] = value;
         public int GetInteger(string name) => integers.TryGetValue(name, out int v) ? v : 0;
         public void SetTrigger(string name) => triggers.Add(name);
+        // As Unity's: a trigger stays set until a transition (here the scene's stand-in clip) takes it.
+        public bool GetBool(string name) => triggers.Contains(name);
+        public void ResetTrigger(string name) => triggers.Remove(name);
 
         internal override void AfterCopy()
         {

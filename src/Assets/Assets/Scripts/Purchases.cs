@@ -317,6 +317,7 @@ namespace CompleteProject
         /// </summary>
         public void ClickRestoreFromSettings()
         {
+            RestorePurchases();
         }
 
         /// <summary>
