@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The tutorial (job 2): from the welcome screen, dragging at the dummies as the hints ask, to "tutorial completed".
+public class TutorialTests
+{
+    // The scene's slingshot drags (Scene.World.cs): from the right, "drag 400 400 100 350" hits a zombie at x 1.5..7.5
+    // and "drag 400 400 100 300" at x 5.5..10.5, mostly in the head; the left side mirrored.
+    static string HeadDrag(float x)
+    {
+        string dy = Math.Abs(x) <= 5.5f ? "350" : "300";
+        return x > 0 ? "drag 400 400 100 " + dy : "drag 1520 400 1820 " + dy;
+    }
+
+    // A flatter, longer drag from the right that meets a zombie at x 4..6.5 low on the body.
+    const string BodyDragRight = "drag 400 400 -100 500";
+
+    // The zombies and dummies that `world` prints: name, x, y, health.
+    static List<(string name, float x, float y, float health)> Zombies(GameHost game)
+    {
+        return Regex.Matches(game.Run("world"), @"(\S+) EnemyScript at \((\S+), (\S+)\) health (\S+)")
+            .Select(m => (m.Groups[1].Value, Float(m.Groups[2].Value), Float(m.Groups[3].Value), Float(m.Groups[4].Value))).ToList();
+    }
+
+    static float Float(string s)
+    {
+        return float.Parse(s, CultureInfo.InvariantCulture);
+    }
+
+    // Shoots at the nearest zombie walking on the ground within reach; answers whether there was one.
+    public static bool ShootAtAZombie(GameHost game)
+    {
+        foreach (var z in Zombies(game).OrderBy(z => Math.Abs(z.x)))
+        {
+            if (Math.Abs(z.y) < 0.05f && Math.Abs(z.x) >= 1.5f && Math.Abs(z.x) <= 10.5f)
+            {
+                game.Run(HeadDrag(z.x));
+                return true;
+            }
+        }
+        return false;
+    }
+
+    static string Hint(string screen)
+    {
+        Match m = Regex.Match(screen, "tutorialHelpText: (.*)");
+        return m.Success ? m.Groups[1].Value : null;
+    }
+
+    // Plays on (the flare when the hint asks for it) until the screen shows the text; answers the hints seen on the way.
+    public static List<string> PlayUntil(GameHost game, string text)
+    {
+        List<string> hints = new List<string>();
+        for (int i = 0; i < 400; i++)
+        {
+            string screen = game.Run("show");
+            string hint = Hint(screen);
+            if (hint != null && (hints.Count == 0 || hints[hints.Count - 1] != hint)) { hints.Add(hint); }
+            if (screen.Contains(text)) { return hints; }
+            if (hint != null && hint.Contains("use a flare")) { game.Run("press GameManager.UseFlare 0"); }
+            ShootAtAZombie(game);
+            game.Run("wait 0.3");
+        }
+        throw new Exception("never shown: " + text + "; hints seen: " + string.Join(" | ", hints));
+    }
+
+    // Lets the game run until the dummy walks on the ground within x of Jorg.
+    static void WaitUntilWithin(GameHost game, string dummy, float x)
+    {
+        for (int i = 0; i < 600; i++)
+        {
+            if (Zombies(game).Any(z => z.name.EndsWith(dummy) && Math.Abs(z.y) < 0.05f && Math.Abs(z.x) <= x)) { return; }
+            game.Run("wait 0.05");
+        }
+        throw new Exception(dummy + " never came within " + x);
+    }
+
+    static float Health(GameHost game, string dummy)
+    {
+        return Zombies(game).First(z => z.name.EndsWith(dummy)).health;
+    }
+
+    [Fact]
+    public void TheTutorialIsPlayedFromTheWelcomeScreenToItsEndAndSaved()
+    {
+        using (GameHost game = new GameHost())
+        {
+            Assert.Contains("welcomeScreen/welcomeScreenEnglishBubble [State 0]", game.Run("show"));
+            string english = game.Run("press GameManager.TurnEnglishOn", "show");
+            Assert.Contains("welcomeScreen/welcomeScreenEnglishBubble [State 1]", english);
+            Assert.Contains("welcomeScreen/welcomeScreenStartButton/welcomeScreenStartText: play", english);
+
+            game.Run("press GameManager.StartTutorial");
+            List<string> hints = PlayUntil(game, "gameOverScreenTutorialCompeleted: tutorial completed");
+
+            string[] steps = { "swipe and release to shoot!", "you can shoot as fast as you can!", "sometimes your hits are critical!",
+                "headshots are more likely to be critical!", "uh-oh! use a flare to confuse the zombies!", "nice! finish them off!",
+                "some zombies carry extra loot!" };
+            Assert.Equal(steps, hints.Where(h => steps.Contains(h)));
+            Assert.Equal(new[] { "hit 5 more times", "hit 4 more times", "hit 3 more times" }, hints.Where(h => h.StartsWith("hit ")).Take(3));
+            Assert.Equal(1, game.CallStatic("UnityEngine.PlayerPrefs", "GetInt", "CompletedTutorial"));
+            Assert.False((bool)game.Static("GameManager", "tutorialIsOn"));
+
+            string menu = game.Run("press GameManager.ReturnToMenuFromEndScreen", "show");
+            Assert.Contains("googlePlayLogInHolder/googlePlayMessageText: sign-in with Google Play", menu);
+            Assert.Contains("storeHolder/storeWeapons/weaponUiHolder/weapon0/unlocked/name: slingshot", menu);
+        }
+    }
+
+    [Fact]
+    public void TheStepsTakeOnlyWhatTheyAskFor()
+    {
+        using (GameHost game = new GameHost())
+        {
+            game.Run("press GameManager.TurnEnglishOn", "press GameManager.StartTutorial");
+
+            // A drag away from the dummy: only the ammo text changes.
+            string before = game.Run("show");
+            game.Run("drag 400 400 100 300", "wait 3");
+            string after = game.Run("show");
+            Assert.Contains("weapon1ammoText: 50", before);
+            Assert.Contains("weapon1ammoText: 49", after);
+            Assert.Equal(before.Replace("ammoText: 50", "ammoText: 49"), after);
+            Assert.Equal(12f, Health(game, "tutorialRegularZombieLeft"));
+
+            // The low drag hits the body: it counts on the second dummy, not on the headshot-only one.
+            PlayUntil(game, "tutorialHelpText: you can shoot as fast as you can!");
+            WaitUntilWithin(game, "tutorialRegularZombieRight", 6f);
+            Assert.DoesNotContain("headshotSound", game.Run(BodyDragRight, "wait 1.5"));
+            Assert.Equal(10f, Health(game, "tutorialRegularZombieRight"));
+
+            PlayUntil(game, "tutorialHelpText: headshots are more likely to be critical!");
+            WaitUntilWithin(game, "tutorialCritZombieLeft", 6f);
+            game.Run(BodyDragRight, "wait 1.5");
+            Assert.Equal(12f, Health(game, "tutorialCritZombieLeft"));
+            WaitUntilWithin(game, "tutorialCritZombieLeft", 8f);
+            Assert.Contains("sound: headshotSound", game.Run("drag 400 400 100 300", "wait 1.5"));
+            Assert.Equal(8f, Health(game, "tutorialCritZombieLeft"));
+
+            // The flare step: a drag shoots nothing and says to use the flare; the flare moves on.
+            PlayUntil(game, "tutorialHelpText: uh-oh! use a flare to confuse the zombies!");
+            WaitUntilWithin(game, "tutorialRunningZombieLeft", 10f);
+            string ammo = Regex.Match(game.Run("show"), "weapon1ammoText: .*").Value;
+            string refused = game.Run("drag 400 400 100 300", "show");
+            Assert.Contains("outOfAmmoText: use the flare", refused);
+            Assert.Contains(ammo, refused);
+            game.Run("wait 1.5");
+            Assert.All(Zombies(game), z => Assert.Equal(12f, z.health));
+            Assert.Contains("tutorialHelpText: nice! finish them off!", game.Run("press GameManager.UseFlare 0", "show"));
+        }
+    }
+}
