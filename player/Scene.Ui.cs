@@ -153,7 +153,7 @@ public static partial class Scene
         Gm("moonRoundText", moon);
         Gm("moonBossRoundImage", moon);
         Gm("moonNormalImage", moon);
-        Gm("moonHiscoreCrown", moon, false);
+        Gm("moonHiscoreCrown", moon, false).AddComponent<Image>().sprite = new Sprite("crown");
         Gm("moonPathAnimator", Gm("hiscoreMoonpathHolder", ingame, false));
         Make("target", Gm("moonTargetObject", ingame));
 
