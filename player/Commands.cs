@@ -219,11 +219,12 @@ public static class Commands
         return current;
     }
 
-    // The names from the object's root holder down to it.
+    // The names from the object's root holder down to it; a pool's clone of a clone reads as one "(Clone)".
     public static string PathOf(GameObject o)
     {
         string path = o.name;
         for (Transform t = o.transform.parent; t != null && t.parent != null; t = t.parent) { path = t.gameObject.name + "/" + path; }
+        while (path.Contains("(Clone)(Clone)")) { path = path.Replace("(Clone)(Clone)", "(Clone)"); }
         return path;
     }
 }

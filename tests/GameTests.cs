@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -19,39 +18,12 @@ public class GameTests
     // A long flat throw (half the screen wide) for a weapon whose power comes from the drag, such as the fire trap.
     const string ThrowRight = "drag 1500 540 500 540", ThrowLeft = "drag 420 540 1420 540";
 
-    // A saved game: the tutorial completed (GameManager.EndGame) and the given entries as the game saves them, in
-    // PlayerPrefs' file format: "C1" experience, "W1".."W4" the arsenal's weapons, "hasPurchased...Slot" a bought
-    // slot (ints); "WeaponPerks1".."3" each weapon's perk levels as letters (strings).
-    static string SavedGame(params (string key, object value)[] entries)
-    {
-        string file = Path.Combine(Path.GetTempPath(), "slingshot-" + Guid.NewGuid().ToString("N") + ".prefs");
-        File.WriteAllLines(file, new[] { "i\tCompletedTutorial\t1" }.Concat(entries.Select(e => (e.value is string ? "s\t" : "i\t") + e.key + "\t" + e.value)));
-        return file;
-    }
-
     // Experience enough for level 41: every weapon unlocked (airzooka, the last, at level 40).
     const int Level41 = 1200000;
-
-    static int Count(string printed, string part)
-    {
-        return Regex.Matches(printed, Regex.Escape(part)).Count;
-    }
-
-    static int Pref(GameHost game, string key)
-    {
-        return (int)game.CallStatic("UnityEngine.PlayerPrefs", "GetInt", key);
-    }
 
     static int Static(GameHost game, string member)
     {
         return (int)game.Static("GameManager", member);
-    }
-
-    // The zombies `world` printed: path, x and health.
-    static List<(string path, float x, float health)> Zombies(string world)
-    {
-        return Regex.Matches(world, @"(\S+) EnemyScript at \((-?[\d.]+), -?[\d.]+\) health (-?[\d.]+)")
-            .Select(m => (m.Groups[1].Value, Float(m.Groups[2].Value), Float(m.Groups[3].Value))).ToList();
     }
 
     static float Float(string s)
@@ -64,22 +36,6 @@ public class GameTests
     {
         object manager = game.Static("GameManager", "instance");
         return (int)manager.GetType().GetField(member).GetValue(manager);
-    }
-
-    // Plays with the slingshot as a player watching the screen: shoots at the nearest zombie within the scene's
-    // drags' reach (x 1.5 to 10.5 on either side), else waits a moment; until `until` is printed (or 400 turns).
-    // Answers what was printed.
-    static string Play(GameHost game, string until)
-    {
-        string printed = "";
-        for (int i = 0; i < 400 && !printed.Contains(until); i++)
-        {
-            var inReach = Zombies(game.Run("world")).Where(z => Math.Abs(z.x) >= 1.5f && Math.Abs(z.x) <= 10.5f).OrderBy(z => Math.Abs(z.x));
-            if (!inReach.Any()) { printed += game.Run("wait 0.25"); continue; }
-            float x = inReach.First().x;
-            printed += game.Run((x > 0 ? "drag 400 400 100 " : "drag 1520 400 1820 ") + (Math.Abs(x) >= 5.5f ? "300" : "350"), "wait 0.3");
-        }
-        return printed;
     }
 
     // Runs the drag, then lets the game run until no bullet is left on the field (at most 2 s); answers what was printed.
@@ -148,7 +104,7 @@ public class GameTests
     {
         for (int i = 0; i < 200; i++)
         {
-            var zombies = Zombies(game.Run("world"));
+            var zombies = GameHost.Zombies(game.Run("world"));
             foreach (int side in new[] { 1, -1 })
             {
                 var line = zombies.Where(z => Math.Sign(z.x) == side && Math.Abs(z.x) >= 3 && Math.Abs(z.x) <= 12).ToList();
@@ -174,7 +130,7 @@ public class GameTests
             Assert.Contains("ingameHolder/ingameFlareHolder/flaresAmountText: 1", start);
             Assert.Contains("playerLevelHolder/experienceAmount: 0/50", start);
 
-            string played = Play(game, "sound: zombieHit");
+            string played = game.Play("sound: zombieHit");
             Assert.Contains("sound: hitmarkerSound", played);
             string after = game.Run("show", "world");
             Assert.Contains("playerLevelHolder/experienceAmount: 3/50", after);
@@ -194,8 +150,7 @@ public class GameTests
     [Fact]
     public void SlotsSwitchInAGameAndTheLastBulletTurnsToPebblesUntilAmmoIsPickedUp()
     {
-        string saved = SavedGame(("C1", Level41), ("hasPurchasedSecondWeaponSlot", 1), ("W1", 8), ("W2", 7));
-        using (GameHost game = new GameHost(saved))
+        using (GameHost game = new GameHost(saved: new() { ["C1"] = Level41, ["hasPurchasedSecondWeaponSlot"] = 1, ["W1"] = 8, ["W2"] = 7 }))
         {
             game.CallStatic("UnityEngine.Random", "InitState", 12);
             string start = game.Run("press GameManager.StartGame", "show");
@@ -225,7 +180,7 @@ public class GameTests
             string frozen = game.Run("press GameManager.UseFlare 0", "world");
             Assert.Contains("sound: flareGunSound", frozen);
             string back = game.Run("wait 1.5", "show", "world");
-            Assert.All(Zombies(frozen), z => Assert.Contains(z, Zombies(back)));
+            Assert.All(GameHost.Zombies(frozen), z => Assert.Contains(z, GameHost.Zombies(back)));
             Assert.Contains("pickedUpItemText: +4 ammo", back);
             Assert.Contains("sound: rockPileDestroySound", back);
             Assert.Contains("weapon2ammoText: 4", back);
@@ -234,7 +189,6 @@ public class GameTests
             Assert.Contains("weapon2ammoText: 3", game.Run("press WeaponManager.SetArsenalWeapon2", up, "show"));
             Assert.Contains("outOfAmmoText: out of flares", game.Run("wait 4", "press GameManager.UseFlare 0", "show"));
         }
-        File.Delete(saved);
     }
 
     // Job 5: a crate parachutes in during wave 1 (the dice are set for it: one wave start in eight drops one) and a
@@ -246,7 +200,7 @@ public class GameTests
         {
             game.CallStatic("UnityEngine.Random", "InitState", 3);
             game.Run("press GameManager.StartGame");
-            Assert.Contains("sound: parachuteSound", Play(game, "sound: parachuteSound"));
+            Assert.Contains("sound: parachuteSound", game.Play("sound: parachuteSound"));
             Match crate = Match.Empty;
             for (int i = 0; i < 20 && !(crate.Success && Float(crate.Groups[2].Value) < 9); i++)
             {
@@ -266,30 +220,26 @@ public class GameTests
     [Fact]
     public void TheStartIsRefusedWhileTwoOpenSlotsHoldTheSameWeapon()
     {
-        string saved = SavedGame(("C1", 1900), ("hasPurchasedSecondWeaponSlot", 1), ("W1", 2), ("W2", 2));
-        using (GameHost game = new GameHost(saved))
+        using (GameHost game = new GameHost(saved: new() { ["C1"] = 1900, ["hasPurchasedSecondWeaponSlot"] = 1, ["W1"] = 2, ["W2"] = 2 }))
         {
             string refused = game.Run("press GameManager.StartGame", "show");
             Assert.DoesNotContain("ingameHolder/", refused);
             Assert.DoesNotContain("sound: waveSound", refused);
-            Assert.Equal(0, Pref(game, "W1"));
-            Assert.Equal(0, Pref(game, "W2"));
+            Assert.Equal(0, game.Pref("W1"));
+            Assert.Equal(0, game.Pref("W2"));
 
             string started = game.Run("press GameManager.StartGame", "show");
             Assert.Contains("ingameHolder/waveTextHolderWithAnim/waveText: 1", started);
             Assert.Contains("weapon1ammoText: 50", started);
             Assert.Contains("weapon2ammoText: 50", started);
         }
-        File.Delete(saved);
 
-        saved = SavedGame(("C1", 1900), ("W1", 2), ("W2", 2));
-        using (GameHost game = new GameHost(saved))
+        using (GameHost game = new GameHost(saved: new() { ["C1"] = 1900, ["W1"] = 2, ["W2"] = 2 }))
         {
             string started = game.Run("press GameManager.StartGame", "show");
             Assert.Contains("weapon1ammoText: 100", started);
             Assert.Contains("weapon2ammoText: 0", started);
         }
-        File.Delete(saved);
     }
 
     // A hit deals the weapon's power (the pencil gun's 3), doubled by a critical hit; a bullet above the zombie's
@@ -298,14 +248,13 @@ public class GameTests
     [Fact]
     public void HitsDealThePowerDoubledByACritAndAboveTheNeckAreHeadshots()
     {
-        string saved = SavedGame(("C1", Level41), ("W1", 1), ("WeaponPerks3", "akaaaaaaaa"));
-        using (GameHost game = new GameHost(saved))
+        using (GameHost game = new GameHost(saved: new() { ["C1"] = Level41, ["W1"] = 1, ["WeaponPerks3"] = "akaaaaaaaa" }))
         {
             game.Run("press GameManager.StartGame");
             var shots = new List<(bool low, bool head, bool crit, int damage)>();
             for (int i = 0; i < 300 && !(shots.Any(s => s.low) && shots.Any(s => s.crit) && shots.Any(s => !s.crit)); i++)
             {
-                var target = Zombies(game.Run("world")).Where(z => Math.Abs(z.x) >= 3 && Math.Abs(z.x) <= 10).OrderBy(z => Math.Abs(z.x));
+                var target = GameHost.Zombies(game.Run("world")).Where(z => Math.Abs(z.x) >= 3 && Math.Abs(z.x) <= 10).OrderBy(z => Math.Abs(z.x));
                 if (!target.Any()) { game.Run("wait 0.25"); continue; }
                 bool low = !shots.Any(s => s.low);
                 float x = target.First().x;
@@ -320,7 +269,6 @@ public class GameTests
             Assert.All(shots, s => Assert.Equal(s.crit ? 6 : 3, s.damage));
             Assert.All(shots, s => Assert.Equal(!s.low, s.head));
         }
-        File.Delete(saved);
     }
 
     // Bullets go on through the zombies in a line as far as their piercing lets them: the pencil gun's 1 stops at
@@ -328,38 +276,35 @@ public class GameTests
     [Fact]
     public void PiercingAndTrapBulletsGoOnThroughTheZombiesInALine()
     {
-        string saved = SavedGame(("C1", Level41), ("hasPurchasedSecondWeaponSlot", 1), ("hasPurchasedThirdWeaponSlot", 1),
-            ("W1", 1), ("W2", 3), ("W3", 6));
-        using (GameHost game = new GameHost(saved))
+        using (GameHost game = new GameHost(saved: new() { ["C1"] = Level41, ["hasPurchasedSecondWeaponSlot"] = 1, ["hasPurchasedThirdWeaponSlot"] = 1,
+            ["W1"] = 1, ["W2"] = 3, ["W3"] = 6 }))
         {
             game.Run("press GameManager.StartGame");
             int side = WaitForTwoInLine(game);
             string pencil = game.Run("press WeaponManager.SetArsenalWeapon1", side > 0 ? FlatRight : FlatLeft, "wait 0.5", "world");
-            Assert.Equal(1, Count(pencil, "sound: hitmarkerSound"));
-            Assert.Contains(Zombies(pencil), z => Math.Sign(z.x) == side && z.health == 6);
+            Assert.Equal(1, GameHost.Count(pencil, "sound: hitmarkerSound"));
+            Assert.Contains(GameHost.Zombies(pencil), z => Math.Sign(z.x) == side && z.health == 6);
 
             side = WaitForTwoInLine(game);
             string crossbow = game.Run("press WeaponManager.SetArsenalWeapon2", side > 0 ? FlatRight : FlatLeft, "wait 0.5", "world");
-            Assert.Equal(2, Count(crossbow, "sound: hitmarkerSound"));
-            Assert.DoesNotContain(Zombies(crossbow), z => Math.Sign(z.x) == side && Math.Abs(z.x) <= 12 && z.health == 6);
+            Assert.Equal(2, GameHost.Count(crossbow, "sound: hitmarkerSound"));
+            Assert.DoesNotContain(GameHost.Zombies(crossbow), z => Math.Sign(z.x) == side && Math.Abs(z.x) <= 12 && z.health == 6);
 
             side = WaitForTwoInLine(game);
             int before = Static(game, "damageThisGame");
             string trap = game.Run("press WeaponManager.SetArsenalWeapon3", side > 0 ? ThrowRight : ThrowLeft, "wait 0.6", "world");
-            Assert.Equal(2, Count(trap, "sound: hitmarkerSound"));
-            Assert.Equal(1, Count(trap, "sound: zombieHit"));
-            Assert.Contains(Zombies(trap), z => Math.Sign(z.x) == side && z.health == 2);
+            Assert.Equal(2, GameHost.Count(trap, "sound: hitmarkerSound"));
+            Assert.Equal(1, GameHost.Count(trap, "sound: zombieHit"));
+            Assert.Contains(GameHost.Zombies(trap), z => Math.Sign(z.x) == side && z.health == 2);
             Assert.Equal(6 + 4, Static(game, "damageThisGame") - before);
         }
-        File.Delete(saved);
     }
 
     // An automatic weapon (the minigun) fires while the drag is held; a gun (the pencil gun) fires once, on release.
     [Fact]
     public void AnAutomaticWeaponFiresWhileHeldAndAGunOncePerRelease()
     {
-        string saved = SavedGame(("C1", Level41), ("hasPurchasedSecondWeaponSlot", 1), ("W1", 2), ("W2", 1));
-        using (GameHost game = new GameHost(saved))
+        using (GameHost game = new GameHost(saved: new() { ["C1"] = Level41, ["hasPurchasedSecondWeaponSlot"] = 1, ["W1"] = 2, ["W2"] = 1 }))
         {
             string tip = game.Run("press GameManager.StartGame", "show");
             Assert.Contains("automaticWeaponTipDescText: swipe and hold to shoot", tip);
@@ -368,11 +313,10 @@ public class GameTests
             Assert.InRange(100 - left, 5, 10);
 
             string gun = game.Run("press WeaponManager.SetArsenalWeapon2", "drag 960 540 0 540 1.5", "show");
-            Assert.Equal(1, Count(gun, "sound: pencilGunSound"));
+            Assert.Equal(1, GameHost.Count(gun, "sound: pencilGunSound"));
             Assert.Contains("weapon2ammoText: 19", gun);
             Assert.Contains("weapon1ammoText: " + left, gun);
         }
-        File.Delete(saved);
     }
 
     // Killing the last zombie of wave 1 writes the wave into the save (WeaponManager.WriteWaveString), pays the
@@ -383,16 +327,16 @@ public class GameTests
         using (GameHost game = new GameHost(afterTutorial: true))
         {
             game.Run("press GameManager.StartGame");
-            string played = Play(game, "analytics: TotalRounds {Round2=1}");
+            string played = game.Play("analytics: TotalRounds {Round2=1}");
             Assert.Contains("analytics: TotalRounds {Round2=1}", played);
             Assert.DoesNotContain("sound: gameOverSound", played);
-            Assert.Equal("a", game.CallStatic("UnityEngine.PlayerPrefs", "GetString", "WaveSave"));
+            Assert.Equal("a", game.PrefString("WaveSave"));
             Assert.Equal(10, Field(game, "coinsFromRoundBonusThisGame"));
             Assert.Equal(Static(game, "killsThisGame") * 10 + 10, Field(game, "coinsThisGame"));
             string next = game.Run("show");
             Assert.Contains("ingameHolder/waveTextHolderWithAnim/waveText: 2", next);
             Assert.Contains("ingameHolder/moonHolder/moonRoundText: 2", game.Run("wait 2", "show"));
-            Assert.NotEmpty(Zombies(game.Run("wait 4", "world")));
+            Assert.NotEmpty(GameHost.Zombies(game.Run("wait 4", "world")));
         }
     }
 
@@ -404,10 +348,10 @@ public class GameTests
         using (GameHost game = new GameHost(afterTutorial: true))
         {
             game.Run("press GameManager.StartGame");
-            for (int i = 0; i < 60 && Zombies(game.Run("world")).Count < 3; i++) { game.Run("wait 0.5"); }
+            for (int i = 0; i < 60 && GameHost.Zombies(game.Run("world")).Count < 3; i++) { game.Run("wait 0.5"); }
             for (int i = 0; i < 30 && HealthBars(game).Count(b => b.health < 6) < 2; i++)
             {
-                var unhurt = Zombies(game.Run("world")).Where(z => z.health == 6 && Math.Abs(z.x) >= 5.5f && Math.Abs(z.x) <= 10.5f);
+                var unhurt = GameHost.Zombies(game.Run("world")).Where(z => z.health == 6 && Math.Abs(z.x) >= 5.5f && Math.Abs(z.x) <= 10.5f);
                 if (unhurt.Any()) { ShootAndWatch(game, unhurt.First().x > 0 ? SlingRight : SlingLeft); } else { game.Run("wait 0.25"); }
             }
             var bars = HealthBars(game);

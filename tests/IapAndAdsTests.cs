@@ -5,11 +5,6 @@ using Xunit;
 // from a launch after the tutorial, which opens on the store menu.
 public class IapAndAdsTests
 {
-    static int Pref(GameHost game, string key)
-    {
-        return (int)game.CallStatic("UnityEngine.PlayerPrefs", "GetInt", key);
-    }
-
     // The ads stand-in's test hooks: whether an ad is ready and what a shown ad reports.
     static void Ads(GameHost game, bool ready, string result)
     {
@@ -31,8 +26,8 @@ public class IapAndAdsTests
             Assert.Contains("store: purchase slingshotpiggybank -> not paid (PaymentDeclined)", refused);
             Assert.Contains("purchaseScreen/purchaseScreenTitle: piggy bank", refused);
             Assert.DoesNotContain("piggyBankOwnedButton", refused);
-            Assert.Equal(0, Pref(game, "hasPurchasedPiggyBank"));
-            Assert.Equal(1, Pref(game, "AdsOn"));
+            Assert.Equal(0, game.Pref("hasPurchasedPiggyBank"));
+            Assert.Equal(1, game.Pref("AdsOn"));
 
             game.CallStatic("UnityEngine.Purchasing.StoreStandIn", "Approve", "slingshotpiggybank");
             string granted = game.Run("wait 0.1", "show");
@@ -40,11 +35,11 @@ public class IapAndAdsTests
             Assert.DoesNotContain("purchaseScreen/", granted);
             Assert.Contains("piggyBankOwnedButton/piggyBankSwitch [State 1]", granted);
             Assert.Contains("doubleCoinsIndicator", granted);
-            Assert.Equal(1, Pref(game, "hasPurchasedPiggyBank"));
-            Assert.Equal(0, Pref(game, "AdsOn"));
+            Assert.Equal(1, game.Pref("hasPurchasedPiggyBank"));
+            Assert.Equal(0, game.Pref("AdsOn"));
 
             Assert.Contains("piggyBankSwitch [State -1]", game.Run("press GameManager.PiggyBankOnOff", "show"));
-            Assert.Equal(0, Pref(game, "PiggyBankOn"));
+            Assert.Equal(0, game.Pref("PiggyBankOn"));
         }
     }
 
@@ -74,7 +69,7 @@ public class IapAndAdsTests
             Assert.DoesNotContain("doubleCoinsIndicator", game.Run("show"));
 
             Assert.Contains("adsSwitch [State 1]", game.Run("press GameManager.OpenSettings", "press GameManager.AdsOnOff", "show"));
-            Assert.Equal(1, Pref(game, "AdsOn"));
+            Assert.Equal(1, game.Pref("AdsOn"));
         }
     }
 

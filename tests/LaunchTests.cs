@@ -1,10 +1,9 @@
-using System;
 using System.IO;
 using System.Linq;
 using Xunit;
 
-// Launch (job 1): a first launch greets with the welcome screen; a later one, after the tutorial, restores the saved
-// progress (coins, XP and level, wave record, language, sound) and opens on the store menu.
+// Launch (job 1): a first launch greets with the welcome screen; a later one, after the tutorial and two games,
+// restores the saved progress (coins, XP and level, wave record, language, sound) and opens on the store menu.
 public class LaunchTests
 {
     // The level, experience, coins and wave record texts that `show` prints.
@@ -16,27 +15,28 @@ public class LaunchTests
     [Fact]
     public void AFirstLaunchWelcomesAndALaterOneRestoresTheProgressInTheMenu()
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "slingshot-" + Guid.NewGuid().ToString("N") + ".prefs");
+        using (GameHost first = new GameHost())
+        {
+            string welcome = first.Run("show");
+            Assert.Contains("welcomeScreen/welcomeScreenEnglishBubble [State 0]", welcome);
+            Assert.DoesNotContain("storeHolder/", welcome);
+            Assert.DoesNotContain("currencyText", welcome);
+        }
+
+        // After the tutorial (TutorialTests plays it to the key it saves), two games in Finnish and without sound, each
+        // played to its end (which reports the kills), save the progress; one game's XP falls short of level 2.
+        string prefs = GameHost.NewPrefsFile();
         try
         {
             string progress;
-            using (GameHost first = new GameHost(prefs))
+            using (GameHost game = new GameHost(prefs, afterTutorial: true))
             {
-                string welcome = first.Run("show");
-                Assert.Contains("welcomeScreen/welcomeScreenEnglishBubble [State 0]", welcome);
-                Assert.DoesNotContain("storeHolder/", welcome);
-                Assert.DoesNotContain("currencyText", welcome);
-
-                first.Run("press GameManager.TurnEnglishOn", "press GameManager.StartTutorial");
-                TutorialTests.PlayUntil(first, "tutorial completed");
-                first.Run("press GameManager.ReturnToMenuFromEndScreen", "press GameManager.OpenSettings", "press GameManager.TurnFinnishOn",
-                    "press GameManager.SwithcAudioOnOff", "press GameManager.StartGame");
-                for (int i = 0; i < 1000 && !first.Run("show").Contains("gameOverScreen/"); i++)
-                {
-                    TutorialTests.ShootAtAZombie(first);
-                    first.Run("wait 0.3");
-                }
-                progress = TopBar(first.Run("show"));
+                game.Run("press GameManager.OpenSettings", "press GameManager.TurnFinnishOn", "press GameManager.SwithcAudioOnOff",
+                    "press GameManager.StartGame");
+                Assert.Contains("analytics: TotalKills", game.Play("analytics: TotalKills"));
+                game.Run("press GameManager.ReturnToMenuFromEndScreen", "press GameManager.StartGame");
+                Assert.Contains("analytics: TotalKills", game.Play("analytics: TotalKills"));
+                progress = TopBar(game.Run("show"));
             }
             Assert.Contains("playerLevelText: 02", progress);
             Assert.Contains("waveRecordUnderCurrencyText: ", progress);

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -11,41 +9,10 @@ using Xunit;
 // on the store menu; a saved game's progress is written with the keys the game itself saves.
 public class PauseAndGameOverTests
 {
-    // A saved game: the tutorial completed (GameManager.EndGame) and the given ints as the game saves them
-    // ("C1" experience, "D1" wave record: DataManager's keys), in PlayerPrefs' file format.
-    static string SavedGame(params (string key, int value)[] ints)
-    {
-        string file = Path.Combine(Path.GetTempPath(), "slingshot-" + Guid.NewGuid().ToString("N") + ".prefs");
-        File.WriteAllLines(file, new[] { "i\tCompletedTutorial\t1" }.Concat(ints.Select(p => "i\t" + p.key + "\t" + p.value)));
-        return file;
-    }
-
-    static int Pref(GameHost game, string key)
-    {
-        return (int)game.CallStatic("UnityEngine.PlayerPrefs", "GetInt", key);
-    }
-
-    static int Count(string printed, string part)
-    {
-        return Regex.Matches(printed, Regex.Escape(part)).Count;
-    }
-
     // The number after "<label>: " in what was printed.
     static int Number(string printed, string label)
     {
         return int.Parse(Regex.Match(printed, Regex.Escape(label) + @": (\d+)").Groups[1].Value);
-    }
-
-    // The zombies that `world` printed, each with its place.
-    static List<string> Zombies(string world)
-    {
-        return world.Split('\n').Where(l => l.Contains(" EnemyScript at ")).ToList();
-    }
-
-    // The x of each zombie that `world` printed.
-    static List<float> Xs(string world)
-    {
-        return Regex.Matches(world, @"EnemyScript at \((-?[\d.]+),").Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToList();
     }
 
     sealed class Near : IEqualityComparer<float>
@@ -60,13 +27,13 @@ public class PauseAndGameOverTests
     static string Shoot(GameHost game, int kills)
     {
         string printed = "";
-        for (int i = 0; i < 300 && Count(printed, "sound: zombieHit") < kills && !printed.Contains("sound: gameOverSound"); i++)
+        for (int i = 0; i < 300 && GameHost.Count(printed, "sound: zombieHit") < kills && !printed.Contains("sound: gameOverSound"); i++)
         {
             string command = "wait 0.25";
-            foreach (float x in Xs(game.Run("world")))
+            foreach (var z in GameHost.Zombies(game.Run("world")))
             {
-                if (x >= 6 && x <= 10) { command = "drag 400 400 100 300"; }
-                if (x <= -6 && x >= -10) { command = "drag 1520 400 1820 300"; }
+                if (z.x >= 6 && z.x <= 10) { command = "drag 400 400 100 300"; }
+                if (z.x <= -6 && z.x >= -10) { command = "drag 1520 400 1820 300"; }
             }
             printed += game.Run(command, "wait 0.3");
         }
@@ -89,16 +56,16 @@ public class PauseAndGameOverTests
             game.Run("press GameManager.StartGame", "wait 4");
             string paused = game.Run("press GameManager.PauseScreen", "show", "world");
             Assert.Contains("pauseScreen/pauseWaveCount: 1", paused);
-            Assert.NotEmpty(Zombies(paused));
-            Assert.Equal(Zombies(paused), Zombies(game.Run("wait 10", "world")));
+            Assert.NotEmpty(GameHost.Zombies(paused));
+            Assert.Equal(GameHost.Zombies(paused), GameHost.Zombies(game.Run("wait 10", "world")));
 
             string resumed = game.Run("press GameManager.ContinueGameFromPause", "wait 6", "show", "world");
             Assert.DoesNotContain("pauseScreen", resumed);
-            Assert.True(Zombies(resumed).Count > Zombies(paused).Count);
+            Assert.True(GameHost.Zombies(resumed).Count > GameHost.Zombies(paused).Count);
 
             string back = game.Run("press GameManager.PauseScreen", "key Escape", "show", "world");
             Assert.DoesNotContain("pauseScreen", back);
-            Assert.NotEqual(Zombies(back), Zombies(game.Run("wait 1", "world")));
+            Assert.NotEqual(GameHost.Zombies(back), GameHost.Zombies(game.Run("wait 1", "world")));
         }
     }
 
@@ -136,7 +103,7 @@ public class PauseAndGameOverTests
         using (GameHost game = new GameHost(afterTutorial: true))
         {
             game.Run("press GameManager.StartGame");
-            int kills = Count(Shoot(game, 2), "sound: zombieHit");
+            int kills = GameHost.Count(Shoot(game, 2), "sound: zombieHit");
             Assert.True(kills >= 2);
             string end = WaitForTheEnd(game);
             Assert.Contains("sound: gameOverSound", end);
@@ -149,17 +116,16 @@ public class PauseAndGameOverTests
             Assert.Equal(Number(end, "currencyText"), Number(end, "gameOverCoins"));
             Assert.Contains("gameOverContinueWithAd/gameOverScreenWatchAdToContinue: continue game", end);
 
-            Assert.Equal(kills, Pref(game, "X1"));
-            Assert.Equal(1, Pref(game, "D1"));
-            Assert.Equal(Number(end, "gameOverCoins"), Pref(game, "B4"));
+            Assert.Equal(kills, game.Pref("X1"));
+            Assert.Equal(1, game.Pref("D1"));
+            Assert.Equal(Number(end, "gameOverCoins"), game.Pref("B4"));
         }
     }
 
     [Fact]
     public void ArmorTakesTheZombiesThatReachJorgUntilItRunsOut()
     {
-        string saved = SavedGame(("D1", 4));
-        using (GameHost game = new GameHost(saved))
+        using (GameHost game = new GameHost(saved: new() { ["D1"] = 4 }))
         {
             game.Run("press GameManager.OpenAccessories", "scroll accessoryUiHolder 1", "press WeaponManager.SetAccessoryArsenal1");
             Assert.Contains("armorText: 25", game.Run("press GameManager.StartGame", "show"));
@@ -174,24 +140,22 @@ public class PauseAndGameOverTests
             Assert.Contains("armorText: 0", end);
             Assert.Contains("gameOverKills: 4", end);
         }
-        File.Delete(saved);
     }
 
     [Fact]
     public void TheMenuIsReachedThroughARewardScreenOnlyAfterALevelOrAnAccessoryWasGained()
     {
-        string saved = SavedGame(("C1", 48));
-        using (GameHost game = new GameHost(saved))
+        using (GameHost game = new GameHost(saved: new() { ["C1"] = 48 }))
         {
             game.Run("press GameManager.StartGame");
             Shoot(game, 1);
             WaitForTheEnd(game);
-            int coins = Pref(game, "B4");
+            int coins = game.Pref("B4");
             string levelUp = game.Run("press GameManager.ReturnToMenuFromEndScreen", "show");
             Assert.Contains("rewardScreenLevelHolder/rewardScreenLevelText: 2", levelUp);
             Assert.Contains("rewardScreenCoinHolder/rewardScreenCoinText: 50", levelUp);
             Assert.DoesNotContain("rewardScreenWeaponUnlock", levelUp);
-            Assert.Equal(coins + 50, Pref(game, "B4"));
+            Assert.Equal(coins + 50, game.Pref("B4"));
             string menu = game.Run("press GameManager.CloseRewardScreen", "show");
             Assert.DoesNotContain("rewardScreen", menu);
             Assert.Contains("storeHolder/", menu);
@@ -202,10 +166,8 @@ public class PauseAndGameOverTests
             Assert.DoesNotContain("rewardScreen", plain);
             Assert.Contains("storeHolder/", plain);
         }
-        File.Delete(saved);
 
-        saved = SavedGame(("C1", 338));
-        using (GameHost game = new GameHost(saved))
+        using (GameHost game = new GameHost(saved: new() { ["C1"] = 338 }))
         {
             game.Run("press GameManager.StartGame");
             Shoot(game, 1);
@@ -216,11 +178,9 @@ public class PauseAndGameOverTests
             Assert.Contains("rewardScreenWeaponUnlock/rewardScreenUnlock", weapon);
             Assert.DoesNotContain("rewardScreen", game.Run("key Escape", "show"));
         }
-        File.Delete(saved);
 
         // Wave 2 completed for the first time unlocks the first accessory; the knight armor (wave record 13) lasts it.
-        saved = SavedGame(("D1", 13), ("C1", 1000));
-        using (GameHost game = new GameHost(saved))
+        using (GameHost game = new GameHost(saved: new() { ["D1"] = 13, ["C1"] = 1000 }))
         {
             game.Run("press GameManager.OpenAccessories", "scroll accessoryUiHolder 9", "press WeaponManager.SetAccessoryArsenal1");
             game.Run("press GameManager.StartGame");
@@ -231,7 +191,6 @@ public class PauseAndGameOverTests
             Assert.Contains("accessoriesNotification", unlock);
             Assert.DoesNotContain("rewardScreen", game.Run("press GameManager.CloseRewardScreen", "show"));
         }
-        File.Delete(saved);
     }
 
     [Fact]
@@ -241,14 +200,14 @@ public class PauseAndGameOverTests
         {
             game.Run("press GameManager.StartGame");
             WaitForTheEnd(game);
-            List<float> atJorg = Xs(game.Run("world"));
+            List<float> atJorg = GameHost.Zombies(game.Run("world")).Select(z => z.x).ToList();
             Assert.Contains(atJorg, x => Math.Abs(x) < 2);
             string revived = game.Run("press GameManager.ShowRewardedVideoForContinueGame", "show", "world");
             Assert.Contains("ad: shown rewardedVideo -> Finished", revived);
             Assert.DoesNotContain("gameOverScreen/", revived);
             Assert.Contains("ingameFlareTimer", revived);
             Assert.Contains("flaresAmountText: 1", revived);
-            Assert.Equal(atJorg.Select(x => Math.Abs(x) + 3), Xs(revived).Select(x => Math.Abs(x)), new Near());
+            Assert.Equal(atJorg.Select(x => Math.Abs(x) + 3), GameHost.Zombies(revived).Select(z => Math.Abs(z.x)), new Near());
             Assert.Contains("sound: gameOverSound", WaitForTheEnd(game));
         }
     }

@@ -1,24 +1,17 @@
 using System.IO;
 using Xunit;
 
-// Jobs 13 and 14: the settings (sound, language, the roses secret) and Google Play through its stand-in.
+// Jobs 13 and 14: the settings (sound, language, the roses secret) and Google Play through its stand-in, each from a
+// launch after the tutorial, which opens on the store menu.
 public class SettingsTests
 {
-    // A save whose tutorial is done, as GameManager.EndGame writes it, so a launch opens the store menu.
-    static string TutorialDone()
-    {
-        string file = Path.Combine(Path.GetTempPath(), "slingshot-" + System.Guid.NewGuid().ToString("N") + ".prefs");
-        File.WriteAllText(file, "i\tCompletedTutorial\t1\n");
-        return file;
-    }
-
     [Fact]
     public void MuteAndLanguageAreKeptForTheNextLaunch()
     {
-        string prefs = TutorialDone();
+        string prefs = GameHost.NewPrefsFile();
         try
         {
-            using (GameHost game = new GameHost(prefs))
+            using (GameHost game = new GameHost(prefs, afterTutorial: true))
             {
                 Assert.Contains("settingsSettings/audioSwitch [State 1]", game.Run("press GameManager.OpenSettings", "show"));
                 Assert.Contains("sound: alertSound", game.Run("press GameManager.PressButtonsInStatistics kills", "press GameManager.HidePopUpNow"));
@@ -44,10 +37,10 @@ public class SettingsTests
     [Fact]
     public void SignedInGameReportsToTheLeaderboardAndSignsInAgainNextLaunch()
     {
-        string prefs = TutorialDone();
+        string prefs = GameHost.NewPrefsFile();
         try
         {
-            using (GameHost game = new GameHost(prefs))
+            using (GameHost game = new GameHost(prefs, afterTutorial: true))
             {
                 Assert.Contains("googlePlayLogInHolder/googlePlaySignInText", game.Run("press GameManager.OpenSettings", "press GooglePlayCrap.SettingsGooglePlaySwitch", "show"));
                 string signIn = game.Run("press GooglePlayCrap.LogIn", "show");
@@ -76,38 +69,33 @@ public class SettingsTests
     [Fact]
     public void RosesComeOnlyInTheRightOrder()
     {
-        string prefs = TutorialDone();
-        try
+        using (GameHost game = new GameHost(afterTutorial: true))
         {
-            using (GameHost game = new GameHost(prefs))
+            game.Run("press GameManager.OpenSettings");
+            foreach (string language in new[] { "fi", "en", "fi", "en", "en", "fi", "en", "fi", "en", "fi" })
             {
-                game.Run("press GameManager.OpenSettings");
-                foreach (string language in new[] { "fi", "en", "fi", "en", "en", "fi", "en", "fi", "en", "fi" })
-                {
-                    game.Run("press GameManager.ActivateRosesSwitches " + language);
-                }
-                game.Run("press GameManager.OpenSettings");
-                foreach (string language in new[] { "en", "fi", "en", "fi" }) { game.Run("press GameManager.ActivateRosesSwitches " + language); }
-                game.Run("press GameManager.OpenSettings");
-                foreach (string language in new[] { "en", "fi", "en", "fi", "en" }) { game.Run("press GameManager.ActivateRosesSwitches " + language); }
-                Assert.False((bool)game.Static("GameManager", "rosesOn"));
-                Assert.DoesNotContain("long roses", game.Run("show"));
-
-                game.Run("press GameManager.OpenSettings");
-                foreach (string language in new[] { "en", "fi", "en", "fi", "en", "fi", "en", "fi" }) { game.Run("press GameManager.ActivateRosesSwitches " + language); }
-                Assert.False((bool)game.Static("GameManager", "rosesOn"));
-                Assert.Contains("popUpText: long roses", game.Run("press GameManager.ActivateRosesSwitches en", "show"));
-                Assert.True((bool)game.Static("GameManager", "rosesOn"));
-
-                string played = game.Run("press GameManager.StartGame");
-                for (int i = 0; i < 40 && !played.Contains("sound: roseRound"); i++)
-                {
-                    played += game.Run("drag 400 400 100 350", "drag 1520 400 1820 350");
-                }
-                Assert.Contains("sound: roseRound", played);
+                game.Run("press GameManager.ActivateRosesSwitches " + language);
             }
+            game.Run("press GameManager.OpenSettings");
+            foreach (string language in new[] { "en", "fi", "en", "fi" }) { game.Run("press GameManager.ActivateRosesSwitches " + language); }
+            game.Run("press GameManager.OpenSettings");
+            foreach (string language in new[] { "en", "fi", "en", "fi", "en" }) { game.Run("press GameManager.ActivateRosesSwitches " + language); }
+            Assert.False((bool)game.Static("GameManager", "rosesOn"));
+            Assert.DoesNotContain("long roses", game.Run("show"));
+
+            game.Run("press GameManager.OpenSettings");
+            foreach (string language in new[] { "en", "fi", "en", "fi", "en", "fi", "en", "fi" }) { game.Run("press GameManager.ActivateRosesSwitches " + language); }
+            Assert.False((bool)game.Static("GameManager", "rosesOn"));
+            Assert.Contains("popUpText: long roses", game.Run("press GameManager.ActivateRosesSwitches en", "show"));
+            Assert.True((bool)game.Static("GameManager", "rosesOn"));
+
+            string played = game.Run("press GameManager.StartGame");
+            for (int i = 0; i < 40 && !played.Contains("sound: roseRound"); i++)
+            {
+                played += game.Run("drag 400 400 100 350", "drag 1520 400 1820 350");
+            }
+            Assert.Contains("sound: roseRound", played);
         }
-        finally { File.Delete(prefs); }
     }
 
     // Leaderboard and achievements ask to sign in first; closing the sign-in screen keeps the player signed out,
@@ -115,10 +103,10 @@ public class SettingsTests
     [Fact]
     public void LeaderboardWithoutSignInShowsTheSignInScreen()
     {
-        string prefs = TutorialDone();
+        string prefs = GameHost.NewPrefsFile();
         try
         {
-            using (GameHost game = new GameHost(prefs))
+            using (GameHost game = new GameHost(prefs, afterTutorial: true))
             {
                 string leaderboard = game.Run("press GooglePlayCrap.ToLeaderboard", "show");
                 Assert.Contains("googlePlayLogInHolder/googlePlayMessageText: sign-in with Google Play", leaderboard);

@@ -1,40 +1,14 @@
-using System;
-using System.IO;
-using System.Linq;
 using Xunit;
 
-// The store menu: weapon perk upgrades (job 8), the weapon and accessory slots (job 9), the themes (job 10).
-public class StoreTests : IDisposable
+// The store menu: weapon perk upgrades (job 8), the weapon and accessory slots (job 9), the themes (job 10). Each
+// launch starts after a completed tutorial, on the store menu; a saved game's progress is written with the keys the
+// game itself saves.
+public class StoreTests
 {
-    readonly string prefs = Path.Combine(Path.GetTempPath(), "slingshot-" + Guid.NewGuid().ToString("N") + ".prefs");
-
-    // A launch after the tutorial (so it opens on the store menu) with progress saved under the keys the game itself
-    // writes: "i C1 2000" is an int, C1 the experience, D1 the wave record, B4 the coins (DataManager's names).
-    GameHost Launch(params string[] saved)
-    {
-        File.WriteAllLines(prefs, new[] { "i CompletedTutorial 1" }.Concat(saved).Select(line => line.Replace(' ', '\t')));
-        return new GameHost(prefs);
-    }
-
-    public void Dispose()
-    {
-        if (File.Exists(prefs)) { File.Delete(prefs); }
-    }
-
-    static int Int(GameHost game, string key)
-    {
-        return (int)game.CallStatic("UnityEngine.PlayerPrefs", "GetInt", key);
-    }
-
-    static string Saved(GameHost game, string key)
-    {
-        return (string)game.CallStatic("UnityEngine.PlayerPrefs", "GetString", key);
-    }
-
     [Fact]
     public void Job8_CoinsFromAnAdUpgradeTheSlingshotsDamage()
     {
-        using (GameHost game = Launch())
+        using (GameHost game = new GameHost(afterTutorial: true))
         {
             game.Run("press GameManager.OpenAdConfirmation Coins", "press GameManager.ShowRewardedVideoForCoins", "press GameManager.CloseRewardScreen");
             string list = game.Run("press GameManager.OpenWeapons", "show");
@@ -50,7 +24,7 @@ public class StoreTests : IDisposable
             Assert.Contains("weapon0/unlocked/perk1Button/cost: 200", upgraded);
             Assert.Contains("upgradeConfirmationMessage: slingshot damage upgraded to", upgraded);
             Assert.Contains("upgradeConfirmationCurrentAmount: 3", upgraded);
-            Assert.StartsWith("b", Saved(game, "WeaponPerks1"));
+            Assert.StartsWith("b", game.PrefString("WeaponPerks1"));
             Assert.DoesNotContain("upgradeConfirmationHolder", game.Run("press GameManager.CloseUpgradeConfirmation", "show"));
         }
     }
@@ -58,14 +32,14 @@ public class StoreTests : IDisposable
     [Fact]
     public void Job9_AnEquippedWeaponAndAccessoryGoIntoTheNextGame()
     {
-        using (GameHost game = Launch("i C1 2000", "i D1 4"))
+        using (GameHost game = new GameHost(saved: new() { ["C1"] = 2000, ["D1"] = 4 }))
         {
             game.Run("scroll weaponUiHolder 2", "press WeaponManager.SetArsenalWeapon1");
             string accessories = game.Run("press GameManager.OpenWeaponsOrAccessories", "scroll accessoryUiHolder 1", "press WeaponManager.SetAccessoryArsenal1", "show");
             Assert.Contains("accessory1/unlocked/name: leather jacket", accessories);
             Assert.Contains("accessoryArsenal1image [image leatherJacket]", accessories);
-            Assert.Equal(2, Int(game, "W1"));
-            Assert.Equal(2, Int(game, "A1"));
+            Assert.Equal(2, game.Pref("W1"));
+            Assert.Equal(2, game.Pref("A1"));
 
             string played = game.Run("press GameManager.StartGame", "wait 0.5", "show", "world");
             Assert.Contains("arsenalWeapon1image [image minigun]", played);
@@ -78,14 +52,14 @@ public class StoreTests : IDisposable
     [Fact]
     public void Job10_AnUnlockedThemeIsTheWorldOfTheNextGame()
     {
-        using (GameHost game = Launch("i C1 2000"))
+        using (GameHost game = new GameHost(saved: new() { ["C1"] = 2000 }))
         {
             string themes = game.Run("press GameManager.OpenBackgrounds", "show");
             Assert.Contains("theme2/info/name: city", themes);
             Assert.Contains("theme2/info/challenge/text: reach level 10", themes);
 
             game.Run("scroll backgroundStoreUiHolder 2", "press WeaponManager.SwitchBackground");
-            Assert.Equal(2, Int(game, "selectedBackground"));
+            Assert.Equal(2, game.Pref("selectedBackground"));
             string played = game.Run("press GameManager.StartGame", "wait 0.5", "show", "world");
             Assert.Contains("worlds/city", played);
             Assert.DoesNotContain("worlds/nightForest", played);
@@ -98,7 +72,7 @@ public class StoreTests : IDisposable
     [Fact]
     public void UpgradesCostByLevelAndWeaponStopAtTenAndAreRefusedWithoutCoins()
     {
-        using (GameHost game = Launch("i C1 340", "i B4 1400", "s WeaponPerks1 jaaaaaaaaa"))
+        using (GameHost game = new GameHost(saved: new() { ["C1"] = 340, ["B4"] = 1400, ["WeaponPerks1"] = "jaaaaaaaaa" }))
         {
             string list = game.Run("press GameManager.OpenWeapons", "show");
             Assert.Contains("weapon0/unlocked/perk1Button/cost: 1000", list);
@@ -108,19 +82,19 @@ public class StoreTests : IDisposable
                 "press WeaponManager.UpgradePerk 1 on weaponUiHolder/0/1/4", "show");
             Assert.Contains("weapon0/unlocked/perk1Button/cost: max", maxed);
             Assert.Contains("currencyText: 400", maxed);
-            Assert.StartsWith("k", Saved(game, "WeaponPerks1"));
+            Assert.StartsWith("k", game.PrefString("WeaponPerks1"));
 
             string second = game.Run("scroll weaponUiHolder 1", "press WeaponManager.UpgradePerk 2 on weaponUiHolder/1/1/5", "show");
             Assert.Contains("weapon1/unlocked/perk2Button/cost: 400", second);
             Assert.Contains("currencyText: 200", second);
-            Assert.Equal("ab", Saved(game, "WeaponPerks2").Substring(0, 2));
+            Assert.Equal("ab", game.PrefString("WeaponPerks2").Substring(0, 2));
 
             game.Run("press GameManager.CloseUpgradeConfirmation", "wait 1.5");
             string refused = game.Run("press WeaponManager.UpgradePerk 2 on weaponUiHolder/1/1/5", "show");
             Assert.Contains("watchAdForCoinsFlashAnimator/flash", refused);
             Assert.Contains("currencyText: 200", refused);
-            Assert.Equal(200, Int(game, "B4"));
-            Assert.Equal("ab", Saved(game, "WeaponPerks2").Substring(0, 2));
+            Assert.Equal(200, game.Pref("B4"));
+            Assert.Equal("ab", game.PrefString("WeaponPerks2").Substring(0, 2));
         }
     }
 
@@ -129,21 +103,21 @@ public class StoreTests : IDisposable
     [Fact]
     public void SlotsSwapTheirWeaponsAndTakeOnlyUnlockedOnesInOpenSlots()
     {
-        using (GameHost game = Launch("i C1 7025"))
+        using (GameHost game = new GameHost(saved: new() { ["C1"] = 7025 }))
         {
             game.Run("scroll weaponUiHolder 1", "press WeaponManager.SetArsenalWeapon1", "scroll weaponUiHolder 3", "press WeaponManager.SetArsenalWeapon2");
-            Assert.Equal(1, Int(game, "W1"));
-            Assert.Equal(3, Int(game, "W2"));
+            Assert.Equal(1, game.Pref("W1"));
+            Assert.Equal(3, game.Pref("W2"));
 
             string swapped = game.Run("scroll weaponUiHolder 1", "press WeaponManager.SetArsenalWeapon2", "show");
             Assert.Contains("arsenalWeapon1image [image crossbow]", swapped);
             Assert.Contains("arsenalWeapon2image [image pencilGun]", swapped);
-            Assert.Equal(3, Int(game, "W1"));
-            Assert.Equal(1, Int(game, "W2"));
+            Assert.Equal(3, game.Pref("W1"));
+            Assert.Equal(1, game.Pref("W2"));
 
             string refused = game.Run("scroll weaponUiHolder 4", "press WeaponManager.SetArsenalWeapon1", "press WeaponManager.SetArsenalWeapon3", "show");
-            Assert.Equal(3, Int(game, "W1"));
-            Assert.Equal(0, Int(game, "W3"));
+            Assert.Equal(3, game.Pref("W1"));
+            Assert.Equal(0, game.Pref("W3"));
             Assert.Contains("purchaseScreenTitle: 3rd weapon slot", refused);
         }
     }
@@ -152,26 +126,26 @@ public class StoreTests : IDisposable
     [Fact]
     public void AnAccessoryUnlocksWhenTheWaveRecordPassesItsWave()
     {
-        using (GameHost game = Launch("i D1 3"))
+        using (GameHost game = new GameHost(saved: new() { ["D1"] = 3 }))
         {
             string list = game.Run("press GameManager.OpenAccessories", "show");
             Assert.Contains("accessory0/unlocked/name: lucky coin", list);
             Assert.Contains("accessory0/unlocked/description/text: 5% golden bullets", list);
             Assert.Contains("accessory1/locked/requirement/text: complete wave", list);
             Assert.Contains("accessory1/locked/requirement/amount: 3", list);
-            Assert.StartsWith("ba", Saved(game, "AccessorySave"));
+            Assert.StartsWith("ba", game.PrefString("AccessorySave"));
 
             game.Run("scroll accessoryUiHolder 1", "press WeaponManager.SetAccessoryArsenal1");
-            Assert.Equal(0, Int(game, "A1"));
+            Assert.Equal(0, game.Pref("A1"));
             game.Run("scroll accessoryUiHolder 0", "press WeaponManager.SetAccessoryArsenal1");
-            Assert.Equal(1, Int(game, "A1"));
+            Assert.Equal(1, game.Pref("A1"));
         }
     }
 
     [Fact]
     public void ALockedThemeIsRefused()
     {
-        using (GameHost game = Launch())
+        using (GameHost game = new GameHost(afterTutorial: true))
         {
             string themes = game.Run("press GameManager.OpenBackgrounds", "show");
             Assert.Contains("theme2/info/challenge/text: ???", themes);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -8,42 +7,8 @@ using Xunit;
 // The tutorial (job 2): from the welcome screen, dragging at the dummies as the hints ask, to "tutorial completed".
 public class TutorialTests
 {
-    // The scene's slingshot drags (Scene.World.cs): from the right, "drag 400 400 100 350" hits a zombie at x 1.5..7.5
-    // and "drag 400 400 100 300" at x 5.5..10.5, mostly in the head; the left side mirrored.
-    static string HeadDrag(float x)
-    {
-        string dy = Math.Abs(x) <= 5.5f ? "350" : "300";
-        return x > 0 ? "drag 400 400 100 " + dy : "drag 1520 400 1820 " + dy;
-    }
-
     // A flatter, longer drag from the right that meets a zombie at x 4..6.5 low on the body.
     const string BodyDragRight = "drag 400 400 -100 500";
-
-    // The zombies and dummies that `world` prints: name, x, y, health.
-    static List<(string name, float x, float y, float health)> Zombies(GameHost game)
-    {
-        return Regex.Matches(game.Run("world"), @"(\S+) EnemyScript at \((\S+), (\S+)\) health (\S+)")
-            .Select(m => (m.Groups[1].Value, Float(m.Groups[2].Value), Float(m.Groups[3].Value), Float(m.Groups[4].Value))).ToList();
-    }
-
-    static float Float(string s)
-    {
-        return float.Parse(s, CultureInfo.InvariantCulture);
-    }
-
-    // Shoots at the nearest zombie walking on the ground within reach; answers whether there was one.
-    public static bool ShootAtAZombie(GameHost game)
-    {
-        foreach (var z in Zombies(game).OrderBy(z => Math.Abs(z.x)))
-        {
-            if (Math.Abs(z.y) < 0.05f && Math.Abs(z.x) >= 1.5f && Math.Abs(z.x) <= 10.5f)
-            {
-                game.Run(HeadDrag(z.x));
-                return true;
-            }
-        }
-        return false;
-    }
 
     static string Hint(string screen)
     {
@@ -52,7 +17,7 @@ public class TutorialTests
     }
 
     // Plays on (the flare when the hint asks for it) until the screen shows the text; answers the hints seen on the way.
-    public static List<string> PlayUntil(GameHost game, string text)
+    static List<string> PlayUntil(GameHost game, string text)
     {
         List<string> hints = new List<string>();
         for (int i = 0; i < 400; i++)
@@ -62,7 +27,7 @@ public class TutorialTests
             if (hint != null && (hints.Count == 0 || hints[hints.Count - 1] != hint)) { hints.Add(hint); }
             if (screen.Contains(text)) { return hints; }
             if (hint != null && hint.Contains("use a flare")) { game.Run("press GameManager.UseFlare 0"); }
-            ShootAtAZombie(game);
+            game.ShootAtAZombie();
             game.Run("wait 0.3");
         }
         throw new Exception("never shown: " + text + "; hints seen: " + string.Join(" | ", hints));
@@ -73,7 +38,7 @@ public class TutorialTests
     {
         for (int i = 0; i < 600; i++)
         {
-            if (Zombies(game).Any(z => z.name.EndsWith(dummy) && Math.Abs(z.y) < 0.05f && Math.Abs(z.x) <= x)) { return; }
+            if (GameHost.Zombies(game.Run("world")).Any(z => z.path.EndsWith(dummy) && Math.Abs(z.y) < 0.05f && Math.Abs(z.x) <= x)) { return; }
             game.Run("wait 0.05");
         }
         throw new Exception(dummy + " never came within " + x);
@@ -81,7 +46,7 @@ public class TutorialTests
 
     static float Health(GameHost game, string dummy)
     {
-        return Zombies(game).First(z => z.name.EndsWith(dummy)).health;
+        return GameHost.Zombies(game.Run("world")).First(z => z.path.EndsWith(dummy)).health;
     }
 
     [Fact]
@@ -149,7 +114,7 @@ public class TutorialTests
             Assert.Contains("outOfAmmoText: use the flare", refused);
             Assert.Contains(ammo, refused);
             game.Run("wait 1.5");
-            Assert.All(Zombies(game), z => Assert.Equal(12f, z.health));
+            Assert.All(GameHost.Zombies(game.Run("world")), z => Assert.Equal(12f, z.health));
             Assert.Contains("tutorialHelpText: nice! finish them off!", game.Run("press GameManager.UseFlare 0", "show"));
         }
     }
