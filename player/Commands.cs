@@ -70,10 +70,16 @@ public static class Commands
         if (target == null) { Engine.Print("no such script in the scene: " + typeName); return; }
         MethodInfo method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
             .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (argument == null ? 0 : 1));
-        if (method == null) { Engine.Print("no such button: " + words[1] + (argument == null ? "" : " " + argument)); return; }
+        if (method == null)
+        {
+            bool other = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).Any(m => m.Name == methodName);
+            Engine.Print(other ? words[1] + (argument == null ? " takes an argument" : " takes no argument") : "no such button: " + words[1]);
+            return;
+        }
         if (on > 0)
         {
-            GameObject selected = on + 1 < words.Length ? Find(words[on + 1]) : null;
+            if (on + 1 >= words.Length) { Engine.Print("on what? on <path>"); return; }
+            GameObject selected = Find(words[on + 1]);
             if (selected == null) { return; }
             if (!selected.activeInHierarchy) { Engine.Print("not on screen: " + words[on + 1]); return; }
             EventSystem.current.SetSelectedGameObject(selected);
@@ -173,7 +179,7 @@ public static class Commands
 
     // Each active world object that carries one of the game's scripts, with its position (and health, for enemies),
     // and the scenery the scripts switch: the theme's world (WorldManager.worlds) and the worn accessories, the pebble
-    // pile (rockPileWorld), a dead zombie's remains; and each world text shown (damage numbers, a trap's counter).
+    // pile (rockPileWorld), a dead zombie's remains, the roses; and each world text shown (damage numbers, a trap's counter).
     static void World()
     {
         GameObject world = Engine.Roots.FirstOrDefault(o => o.name == Scene.WorldName);
@@ -181,7 +187,8 @@ public static class Commands
         {
             MonoBehaviour script = o.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().Assembly == typeof(GameManager).Assembly);
             bool scenery = Scene.worldManager.worlds.Contains(o) || o.transform.parent == Scene.weaponManager.accessoryWorldItems.transform
-                || o == Scene.gameManager.rockPileWorld || (o.transform.parent != null && o.transform.parent.parent == Scene.gameManager.remainsHolder.transform);
+                || o == Scene.gameManager.rockPileWorld || (o.transform.parent != null && o.transform.parent.parent == Scene.gameManager.remainsHolder.transform)
+                || Scene.gameManager.roses.Contains(o);
             TextMesh label = o.GetComponent<TextMesh>();
             if (script == null && !scenery && label == null) { continue; }
             Vector3 p = o.transform.position;

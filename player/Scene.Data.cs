@@ -1,6 +1,7 @@
 // The scene's data: every list, number, colour, name and placeholder asset the scripts read from the scene
 // (what Unity's inspector holds): weapons and accessories, enemy kinds and bosses, names in three languages,
-// sound clips and sources, theme colours. Sprites and clips are blank placeholders named for what they stand for.
+// sound clips and sources, theme colours. Sprites and clips are blank placeholders named for what they stand for;
+// one named after its own field is the blank that FillUnsetFields gives every unset field.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -43,7 +44,6 @@ public static partial class Scene
         w.perk1s = new List<string> { "Damage", "Damage", "Damage", "Damage", "Piercing", "Damage", "TrapDamage", "Damage", "Damage" };
         w.perk2s = new List<string> { "Critical", "Ammo", "Ammo", "Piercing", "Ammo", "Critical", "Ammo", "Piercing", "Critical" };
         w.perk3s = new List<string> { "Ammo", "Critical", "FireRate", "Critical", "FireRate", "Ammo", "Piercing", "Ammo", "Piercing" };
-        w.weaponPurchasePrices = new List<int> { 0, 500, 1000, 1500, 2000, 2500, 3000, 3500, 4000 };
         // A new weapon every fifth level (GameManager.ShowRewardScreen shows weaponSprites[level / 5]).
         w.weaponLevelRequirements = new List<int> { 1, 5, 10, 15, 20, 25, 30, 35, 40 };
         w.weaponAmmoBases = new List<int> { 50, 20, 100, 15, 40, 10, 8, 8, 6 };
@@ -74,12 +74,6 @@ public static partial class Scene
         w.xpTreeSprites = Enumerable.Range(1, 10).Select(i => new Sprite("xpTree" + i)).ToList();
         w.rockSprite = new Sprite("rock");
         w.flareAmmoSprite = new Sprite("flareAmmo");
-        w.twoSwords = new Sprite("twoSwords");
-        w.threeSwords = new Sprite("threeSwords");
-        w.fourSwords = new Sprite("fourSwords");
-        w.twoShields = new Sprite("twoShields");
-        w.threeShields = new Sprite("threeShields");
-        w.fourShields = new Sprite("fourShields");
 
         w.arsenalButtonBlack = new Color(0.1f, 0.1f, 0.1f);
         w.arsenalButtonBrown = new Color(0.45f, 0.3f, 0.15f);
@@ -107,15 +101,7 @@ public static partial class Scene
 
         // Bullets start at Jorg's hands, where the launcher turns (BuildWorld: launcherRotationMiddle).
         g.ammoStartPos = new Vector3(LauncherX, LauncherY, 0);
-        g.testVersion = false;
         g.secondaryAdAvailable = true;
-
-        g.safetyLeg = new Sprite("safetyLeg");
-        g.safetyLowerBody = new Sprite("safetyLowerBody");
-        g.safetyShirt = new Sprite("safetyShirt");
-        g.normalLeg = new Sprite("normalLeg");
-        g.normalLowerBody = new Sprite("normalLowerBody");
-        g.whiteShirt = new Sprite("whiteShirt");
     }
 
     static void TranslatorData()
@@ -158,7 +144,8 @@ public static partial class Scene
         return Enumerable.Range(1, count).Select(i => new AudioClip(name + i)).ToList();
     }
 
-    // Clips named for what they stand for; the sources sit on the SoundManager's object (active, so they play).
+    // The clip lists (a single clip is the blank named after its field); the sources sit on the SoundManager's object
+    // (active, so they play).
     static void SoundData()
     {
         SoundManager s = soundManager;
@@ -175,14 +162,6 @@ public static partial class Scene
         s.thunderSounds = Clips("thunder", 3);
         s.laughSounds = Clips("zombieLaugh", 16); // PlayRandomLaugh takes 0..15; 15 is the boss wave's
         s.featureSounds = Clips("newFeature", 3);
-        foreach (string clip in new[] { "tickSound", "hitmarkerSound", "criticalHitSound", "hardWeaponHit", "verminatorSound", "airzookaSound",
-            "airzookaSound2", "mosasaurSound", "minigunSound", "minigunSound2", "pencilGunSound", "autoCrossbowSound", "autoCrossbowSound2",
-            "clickSound", "alertSound", "waveSound", "gameOverSound", "upgradeSound", "bossRoundSound", "levelUpSound", "flareGunSound",
-            "flipSound", "rewardFlipSound", "rewardUnlockSound", "roseRound", "parachuteSound", "boxCrashSound", "headshotSound",
-            "thanksAndByeByeSound", "headShotShoutSound", "rockThrowSound", "rockPileAppearSound", "rockPileDestroySound" })
-        {
-            typeof(SoundManager).GetField(clip).SetValue(s, new AudioClip(clip));
-        }
     }
 
     // The theme worlds themselves are made in BuildWorld; here the arsenal buttons' colour in each theme.
@@ -202,6 +181,5 @@ public static partial class Scene
         damageTexts.criticalHitColor = new Color(1f, 0.3f, 0.2f);
         damageTexts.headShotCritColor = new Color(1f, 0.1f, 0.6f);
         damageTexts.selfDamageColor = new Color(0.6f, 0f, 0f);
-        damageTexts.damageTextsList = new List<TextMesh>();
     }
 }

@@ -25,8 +25,6 @@ public static partial class Scene
         foreach (string tab in new[] { "acceSelected", "backgroundsSelected", "settingsSelected", "iapStoreSelected" }) { Gm(tab, tabs, false); }
         foreach (string tab in new[] { "weapons", "accessories", "iapStore" }) { Label("mark", Gm(tab + "Notification", tabs, false), "!"); }
         Make<Text>("count", Gm("backgroundsNotification", tabs, false));
-        Gp("leaderBoardButton", store);
-        Gp("achievementButton", store);
         Gm("openMoreButtonAnimator", store);
         Tr("playTipText", Gm("playTipObject", store, false));
 
@@ -73,9 +71,9 @@ public static partial class Scene
         WeaponElementScript element;
         GameObject item = ListItem("weapon" + index, list, index, out element);
         element.thisElementHasWeapon = true;
-        Make<Image>("image", item);
+        Make("image", item);
         GameObject open = Make("unlocked", item);
-        Make<Image>("image", open);
+        Make("image", open);
         Make<Text>("level", open);
         Make("videoButton", open);
         Make<Text>("name", open);
@@ -83,7 +81,7 @@ public static partial class Scene
         {
             GameObject button = Make("perk" + perk + "Button", open);
             Make<Text>("text", Make("value", button));
-            Make<Image>("icon", button);
+            Make("icon", button);
             Make<Text>("cost", button);
         }
         LockedPart(item, "lock", "lockedText");
@@ -97,9 +95,9 @@ public static partial class Scene
         WeaponElementScript element;
         GameObject item = ListItem("accessory" + index, list, index, out element);
         element.thisElementHasAccessory = true;
-        Make<Image>("image", item);
+        Make("image", item);
         GameObject open = Make("unlocked", item);
-        Make<Image>("image", open);
+        Make("image", open);
         Make("frame", open);
         Make<Text>("name", open);
         Make<Text>("text", Make("description", open));
@@ -112,7 +110,7 @@ public static partial class Scene
     static void LockedPart(GameObject item, string name1, string name2)
     {
         GameObject locked = Make("locked", item, 0, 0, false);
-        Make<Image>("image", locked);
+        Make("image", locked);
         Make<Text>(name1, locked);
         Make<Text>(name2, locked);
         GameObject requirement = Make("requirement", locked);
@@ -143,8 +141,8 @@ public static partial class Scene
         Make("newMark", item, 0, 0, false);
     }
 
-    // iapStoreUiHolder/i: name, description, image, the purchase button with the price, the owned button
-    // (with the on/off switch of the piggy bank, safety shirt and Fit Jorg).
+    // iapStoreUiHolder/i: name, description, the image the scripts change (XP tree, slots), the purchase button with
+    // the price, the owned button (with the on/off switch of the piggy bank, safety shirt and Fit Jorg).
     static void IapItem(GameObject list, int index)
     {
         string id = IapItems[index];
@@ -155,7 +153,6 @@ public static partial class Scene
         Wm(id + "DescText", item);
         if (id == "xpTree") { Wm("xpTreeImage", item); }
         else if (id == "weaponSlot" || id == "accessorySlot") { Wm(id + "IapStoreImage", item); }
-        else { Make<Image>("image", item); }
         Wm(id + "PriceText", Wm(id + "PurchaseButton", item));
         GameObject owned = Wm(id + "OwnedButton", item, false);
         if (id == "piggyBank" || id == "safetyShirt" || id == "fitJorg") { Animated(Gm(id + "Switch", owned)); }
@@ -171,15 +168,14 @@ public static partial class Scene
         {
             Animated(Gm(name, page));
         }
-        Gp("settingsGooglePlaySwitch", Gp("settingsGooglePlayLoginButton", page));
-        Tr("settingsRestorePurchasesText", Gp("settingsRestorePurchasesButton", page));
-        Gp("vellemexButtonSettings", page);
+        Gp("settingsGooglePlaySwitch", page);
+        Tr("settingsRestorePurchasesText", page);
         Label("mark", Gm("settingsScreenFacebookTempatationFlash", page, false), "!");
 
         GameObject statistics = Gm("settingsStatistics", settings, false);
         foreach (string name in new[] { "totalKillsText", "totalBossKillsText", "totalDamageText", "totalShotsText", "totalGamesText", "totalWavesCompletedText" })
         {
-            Ui(dataManager, name, statistics);
+            Bound(dataManager, name, statistics);
         }
         Bind(googlePlayCrap, "settingsSettingsButton", Gm("settingsSettingsButton", settings, false));
         Bind(googlePlayCrap, "settingsStatisticsButton", Gm("settingsStatisticsButton", settings));
@@ -187,7 +183,8 @@ public static partial class Scene
 }
 
 // Stands in for the arsenal bar's animation clips that open the weapon slots: State 10/11 shows one slot, 20/21 two,
-// 30/31 three, 40/41 four (WeaponManager.UpdateArsenalButtonAvailability); the others are slid off the screen.
+// 30/31 three, 40/41 four (WeaponManager.UpdateArsenalButtonAvailability); the others, and their in-game ammo
+// counts, are slid off the screen.
 public class SlotsShownByAnimatorState : MonoBehaviour
 {
     public Animator animator;

@@ -1,8 +1,6 @@
 // The scene's user interface: every screen and UI part the scripts' fields name, under the Canvas (screen pixels,
 // 1920 x 1080). Screens hold their parts; those the game shows later start hidden. The store lists are in Scene.Store.cs.
-using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -19,28 +17,11 @@ public static partial class Scene
         BuildDialogs();
     }
 
-    // An object named after a script's field, under the parent, set to that field: the object itself for a
-    // GameObject field, else a new component of the field's type (Text, Image, Animator, ...) on it.
-    static GameObject Ui(Component owner, string field, GameObject parent, bool active = true)
-    {
-        GameObject o = Make(field, parent, 0, 0, active);
-        Bind(owner, field, o);
-        return o;
-    }
-
-    static void Bind(Component owner, string field, GameObject o)
-    {
-        FieldInfo f = owner.GetType().GetField(field, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
-        if (f == null) { Console.Error.WriteLine("scene: " + owner.GetType().Name + " has no field " + field); return; }
-        object value = o;
-        if (f.FieldType != typeof(GameObject)) { value = o.AddComponent(f.FieldType); }
-        f.SetValue(f.IsStatic ? null : owner, value);
-    }
-
-    static GameObject Gm(string field, GameObject parent, bool active = true) { return Ui(gameManager, field, parent, active); }
-    static GameObject Wm(string field, GameObject parent, bool active = true) { return Ui(weaponManager, field, parent, active); }
-    static GameObject Tr(string field, GameObject parent, bool active = true) { return Ui(translator, field, parent, active); }
-    static GameObject Gp(string field, GameObject parent, bool active = true) { return Ui(googlePlayCrap, field, parent, active); }
+    // UI parts bound to a field of GameManager, WeaponManager, Translator or GooglePlayCrap.
+    static GameObject Gm(string field, GameObject parent, bool active = true) { return Bound(gameManager, field, parent, 0, 0, active); }
+    static GameObject Wm(string field, GameObject parent, bool active = true) { return Bound(weaponManager, field, parent, 0, 0, active); }
+    static GameObject Tr(string field, GameObject parent, bool active = true) { return Bound(translator, field, parent, 0, 0, active); }
+    static GameObject Gp(string field, GameObject parent, bool active = true) { return Bound(googlePlayCrap, field, parent, 0, 0, active); }
 
     // A GameObject field's object that carries an Animator (switches, bubbles).
     static GameObject Animated(GameObject o)
@@ -82,17 +63,24 @@ public static partial class Scene
         coins.AddComponent<CanvasGroup>();
         Gm("currencyAnimator", coins);
         Gm("currencyText", coins);
-        Gm("spentMoney", coins);
-        Gm("waveRecordCurrencyCrown", coins, false);
+        ShownWhile(gameManager.currencyAnimator, "Spend", Gm("spentMoney", coins, false));
+        Gm("waveRecordCurrencyCrown", coins, false).AddComponent<Image>().sprite = new Sprite("crown");
         Gm("waveRecordUnderCurrencyText", coins, false);
         Label("mark", Gm("doubleCoinsIndicator", coins, false), "2X");
         GameObject adForCoins = Gm("watchAdForCoinsFlashAnimator", coins);
         gameManager.coinRewardFromAdTexts.Add(Make<Text>("coinRewardFromAdText", adForCoins));
-        ShownByTrigger flash = adForCoins.AddComponent<ShownByTrigger>();
-        flash.animator = gameManager.watchAdForCoinsFlashAnimator;
-        flash.trigger = "Flash";
-        flash.shown = Label("flash", adForCoins, "flash").gameObject;
-        flash.shown.SetActive(false);
+        GameObject flash = Label("flash", adForCoins, "flash").gameObject;
+        flash.SetActive(false);
+        ShownWhile(gameManager.watchAdForCoinsFlashAnimator, "Flash", flash);
+    }
+
+    // What a clip started by an animator's trigger did: it showed a part for a while.
+    static void ShownWhile(Animator animator, string trigger, GameObject shown)
+    {
+        ShownByTrigger clip = animator.gameObject.AddComponent<ShownByTrigger>();
+        clip.animator = animator;
+        clip.trigger = trigger;
+        clip.shown = shown;
     }
 
     // The arsenal bar: weapon slots (also the in-game weapon buttons), accessory slots, and the tabs' own bars.
@@ -128,14 +116,17 @@ public static partial class Scene
     static void BuildIngame()
     {
         GameObject ingame = Gm("ingameHolder", canvas, false);
-        for (int n = 1; n <= 4; n++) { Gm("weapon" + n + "ammoText", ingame); }
+        SlotsShownByAnimatorState ammoTexts = ingame.AddComponent<SlotsShownByAnimatorState>();
+        ammoTexts.animator = weaponManager.arsenalsAnimator;
+        ammoTexts.slots = new List<GameObject>();
+        for (int n = 1; n <= 4; n++) { ammoTexts.slots.Add(Gm("weapon" + n + "ammoText", ingame)); }
 
         GameObject flare = Gm("ingameFlareHolder", ingame);
         Wm("flareButtonIngameImage", flare);
         Wm("flareSelected", flare, false);
         gameManager.flaresAmountTexts.Add(Make<Text>("flaresAmountText", flare));
-        Gm("ingameFlareTimer", flare);
-        Gm("ingameFlaresTimerCircleAnimator", flare);
+        GameObject flareTimer = Gm("ingameFlareTimer", flare, false);
+        ShownBy(Gm("ingameFlaresTimerCircleAnimator", flare), flareTimer);
         Gm("ingameFlaresFlash", flare);
         Gm("ingameFlareHolderPointingHand", flare, false);
 
@@ -210,7 +201,6 @@ public static partial class Scene
         Label("mark", Gm("gameOverScreenFacebookTempatationFlash", Gm("gameOverScreenFacebookButton", over, false)), "!");
         Gp("leaderBoardButtonEndScreen", over, false);
         Gp("achievementButtonEndScreen", over, false);
-        Gp("vellemexButtonEndScreen", over);
         Tr("menuTipText", Gm("menuTipObject", over, false));
 
         GameObject pause = Gm("pauseScreen", canvas, false);
@@ -232,7 +222,7 @@ public static partial class Scene
         Gm("rewardScreenGemsHolder", reward, false);
     }
 
-    // The dialogs over the menu or a game, the pop-up message and the hidden debug texts.
+    // The dialogs over the menu or a game, the pop-up message and the hidden debug text.
     static void BuildDialogs()
     {
         GameObject purchase = Gm("purchaseScreen", canvas, false);
@@ -264,7 +254,7 @@ public static partial class Scene
 
         GameObject ad = Gm("adConfirmationScreen", canvas, false);
         Gm("coinRwardFromAdText", Gm("adConfirmationCoinsHolder", ad, false));
-        Gm("adConfirmationDoubleXpHolder", ad, false);
+        Label("mark", Gm("adConfirmationDoubleXpHolder", ad, false), "2X XP");
         Tr("adConfirmationInfo", ad);
         Tr("cantGetAdsQuestionText", Gm("cantGetAdsQuestion", canvas, false));
         GameObject cantGetAds = Gm("cantGetAdsInfo", canvas, false);
@@ -286,7 +276,6 @@ public static partial class Scene
         GameObject popUp = Gm("popUpAnimator", canvas);
         ShownBy(popUp, Gm("popUpText", popUp, false));
         Gm("debugText1", canvas, false);
-        Wm("debugText", canvas, false);
     }
 }
 

@@ -38,7 +38,6 @@ public static partial class Scene
         main.AddComponent<Camera>().orthographicSize = 5;
         gameManager.mainCameraAnimator = main.AddComponent<Animator>();
         gameManager.thunderCamera = Make<Camera>("thunderCamera", world);
-        gameManager.thunderCamera.transform.localPosition = new Vector3(0, 0, -20);
         gameManager.touchFeedbackLine = Make<LineRenderer>("touchFeedbackLine", world);
     }
 
@@ -46,8 +45,7 @@ public static partial class Scene
     static void BuildJorg()
     {
         GameManager g = gameManager;
-        GameObject jorg = Make("playerCharacter", world, 0, 0, false);
-        g.playerCharacter = jorg;
+        GameObject jorg = Bound(g, "playerCharacter", world, 0, 0, false);
         jorg.tag = "Player";
         CircleCollider2D body = jorg.AddComponent<CircleCollider2D>();
         body.radius = PlayerRadius;
@@ -81,8 +79,8 @@ public static partial class Scene
         GameObject kick = Bound(g, "kickParent", hands);
         GameObject weaponsParent = Bound(g, "weaponsParent", kick);
         GameObject weapons = Make("weapons", weaponsParent);
-        Make<SpriteRenderer>("pebbles", weapons, 0, 0, false);
-        foreach (string weapon in WeaponIds) { Make<SpriteRenderer>(weapon, weapons, 0, 0, false); }
+        Make("pebbles", weapons, 0, 0, false);
+        foreach (string weapon in WeaponIds) { Make(weapon, weapons, 0, 0, false); }
         GameObject slingshot = Bound(g, "slingshotHolder", weaponsParent, 1f, 0);
         Bound(g, "slingShotBandLine1StartPos", slingshot, 0, 0.2f);
         Bound(g, "slingShotBandLine2StartPos", slingshot, 0, -0.2f);
@@ -121,7 +119,7 @@ public static partial class Scene
 
         // Remains: one child per enemyIdNumber (the kinds, then the bosses).
         GameObject remains = Make("remains", Bound(g, "remainsHolder", world), 0, 0, false);
-        foreach (string kind in EnemyKinds.Concat(BossKinds)) { Make<ParticleSystem>(kind.ToLower() + "Remains", remains, 0, 0, false); }
+        foreach (string kind in EnemyKinds.Concat(BossKinds)) { Make(kind.ToLower() + "Remains", remains, 0, 0, false); }
 
         // A bullet: tag Bullet, AmmoScript, a 1-kg body under gravity, a small collider, a trail.
         GameObject bullet = Make("bullet", Bound(g, "ammosHolder", world), 0, 0, false);
@@ -152,20 +150,16 @@ public static partial class Scene
         c.colli.isTrigger = true;
         c.ammoPackSprite = new Sprite("ammoPack");
         c.flarePackSprite = new Sprite("flarePack");
-        c.xpPack = new Sprite("xpPack");
-        c.armorPack = new Sprite("armorPack");
-        c.coinPack = new Sprite("coinPack");
         c.ammoParticles = Make<ParticleSystem>("ammoParticles", crate);
         c.coinsParticles = Make<ParticleSystem>("coinsParticles", crate);
         c.xpParticles = Make<ParticleSystem>("xpParticles", crate);
         c.armorParticles = Make<ParticleSystem>("armorParticles", crate);
         c.flareParticles = Make<ParticleSystem>("flareParticles", crate);
 
-        Make<SpriteRenderer>("rose", Bound(g, "rosesHolder", world), 0, 0, false);
+        Make("rose", Bound(g, "rosesHolder", world), 0, 0, false);
 
         // Damage numbers: each child of the holder has its TextMesh at child 0.
-        GameObject texts = Make("textHolder", world);
-        damageTexts.textHolder = texts;
+        GameObject texts = Bound(damageTexts, "textHolder", world);
         Make<TextMesh>("text", Make("damageText", texts, 0, 0, false));
     }
 
@@ -186,7 +180,6 @@ public static partial class Scene
         e.headsShotAboveThisY = HeadshotAboveY;
         e.ableToHeadshotThisZombie = true;
         e.ableToTakeDamage = true;
-        e.ableToAttack = true;
         e.player = gameManager.playerCharacter;
         e.enemyMotionsAnimator = z.AddComponent<Animator>();
         e.healthBarHolder = Make("healthBarHolder", z, 0, 1.4f);
@@ -194,7 +187,7 @@ public static partial class Scene
         e.healthBarSpriteRenderer = e.healthBar.AddComponent<SpriteRenderer>();
         e.headKnock = Make<Animation>("headKnock", z, 0, 0.7f);
         e.rewardVisualItemsParent = Make("rewardVisualItemsParent", z, 0, 0.3f);
-        foreach (string reward in RewardIds) { Make<SpriteRenderer>(reward, e.rewardVisualItemsParent, 0, 0, false); }
+        foreach (string reward in RewardIds) { Make(reward, e.rewardVisualItemsParent, 0, 0, false); }
         e.tutorialHand = Make("tutorialHand", z, 0, 2f, false);
         return e;
     }
@@ -210,7 +203,7 @@ public static partial class Scene
             EnemyScript e = Zombie(field, dummies, "Regular", 0, DummyHealth, 1.25f);
             e.isTutorialDummy = true;
             e.ableToDoExtraReward = field == "tutorialRegularZombieLoot";
-            typeof(GameManager).GetField(field).SetValue(gameManager, e.gameObject);
+            Bind(gameManager, field, e.gameObject);
         }
     }
 
@@ -224,14 +217,12 @@ public static partial class Scene
 
         GameObject themes = Make("worlds", world);
         worldManager.worlds = ThemeIds.Select(id => Make(id, themes)).ToList();
-        foreach (GameObject theme in worldManager.worlds) { Make<SpriteRenderer>("ground", theme, 0, -1); }
 
-        GameObject worn = Make("accessoryWorldItems", world, 0, 0.5f);
-        weaponManager.accessoryWorldItems = worn;
-        foreach (string item in new[] { "noAccessory" }.Concat(AccessoryIds)) { Make<SpriteRenderer>(item, worn, 0, 0, false); }
+        GameObject worn = Bound(weaponManager, "accessoryWorldItems", world, 0, 0.5f);
+        foreach (string item in new[] { "noAccessory" }.Concat(AccessoryIds)) { Make(item, worn, 0, 0, false); }
 
         GameObject trees = Bound(g, "xpTreesHolder", world, -6, 0);
-        for (int i = 1; i <= 10; i++) { Make<SpriteRenderer>("xpTree" + i, trees, 0, 0, false); }
+        for (int i = 1; i <= 10; i++) { Make("xpTree" + i, trees, 0, 0, false); }
 
         Bound(g, "piggyBankWorld", world, -2, -0.5f, false);
         Bound(g, "rockPileWorld", world, 0.8f, -0.6f, false);
@@ -255,13 +246,5 @@ public static partial class Scene
         Bound(g, pose + "Eye2", head, 0.1f, 0.1f, false);
         string shirt = side == "Right" ? "jorgShirtObject" : "jorgShirtObject2";
         return new[] { rightLeg, leftLeg, lowerBody, Make(shirt, lowerBody, 0, 0.3f), head };
-    }
-
-    // An object named after a GameObject field of the script, set to it.
-    static GameObject Bound(Component owner, string field, GameObject parent, float x = 0, float y = 0, bool active = true)
-    {
-        GameObject o = Make(field, parent, x, y, active);
-        owner.GetType().GetField(field).SetValue(owner, o);
-        return o;
     }
 }

@@ -1,14 +1,12 @@
 // The scene: Unity's part of the game. Builds every object, component and datum that the scripts read,
 // in the order their Awakes need. No Unity scene file: the objects are made here.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using CompleteProject;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 public static partial class Scene
 {
@@ -24,7 +22,6 @@ public static partial class Scene
     public static WeaponManager weaponManager;
     public static DamageTexts damageTexts;
     public static GooglePlayCrap googlePlayCrap;
-    public static Purchases purchases;
 
     public static void Build()
     {
@@ -37,7 +34,7 @@ public static partial class Scene
         weaponManager = Manager<WeaponManager>();
         damageTexts = Manager<DamageTexts>();
         googlePlayCrap = Manager<GooglePlayCrap>();
-        purchases = Manager<Purchases>();
+        Manager<Purchases>();
         new GameObject("EventSystem").AddComponent<EventSystem>();
 
         world = new GameObject(WorldName);
@@ -67,6 +64,24 @@ public static partial class Scene
     public static T Make<T>(string name, GameObject parent, float x = 0, float y = 0, bool active = true) where T : Component
     {
         return Make(name, parent, x, y, active).AddComponent<T>();
+    }
+
+    // An object named after a script's field, under the parent, set to that field: the object itself for a
+    // GameObject field, else a new component of the field's type (Text, Image, Animator, ...) on it.
+    static GameObject Bound(Component owner, string field, GameObject parent, float x = 0, float y = 0, bool active = true)
+    {
+        GameObject o = Make(field, parent, x, y, active);
+        Bind(owner, field, o);
+        return o;
+    }
+
+    static void Bind(Component owner, string field, GameObject o)
+    {
+        FieldInfo f = owner.GetType().GetField(field, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
+        if (f == null) { Console.Error.WriteLine("scene: " + owner.GetType().Name + " has no field " + field); return; }
+        object value = o;
+        if (f.FieldType != typeof(GameObject)) { value = o.AddComponent(f.FieldType); }
+        f.SetValue(f.IsStatic ? null : owner, value);
     }
 
     // An object field that the scene leaves unset gets a blank object of its type, named after the field:

@@ -238,7 +238,7 @@ public class GameTests
         {
             string started = game.Run("press GameManager.StartGame", "show");
             Assert.Contains("weapon1ammoText: 100", started);
-            Assert.Contains("weapon2ammoText: 0", started);
+            Assert.DoesNotContain("weapon2ammoText", started);
         }
     }
 

@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text;
+using System.Linq;
 
 namespace UnityEngine.Analytics
 {
@@ -11,25 +11,8 @@ namespace UnityEngine.Analytics
     {
         public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
-            StringBuilder line = new StringBuilder();
-            line.Append("analytics: ").Append(customEventName).Append(" {");
-
-            if (eventData != null)
-            {
-                bool first = true;
-                foreach (KeyValuePair<string, object> pair in eventData)
-                {
-                    if (!first)
-                    {
-                        line.Append(", ");
-                    }
-                    first = false;
-                    line.Append(pair.Key).Append('=').Append(Convert.ToString(pair.Value, CultureInfo.InvariantCulture));
-                }
-            }
-
-            line.Append('}');
-            Engine.Print(line.ToString());
+            Engine.Print("analytics: " + customEventName + " {"
+                + string.Join(", ", eventData.Select(pair => pair.Key + "=" + Convert.ToString(pair.Value, CultureInfo.InvariantCulture))) + "}");
         }
     }
 }

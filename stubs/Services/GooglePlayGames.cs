@@ -9,34 +9,17 @@ namespace GooglePlayGames
 {
     public class PlayGamesPlatform
     {
-        private static PlayGamesPlatform instance;
-        private static bool activated;
-
         public static bool DebugLogEnabled { get; set; }
 
         private PlayGamesPlatform()
         {
         }
 
-        public static PlayGamesPlatform Instance
-        {
-            get
-            {
-                if (instance == null)
-                {
-                    instance = new PlayGamesPlatform();
-                }
-                return instance;
-            }
-        }
+        public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
 
         public static PlayGamesPlatform Activate()
         {
-            if (!activated)
-            {
-                activated = true;
-                Engine.Print("google play games: activated");
-            }
+            Engine.Print("google play games: activated");
             return Instance;
         }
 

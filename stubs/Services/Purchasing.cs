@@ -10,55 +10,33 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable = 1
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        PaymentDeclined = 5
     }
 
+    // Never reported: the stand-in store always initializes.
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
     }
 
-    public interface IPurchasingModule
+    public class StandardPurchasingModule
     {
-    }
-
-    public class StandardPurchasingModule : IPurchasingModule
-    {
-        private static StandardPurchasingModule instance;
-
         private StandardPurchasingModule()
         {
         }
 
         public static StandardPurchasingModule Instance()
         {
-            if (instance == null)
-            {
-                instance = new StandardPurchasingModule();
-            }
-            return instance;
+            return new StandardPurchasingModule();
         }
     }
 
@@ -70,61 +48,44 @@ namespace UnityEngine.Purchasing
         {
         }
 
-        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
+        public static ConfigurationBuilder Instance(StandardPurchasingModule module)
         {
             return new ConfigurationBuilder();
         }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            foreach (ProductDefinition known in products)
-            {
-                if (known.id == id)
-                {
-                    return this;
-                }
-            }
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
 
     public class ProductDefinition
     {
-        public string id { get; private set; }
-        public string storeSpecificId { get; private set; }
-        public ProductType type { get; private set; }
+        public string id { get; }
+        public string storeSpecificId => id;
 
-        internal ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
-            this.storeSpecificId = id;
-            this.type = type;
         }
     }
 
     public class ProductMetadata
     {
-        // The stand-in store has no prices.
-        public decimal localizedPrice { get; private set; }
-
-        internal ProductMetadata(decimal localizedPrice)
-        {
-            this.localizedPrice = localizedPrice;
-        }
+        // The stand-in store has no prices: 0.
+        public decimal localizedPrice { get; }
     }
 
     public class Product
     {
-        public ProductDefinition definition { get; private set; }
-        public ProductMetadata metadata { get; private set; }
-        public bool availableToPurchase { get; private set; }
+        public ProductDefinition definition { get; }
+        public ProductMetadata metadata { get; } = new ProductMetadata();
+        public bool availableToPurchase => true;
 
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            this.metadata = new ProductMetadata(0m);
-            this.availableToPurchase = true;
         }
     }
 
@@ -138,11 +99,6 @@ namespace UnityEngine.Purchasing
             {
                 products.Add(new Product(definition));
             }
-        }
-
-        internal int Count
-        {
-            get { return products.Count; }
         }
 
         public Product WithID(string id)
@@ -171,7 +127,6 @@ namespace UnityEngine.Purchasing
     public interface IStoreListener
     {
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-        void OnInitializeFailed(InitializationFailureReason error);
         PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
         void OnPurchaseFailed(Product i, PurchaseFailureReason p);
     }
@@ -182,16 +137,13 @@ namespace UnityEngine.Purchasing
         void InitiatePurchase(Product product);
     }
 
-    public interface IStoreExtension
-    {
-    }
-
     public interface IExtensionProvider
     {
-        T GetExtension<T>() where T : IStoreExtension;
+        T GetExtension<T>();
     }
 
-    public interface IAppleExtensions : IStoreExtension
+    // Apple's store only; the game runs on Android (Application.platform), where the scripts never ask for it.
+    public interface IAppleExtensions
     {
         void RestoreTransactions(Action<bool> callback);
     }
@@ -200,17 +152,9 @@ namespace UnityEngine.Purchasing
     {
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            if (builder.products.Count == 0)
-            {
-                // Unity IAP fails initialization when no product can be had.
-                Engine.Print("store: no products -> initialize failed");
-                listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
-                return;
-            }
-
             StoreStandIn.Controller controller = new StoreStandIn.Controller(listener, new ProductCollection(builder.products));
             StoreStandIn.current = controller;
-            Engine.Print("store: initialized with " + controller.products.Count + " products, no prices");
+            Engine.Print("store: initialized with " + builder.products.Count + " products, no prices");
             listener.OnInitialized(controller, controller);
         }
     }
@@ -226,41 +170,21 @@ namespace UnityEngine.Purchasing
         /// </summary>
         public static void Approve(string productId)
         {
-            if (current == null)
-            {
-                throw new InvalidOperationException("The store stand-in is not initialized: nothing to approve.");
-            }
-
-            Product product = current.products.WithID(productId);
-            if (product == null)
-            {
-                throw new ArgumentException("The store stand-in knows no product '" + productId + "'.", "productId");
-            }
-
             Engine.Print("store: purchase approved " + productId);
-            if (product.definition.type != ProductType.Consumable && !current.owned.Contains(product))
-            {
-                current.owned.Add(product);
-            }
-            current.listener.ProcessPurchase(new PurchaseEventArgs(product));
+            current.listener.ProcessPurchase(new PurchaseEventArgs(current.products.WithID(productId)));
         }
 
-        internal class Controller : IStoreController, IExtensionProvider, IAppleExtensions
+        internal class Controller : IStoreController, IExtensionProvider
         {
             internal readonly IStoreListener listener;
-            internal readonly List<Product> owned = new List<Product>();   // approved non-consumables, for restores
-            private readonly ProductCollection productCollection;
 
-            internal Controller(IStoreListener listener, ProductCollection productCollection)
+            internal Controller(IStoreListener listener, ProductCollection products)
             {
                 this.listener = listener;
-                this.productCollection = productCollection;
+                this.products = products;
             }
 
-            public ProductCollection products
-            {
-                get { return productCollection; }
-            }
+            public ProductCollection products { get; }
 
             public void InitiatePurchase(Product product)
             {
@@ -269,27 +193,10 @@ namespace UnityEngine.Purchasing
                 listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
             }
 
-            public T GetExtension<T>() where T : IStoreExtension
+            // The store has no extensions.
+            public T GetExtension<T>()
             {
-                if (this is T)
-                {
-                    return (T)(object)this;
-                }
                 return default(T);
-            }
-
-            // Restoring hands back the non-consumables this store approved, then reports the restore done.
-            public void RestoreTransactions(Action<bool> callback)
-            {
-                Engine.Print("store: restore transactions (" + owned.Count + " owned)");
-                foreach (Product product in owned.ToArray())
-                {
-                    listener.ProcessPurchase(new PurchaseEventArgs(product));
-                }
-                if (callback != null)
-                {
-                    callback(true);
-                }
             }
         }
     }

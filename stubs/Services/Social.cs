@@ -8,12 +8,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface IUserProfile
-    {
-        string userName { get; }
-    }
-
-    public interface ILocalUser : IUserProfile
+    public interface ILocalUser
     {
         bool authenticated { get; }
         void Authenticate(Action<bool> callback);
@@ -24,21 +19,13 @@ namespace UnityEngine.SocialPlatforms
     {
         internal class LocalUser : ILocalUser
         {
-            public string userName { get; private set; }
             public bool authenticated { get; private set; }
 
             public void Authenticate(Action<bool> callback)
             {
-                if (!authenticated)
-                {
-                    authenticated = true;
-                    userName = "Local player";
-                    Engine.Print("social: signed in as " + userName);
-                }
-                if (callback != null)
-                {
-                    callback(true);
-                }
+                authenticated = true;
+                Engine.Print("social: signed in as Local player");
+                callback(true);
             }
         }
 
@@ -61,10 +48,7 @@ namespace UnityEngine.SocialPlatforms
                 return true;
             }
             Engine.Print("social: not signed in, " + what + " not reported");
-            if (callback != null)
-            {
-                callback(false);
-            }
+            callback(false);
             return false;
         }
 
@@ -92,10 +76,7 @@ namespace UnityEngine.SocialPlatforms
                 scores[board] = score;
             }
             Engine.Print("social: score " + score + " reported to " + board + " (best " + scores[board] + ")");
-            if (callback != null)
-            {
-                callback(true);
-            }
+            callback(true);
         }
 
         // Achievement progress in percent; it never goes back.
@@ -106,16 +87,10 @@ namespace UnityEngine.SocialPlatforms
                 return;
             }
             Achievement achievement = AchievementFor(achievementID);
-            if (!achievement.progressReported || progress > achievement.percent)
-            {
-                achievement.percent = progress;
-            }
+            achievement.percent = Math.Max(achievement.percent, progress);
             achievement.progressReported = true;
             Engine.Print("social: achievement " + achievementID + " progress " + Percent(achievement.percent));
-            if (callback != null)
-            {
-                callback(true);
-            }
+            callback(true);
         }
 
         // Steps added to an incremental achievement.
@@ -129,17 +104,14 @@ namespace UnityEngine.SocialPlatforms
             achievement.steps += steps;
             achievement.stepsReported = true;
             Engine.Print("social: achievement " + achievementID + " +" + steps + " steps (" + achievement.steps + " steps)");
-            if (callback != null)
-            {
-                callback(true);
-            }
+            callback(true);
         }
 
         internal static void ShowLeaderboardUI()
         {
             List<string> ids = new List<string>(scores.Keys);
             ids.Sort(StringComparer.Ordinal);
-            Engine.Print("social: leaderboards of " + localUser.userName + " (" + ids.Count + ")");
+            Engine.Print("social: leaderboards of Local player (" + ids.Count + ")");
             foreach (string id in ids)
             {
                 Engine.Print("social:   " + id + " = " + scores[id]);
@@ -150,7 +122,7 @@ namespace UnityEngine.SocialPlatforms
         {
             List<string> ids = new List<string>(achievements.Keys);
             ids.Sort(StringComparer.Ordinal);
-            Engine.Print("social: achievements of " + localUser.userName + " (" + ids.Count + ")");
+            Engine.Print("social: achievements of Local player (" + ids.Count + ")");
             foreach (string id in ids)
             {
                 Achievement achievement = achievements[id];

@@ -19,24 +19,20 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
-        public bool isPlaying { get; private set; }
 
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
             if (CanPlay() && clip != null) Heard(clip);
         }
 
-        // Plays the source's own clip until Stop.
+        // Plays the source's own clip (its line is printed once).
         public void Play()
         {
-            if (!CanPlay()) return;
-            isPlaying = true;
-            if (clip != null) Heard(clip);
+            if (CanPlay() && clip != null) Heard(clip);
         }
 
-        public void Stop() => isPlaying = false;
+        // Nothing goes on sounding after the printed line: there is nothing to stop.
+        public void Stop() { }
 
         bool CanPlay()
         {
@@ -103,13 +99,10 @@ namespace UnityEngine
 
     public sealed class LineRenderer : Renderer
     {
-        readonly List<Vector3> positions = new List<Vector3> { new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 1f) };
+        // The two ends of the line (Unity's default position count).
+        readonly Vector3[] positions = { new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 1f) };
 
-        public void SetPosition(int index, Vector3 position)
-        {
-            while (positions.Count <= index) positions.Add(new Vector3(0f, 0f, 0f));
-            positions[index] = position;
-        }
+        public void SetPosition(int index, Vector3 position) => positions[index] = position;
     }
 
     public sealed class TrailRenderer : Renderer

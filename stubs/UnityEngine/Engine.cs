@@ -18,8 +18,6 @@ namespace UnityEngine
         internal const double FrameTime = 1.0 / 60.0;
         internal const double FixedTime = 0.02;
 
-        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
-
         // Every printed line goes here (a field: the tests set it by reflection).
         public static TextWriter Output = Console.Out;
 
@@ -42,91 +40,72 @@ namespace UnityEngine
             }
         }
 
-        // Unity's start-up: Awake for every script on an object active in the hierarchy, in scene order.
+        // Unity's start-up: Awake for every script on an object active in the hierarchy, in scene order, then Start.
         public static void Start()
         {
-            if (started) return;
             started = true;
             foreach (GameObject go in roots.ToArray())
                 if (go.activeInHierarchy)
                     WakeTree(go);
+            StartNewScripts();
+        }
+
+        // Start for each enabled script on an active object that has not had it yet.
+        static void StartNewScripts()
+        {
+            foreach (MonoBehaviour mb in ActiveScripts())
+            {
+                if (!mb.started && Runs(mb))
+                {
+                    mb.started = true;
+                    Call(mb, "Start");
+                }
+            }
         }
 
         // One frame of 1/60 s: Start for new scripts, FixedUpdate + physics for each 0.02 s step that is due,
         // Update, coroutines, end-of-frame coroutines.
         public static void Frame()
         {
-            if (!started) Start();
             inFrame = true;
-            try
+            frameCount++;
+            time = frameCount * FrameTime;
+            Input.BeginFrame();
+            StartNewScripts();
+
+            int due = frameCount * 5 / 6;            // steps of 0.02 s that fit in frameCount / 60 s
+            while (fixedSteps < due)
             {
-                frameCount++;
-                time = frameCount * FrameTime;
-                Input.BeginFrame();
-
-                List<MonoBehaviour> scripts = ActiveScripts();
-                foreach (MonoBehaviour mb in scripts)
-                {
-                    if (!mb.started && Runs(mb))
-                    {
-                        mb.started = true;
-                        Send(mb, "Start");
-                    }
-                }
-
-                int due = frameCount * 5 / 6;            // steps of 0.02 s that fit in frameCount / 60 s
-                while (fixedSteps < due)
-                {
-                    fixedSteps++;
-                    Time.deltaTime = (float)FixedTime;
-                    foreach (MonoBehaviour mb in ActiveScripts())
-                        if (mb.started && Runs(mb)) Send(mb, "FixedUpdate");
-                    Physics2DWorld.Step((float)FixedTime);
-                }
-                Time.deltaTime = (float)FrameTime;
-
+                fixedSteps++;
+                Time.deltaTime = (float)FixedTime;
                 foreach (MonoBehaviour mb in ActiveScripts())
-                    if (mb.started && Runs(mb)) Send(mb, "Update");
+                    if (mb.started && Runs(mb)) Call(mb, "FixedUpdate");
+                Physics2DWorld.Step((float)FixedTime);
+            }
+            Time.deltaTime = (float)FrameTime;
 
-                Coroutine.RunDue(false);
-                Coroutine.RunDue(true);
-            }
-            finally
-            {
-                inFrame = false;
-            }
+            foreach (MonoBehaviour mb in ActiveScripts())
+                if (mb.started && Runs(mb)) Call(mb, "Update");
+
+            Coroutine.RunDue(false);
+            Coroutine.RunDue(true);
+            inFrame = false;
         }
 
-        // Invokes a method of a script by name and argument count (any visibility; arguments converted to the
-        // parameter types), printing an exception as Unity's console does.
-        public static object Call(MonoBehaviour target, string method, object[] args)
+        // Invokes a method of a script (a message, or a pressed button's) by name and argument count, if the script
+        // has one, printing what it throws as Unity's console does.
+        public static void Call(MonoBehaviour target, string method, params object[] args)
         {
-            args = args ?? new object[0];
             MethodInfo m = FindMethod(target.GetType(), method, args.Length);
-            if (m == null)
-            {
-                Print($"No method {target.GetType().Name}.{method} taking {args.Length} argument(s).");
-                return null;
-            }
+            if (m == null) return;
             try
             {
-                ParameterInfo[] ps = m.GetParameters();
-                var converted = new object[args.Length];
-                for (int i = 0; i < args.Length; i++)
-                    converted[i] = args[i] == null || ps[i].ParameterType.IsInstanceOfType(args[i])
-                        ? args[i]
-                        : Convert.ChangeType(args[i], ps[i].ParameterType, System.Globalization.CultureInfo.InvariantCulture);
-                return m.Invoke(target, converted);
+                m.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
                 Report(e.InnerException, target, method);
             }
-            catch (Exception e) when (e is InvalidCastException || e is FormatException || e is OverflowException || e is ArgumentException)
-            {
-                Report(e, target, method);
-            }
-            return null;
         }
 
         internal static void Report(Exception e, MonoBehaviour target, string method)
@@ -137,32 +116,11 @@ namespace UnityEngine
         // A method declared on the type or a base class, any visibility, with that many parameters.
         internal static MethodInfo FindMethod(Type type, string name, int parameterCount)
         {
-            var key = (type, name, parameterCount);
-            if (methods.TryGetValue(key, out MethodInfo found)) return found;
-            for (Type t = type; t != null && found == null; t = t.BaseType)
-                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (m.Name == name && m.GetParameters().Length == parameterCount && !m.IsGenericMethodDefinition)
-                    {
-                        found = m;
-                        break;
-                    }
-            methods[key] = found;
-            return found;
-        }
-
-        // Sends a message (if the script has that method), printing what it throws.
-        internal static void Send(MonoBehaviour mb, string message, object argument = null)
-        {
-            MethodInfo m = FindMethod(mb.GetType(), message, argument == null ? 0 : 1);
-            if (m == null) return;
-            try
-            {
-                m.Invoke(mb, argument == null ? null : new[] { argument });
-            }
-            catch (TargetInvocationException e)
-            {
-                Report(e.InnerException, mb, message);
-            }
+            for (Type t = type; t != null; t = t.BaseType)
+                foreach (MethodInfo m in t.GetMember(name, MemberTypes.Method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (m.GetParameters().Length == parameterCount)
+                        return m;
+            return null;
         }
 
         static bool Runs(MonoBehaviour mb) => mb.enabled && mb.gameObject.activeInHierarchy;
@@ -200,7 +158,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb && !mb.awoken && go.activeInHierarchy)
                 {
                     mb.awoken = true;
-                    Send(mb, "Awake");
+                    Call(mb, "Awake");
                 }
             }
             foreach (Transform child in go.transform)
@@ -224,15 +182,6 @@ namespace UnityEngine
             if (now) WakeTree(go);
             else StopTree(go);
         }
-
-        internal static void ComponentAdded(MonoBehaviour mb)
-        {
-            if (started && mb.gameObject.activeInHierarchy)
-            {
-                mb.awoken = true;
-                Send(mb, "Awake");
-            }
-        }
     }
 
     public static class Time
@@ -243,7 +192,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Engine.Print(message == null ? "Null" : message.ToString());
+        public static void Log(object message) => Engine.Print(message.ToString());
         public static void LogWarning(object message) => Log(message);
         public static void LogError(object message) => Log(message);
     }

@@ -3,14 +3,11 @@ namespace UnityEngine.EventSystems
 {
     public sealed class EventSystem : MonoBehaviour
     {
-        static EventSystem assigned;
-
-        // The one set, else the first enabled EventSystem on an active object.
+        // The first enabled EventSystem on an active object.
         public static EventSystem current
         {
             get
             {
-                if (assigned != null) return assigned;
                 foreach (GameObject go in Engine.ActiveObjects())
                 {
                     EventSystem es = go.GetComponent<EventSystem>();
@@ -18,7 +15,6 @@ namespace UnityEngine.EventSystems
                 }
                 return null;
             }
-            set => assigned = value;
         }
 
         public GameObject currentSelectedGameObject { get; private set; }

@@ -12,28 +12,23 @@ namespace UnityEngine
 
         public virtual string name { get => objectName; set => objectName = value; }
 
-        public override string ToString() => $"{name} ({GetType().Name})";
-
         // if (obj): the object exists.
         public static implicit operator bool(Object o) => !ReferenceEquals(o, null);
 
         internal Object ShallowCopy() => (Object)MemberwiseClone();
 
-        // Deep copy of the object (or the component's object) and its children, appended as parent's last child.
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        // Deep copy of the object and its children, appended as parent's last child.
+        public static GameObject Instantiate(GameObject original, Transform parent)
         {
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-                throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            GameObject copy = CopyTree(source, map);
-            copy.name = source.name + "(Clone)";
+            GameObject copy = CopyTree(original, map);
+            copy.name = original.name + "(Clone)";
             foreach (Object made in new List<Object>(map.Values))
                 if (made is Component c && !(made is Transform))
                     Remap(c, map);
             copy.transform.Attach(parent);
             Engine.ActiveMayHaveChanged(copy, false);
-            return (T)map[original];
+            return copy;
         }
 
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
@@ -140,13 +135,10 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
-            if (!typeof(Component).IsAssignableFrom(componentType) || typeof(Transform).IsAssignableFrom(componentType))
-                throw new ArgumentException("AddComponent: " + componentType.Name + " can't be added.");
-            var c = (Component)Activator.CreateInstance(componentType, true);
+            var c = (Component)Activator.CreateInstance(componentType);
             c.owner = this;
             components.Add(c);
-            if (c is TextMesh && GetComponent<MeshRenderer>() == null) AddComponent<MeshRenderer>();
-            if (c is MonoBehaviour mb) Engine.ComponentAdded(mb);
+            if (c is TextMesh) AddComponent<MeshRenderer>();
             return c;
         }
     }
@@ -188,11 +180,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo m = Engine.FindMethod(GetType(), methodName, 0);
-            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-            {
-                Engine.Print($"Coroutine '{methodName}' couldn't be started!");
-                return null;
-            }
             return Coroutine.Begin(this, (IEnumerator)m.Invoke(this, null), methodName);
         }
 

@@ -8,47 +8,31 @@ namespace UnityEngine
 {
     public enum ForceMode2D
     {
-        Force = 0,
         Impulse = 1
     }
 
     public sealed class Rigidbody2D : Component
     {
-        Vector2 pendingForce;
-
         public Vector2 velocity { get; set; }
         public float gravityScale { get; set; } = 1f;
         public float mass { get; set; } = 1f;
         public bool isKinematic { get; set; }
         public bool freezeRotation { get; set; }
 
-        // Impulse changes the velocity at once; Force acts over the next physics step.
-        public void AddForce(Vector2 force, ForceMode2D mode)
-        {
-            if (mode == ForceMode2D.Impulse) velocity += force / mass;
-            else pendingForce += force;
-        }
+        // An impulse changes the velocity at once.
+        public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force / mass;
 
-        // A kinematic body keeps its velocity (no gravity, no forces); a dynamic one falls at 9.81 * gravityScale.
+        // A kinematic body keeps its velocity (no gravity); a dynamic one falls at 9.81 * gravityScale.
         internal void Move(float dt)
         {
-            if (!isKinematic)
-                velocity += (new Vector2(0f, -9.81f * gravityScale) + pendingForce / mass) * dt;
-            pendingForce = new Vector2(0f, 0f);
+            if (!isKinematic) velocity += new Vector2(0f, -9.81f * gravityScale) * dt;
             transform.position = transform.position + (Vector3)(velocity * dt);
         }
     }
 
     public class Collider2D : Behaviour
     {
-        static int lastId;
-        int id;
-
         public bool isTrigger { get; set; }
-
-        internal int Id => id != 0 ? id : (id = ++lastId);
-        internal override void AfterCopy() { id = 0; }
-        internal virtual float WorldRadius => 0f;
     }
 
     public sealed class CircleCollider2D : Collider2D
@@ -56,7 +40,7 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
 
         // The radius grows with the larger of the object's world x/y scale, as Unity's does.
-        internal override float WorldRadius
+        internal float WorldRadius
         {
             get
             {
@@ -76,18 +60,18 @@ namespace UnityEngine
 
     internal static class Physics2DWorld
     {
-        static readonly HashSet<(int, int)> touching = new HashSet<(int, int)>();
+        static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         internal static void Step(float dt)
         {
             var bodies = new List<Rigidbody2D>();
-            var colliders = new List<Collider2D>();
+            var colliders = new List<CircleCollider2D>();
             foreach (GameObject go in Engine.ActiveObjects())
             {
                 foreach (Component c in go.components)
                 {
                     if (c is Rigidbody2D rb) bodies.Add(rb);
-                    else if (c is Collider2D col && col.enabled) colliders.Add(col);
+                    else if (c is CircleCollider2D col && col.enabled) colliders.Add(col);
                 }
             }
 
@@ -98,23 +82,22 @@ namespace UnityEngine
             var after = new Vector2[colliders.Count];
             for (int i = 0; i < colliders.Count; i++) after[i] = colliders[i].transform.position;
 
-            var now = new HashSet<(int, int)>();
+            // Pairs touching now; those not touching in the last step have just begun to.
+            var now = new HashSet<(Collider2D, Collider2D)>();
             var begun = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    Collider2D a = colliders[i], b = colliders[j];
+                    CircleCollider2D a = colliders[i], b = colliders[j];
                     if (a.gameObject == b.gameObject) continue;
                     float reach = a.WorldRadius + b.WorldRadius;
                     if (!PathsMeet(before[i] - before[j], after[i] - after[j], reach)) continue;
-                    var key = a.Id < b.Id ? (a.Id, b.Id) : (b.Id, a.Id);
-                    now.Add(key);
-                    if (!touching.Contains(key)) begun.Add((a, b));
+                    now.Add((a, b));
+                    if (!touching.Contains((a, b)) && !touching.Contains((b, a))) begun.Add((a, b));
                 }
             }
-            touching.Clear();
-            touching.UnionWith(now);
+            touching = now;
 
             foreach ((Collider2D a, Collider2D b) in begun)
             {
@@ -145,7 +128,7 @@ namespace UnityEngine
         {
             if (!go.activeInHierarchy) return;
             foreach (Component c in go.components.ToArray())
-                if (c is MonoBehaviour mb && mb.enabled) Engine.Send(mb, message, argument);
+                if (c is MonoBehaviour mb && mb.enabled) Engine.Call(mb, message, argument);
         }
     }
 }

@@ -16,45 +16,27 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
-        // Host API (contract): re-parents keeping the local values; appended as the parent's last child.
+        // Host API (contract): puts a new object (a root) under a parent, as its last child, keeping the local values.
         public void SetParent(Transform newParent)
         {
-            for (Transform t = newParent; t != null; t = t.parentTransform)
-                if (t == this) throw new System.ArgumentException("A transform can't be its own ancestor.");
             bool wasActive = gameObject.activeInHierarchy;
-            Detach();
+            Engine.roots.Remove(gameObject);
             Attach(newParent);
             Engine.ActiveMayHaveChanged(gameObject, wasActive);
-        }
-
-        internal void Detach()
-        {
-            if (parentTransform != null) parentTransform.children.Remove(this);
-            else Engine.roots.Remove(gameObject);
-            parentTransform = null;
         }
 
         internal void Attach(Transform newParent)
         {
             parentTransform = newParent;
-            if (newParent != null) newParent.children.Add(this);
-            else Engine.roots.Add(gameObject);
+            newParent.children.Add(this);
         }
 
-        public int GetSiblingIndex() => parentTransform != null ? parentTransform.children.IndexOf(this) : Engine.roots.IndexOf(gameObject);
+        public int GetSiblingIndex() => parentTransform.children.IndexOf(this);
 
         public void SetAsFirstSibling()
         {
-            if (parentTransform != null)
-            {
-                parentTransform.children.Remove(this);
-                parentTransform.children.Insert(0, this);
-            }
-            else
-            {
-                Engine.roots.Remove(gameObject);
-                Engine.roots.Insert(0, gameObject);
-            }
+            parentTransform.children.Remove(this);
+            parentTransform.children.Insert(0, this);
         }
 
         // foreach walks the children by index and re-checks the count each step, so a growing list is followed.
