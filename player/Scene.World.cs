@@ -1,7 +1,8 @@
 // The scene's world: the camera, Jorg with his launcher and weapons, the pools the scripts draw from (zombies,
 // bosses, bullets, crates, remains, roses, damage texts), the tutorial's dummies, weather, theme worlds and items.
 // World units: the camera (orthographic size 5) shows x -8.89..8.89, y -5..5; Jorg stands at (0, 0); zombies
-// come in from x = +-17 along y = 0 (EnemyScript.ResetEnemy); crates fall from the sky level.
+// come in from x = +-17 along y = 0 (EnemyScript.ResetEnemy), their feet on the ground at y = -1; crates fall
+// from the sky level.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -17,6 +18,7 @@ public static partial class Scene
     public const float LauncherX = 0f, LauncherY = 1f, AimPointDistance = 4f;
     public const float ZombieRadius = 1f, BossRadius = 1.5f, BulletRadius = 0.2f, CrateRadius = 1f, PlayerRadius = 0.6f;
     public const float HeadshotAboveY = 0.5f, BossHeadshotAboveY = 1f;
+    public const float GroundY = -ZombieRadius, GroundRadius = 1000f;
     public const float DummyHealth = 12f;
 
     static readonly string[] RewardIds = { "xp", "coins", "ammo", "flare", "armor", "bigXp", "bigCoins", "bigAmmo", "flares", "bigArmor" };
@@ -214,6 +216,10 @@ public static partial class Scene
         GameObject sky = Make("sky", world, 0, 6);
         g.rainParticles = Make<ParticleSystem>("rainParticles", sky);
         Bound(g, "blizzardHolder", sky).AddComponent<ParticleSystem>();
+
+        // The ground at the zombies' feet: a static collider, a circle so big that its top is flat (within 0.2 out to
+        // x +-20) at y GroundY; a fire trap comes to rest on it, a pebble that misses slides along it.
+        Make("ground", world, 0, GroundY - GroundRadius).AddComponent<CircleCollider2D>().radius = GroundRadius;
 
         GameObject themes = Make("worlds", world);
         worldManager.worlds = ThemeIds.Select(id => Make(id, themes)).ToList();

@@ -300,6 +300,31 @@ public class GameTests
         }
     }
 
+    // A fire trap thrown in front of the first zombie walking in lies on the ground (y -1, the zombies' feet) and burns
+    // the zombie that walks into it; its counter drops by the damage dealt (a regular zombie's 6 of its 10).
+    [Fact]
+    public void AFireTrapLiesOnTheGroundAndBurnsAZombieWalkingIntoIt()
+    {
+        using (GameHost game = new GameHost(saved: new() { ["C1"] = Level41, ["W1"] = 6 }))
+        {
+            var zombies = GameHost.Zombies(game.Run("press GameManager.StartGame", "world"));
+            for (int i = 0; i < 40 && zombies.Count == 0; i++) { zombies = GameHost.Zombies(game.Run("wait 0.25", "world")); }
+            string lying = game.Run(zombies[0].x > 0 ? "drag 400 400 100 350" : "drag 1520 400 1820 350", "wait 1.5", "world");
+            Match trap = Regex.Match(lying, @"AmmoScript at \((-?[\d.]+), (-?[\d.]+)\)");
+            Assert.InRange(Float(trap.Groups[2].Value), -0.85f, -0.75f);
+            Assert.Contains("trapCounter \"10\"", lying);
+
+            string burnt = "";
+            for (int i = 0; i < 60 && !burnt.Contains("sound: hitmarkerSound"); i++) { burnt += game.Run("wait 0.25"); }
+            string after = game.Run("world");
+            Match still = Regex.Match(after, @"AmmoScript at \((-?[\d.]+), (-?[\d.]+)\)");
+            Assert.InRange(Float(still.Groups[1].Value) - Float(trap.Groups[1].Value), -0.05f, 0.05f);
+            Assert.Contains("trapCounter \"4\"", after);
+            Assert.Equal(6, Static(game, "damageThisGame"));
+            Assert.Equal(1, Static(game, "killsThisGame"));
+        }
+    }
+
     // An automatic weapon (the minigun) fires while the drag is held; a gun (the pencil gun) fires once, on release.
     [Fact]
     public void AnAutomaticWeaponFiresWhileHeldAndAGunOncePerRelease()

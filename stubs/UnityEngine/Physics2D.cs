@@ -1,6 +1,6 @@
 // Stand-in for Unity's 2D physics: Rigidbody2D, Collider2D/CircleCollider2D, Collision2D and the physics step
 // (bodies move, then pairs of colliders that begin to touch get OnTriggerEnter2D / OnCollisionEnter2D).
-// Plain: no collision response, no rotation dynamics.
+// Plain: the only collision response is a dynamic body pushed out of a static collider; no rotation dynamics.
 using System;
 using System.Collections.Generic;
 
@@ -95,6 +95,7 @@ namespace UnityEngine
                     if (!PathsMeet(before[i] - before[j], after[i] - after[j], reach)) continue;
                     now.Add((a, b));
                     if (!touching.Contains((a, b)) && !touching.Contains((b, a))) begun.Add((a, b));
+                    Separate(a, b);
                 }
             }
             touching = now;
@@ -112,6 +113,33 @@ namespace UnityEngine
                     Tell(b.gameObject, "OnCollisionEnter2D", new Collision2D(a.gameObject));
                 }
             }
+        }
+
+        // A dynamic body (not kinematic) touching a collider with no dynamic body, neither a trigger, is pushed back
+        // out along the contact normal and loses its velocity into the surface: no bounce, no friction.
+        static void Separate(CircleCollider2D a, CircleCollider2D b)
+        {
+            if (a.isTrigger || b.isTrigger) return;
+            Rigidbody2D ra = Dynamic(a), rb = Dynamic(b);
+            if (ra != null && rb == null) PushOut(ra, a, b);
+            else if (rb != null && ra == null) PushOut(rb, b, a);
+        }
+
+        static Rigidbody2D Dynamic(Collider2D c)
+        {
+            Rigidbody2D rb = c.gameObject.GetComponent<Rigidbody2D>();
+            return rb != null && !rb.isKinematic ? rb : null;
+        }
+
+        static void PushOut(Rigidbody2D body, CircleCollider2D mine, CircleCollider2D surface)
+        {
+            Vector2 offset = (Vector2)mine.transform.position - (Vector2)surface.transform.position;
+            float distance = offset.magnitude, reach = mine.WorldRadius + surface.WorldRadius;
+            if (distance >= reach || distance == 0f) return;
+            Vector2 normal = offset / distance;
+            body.transform.position = body.transform.position + (Vector3)(normal * (reach - distance));
+            float into = body.velocity.x * normal.x + body.velocity.y * normal.y;
+            if (into < 0f) body.velocity -= normal * into;
         }
 
         // Whether the offset between two centres, moving straight from 'from' to 'to', comes within 'reach' of zero.
