@@ -22,22 +22,22 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
-            if (CanPlay() && clip != null) Heard(clip);
+            if (CanPlay(clip) && clip != null) Heard(clip);
         }
 
         // Plays the source's own clip (its line is printed once).
         public void Play()
         {
-            if (CanPlay() && clip != null) Heard(clip);
+            if (CanPlay(clip) && clip != null) Heard(clip);
         }
 
         // Nothing goes on sounding after the printed line: there is nothing to stop.
         public void Stop() { }
 
-        bool CanPlay()
+        bool CanPlay(AudioClip clip)
         {
             if (enabled && gameObject.activeInHierarchy) return true;
-            Engine.Print("Can not play a disabled audio source");
+            Engine.Print("sound " + clip?.name + " not played: the source is disabled or inactive");
             return false;
         }
 

@@ -31,7 +31,7 @@ namespace UnityEngine
         {
             if (!owner.gameObject.activeInHierarchy)
             {
-                Engine.Print($"Coroutine couldn't be started because the the game object '{owner.name}' is inactive!");
+                Engine.Print($"coroutine {name ?? routine.GetType().Name.Split('>')[0].TrimStart('<')} not started: {owner.name} is inactive");
                 return null;
             }
             var c = new Coroutine { owner = owner, routine = routine, name = name };
