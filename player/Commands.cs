@@ -89,7 +89,7 @@ public static class Commands
         {
             Type type = method.GetParameters()[0].ParameterType;
             try { args = new[] { type == typeof(string) ? argument : Convert.ChangeType(argument, type, CultureInfo.InvariantCulture) }; }
-            catch (FormatException) { Engine.Print("not a " + type.Name + ": " + argument); return; }
+            catch (Exception e) when (e is FormatException || e is OverflowException || e is InvalidCastException) { Engine.Print("not a " + type.Name + ": " + argument); return; }
         }
         Engine.Call(target, methodName, args);
         Engine.Frame();

@@ -82,7 +82,6 @@ public class CrateScript : MonoBehaviour
     {
         crateOnline = false;
 
-        SoundManager.instance.PlayBoxCrashSound();
         colli.enabled = false;
         sr.enabled = false;
         paraSr.enabled = false;

@@ -58,5 +58,14 @@ public class LaunchTests
         {
             File.Delete(prefs);
         }
+
+        // Experience past the last level's requirement: the launch still restores the menu, the last level shown.
+        using (GameHost top = new GameHost(saved: new() { ["C1"] = 500000000 }))
+        {
+            string menu = top.Run("show");
+            Assert.DoesNotContain("Exception", menu);
+            Assert.Contains("playerLevelText: 100", menu);
+            Assert.Contains("experienceAmount: 500000000/", menu);
+        }
     }
 }

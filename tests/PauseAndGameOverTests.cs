@@ -210,5 +210,16 @@ public class PauseAndGameOverTests
             Assert.Equal(atJorg.Select(x => Math.Abs(x) + 3), GameHost.Zombies(revived).Select(z => Math.Abs(z.x)), new Near());
             Assert.Contains("sound: gameOverSound", WaitForTheEnd(game));
         }
+
+        // With the game's flare spent, the continue still launches its free flare.
+        using (GameHost game = new GameHost(afterTutorial: true))
+        {
+            game.Run("press GameManager.StartGame", "press GameManager.UseFlare 0");
+            WaitForTheEnd(game);
+            string revived = game.Run("press GameManager.ShowRewardedVideoForContinueGame", "show", "world");
+            Assert.Contains("flaresAmountText: 0", revived);
+            Assert.Contains(" AmmoScript at", revived);
+            Assert.DoesNotContain("outOfAmmoText", revived);
+        }
     }
 }

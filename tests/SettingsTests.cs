@@ -50,6 +50,7 @@ public class SettingsTests
                 string played = game.Run("press GameManager.StartGame", "wait 60");
                 Assert.Contains("social: score 1 reported to LEADERBOARD_PLAYER_LEVEL_ID", played);
                 Assert.Contains("social: achievement ACHIEVEMENT_HUNTER_BEGINNER_ID", played);
+                Assert.Contains("social: achievement ACHIEVEMENT_HUNTER_SURVIVOR_ID", played);
 
                 string board = game.Run("press GameManager.ReturnToMenuFromEndScreen", "press GooglePlayCrap.ToLeaderboard");
                 Assert.Contains("social: leaderboards of Local player (3)", board);
@@ -124,6 +125,15 @@ public class SettingsTests
                 string launch = again.Run("wait 0.1", "press GooglePlayCrap.ToLeaderboard", "show");
                 Assert.DoesNotContain("signed in", launch);
                 Assert.Contains("googlePlayLogInHolder/googlePlaySignInText", launch);
+            }
+            // Signing in from that screen after all turns the automatic sign-in on.
+            using (GameHost again = new GameHost(prefs))
+            {
+                again.Run("press GooglePlayCrap.ToLeaderboard", "press GooglePlayCrap.LogIn");
+            }
+            using (GameHost third = new GameHost(prefs))
+            {
+                Assert.Contains("social: signed in as Local player", third.Run("wait 0.1"));
             }
         }
         finally { File.Delete(prefs); }

@@ -398,7 +398,7 @@ public class EnemyScript : MonoBehaviour {
 				}
 				damage += currentBulletPower;
 
-				int randomCriticalChance = Random.Range(0,101); //This is used to calculate critical hit or not
+				int randomCriticalChance = Random.Range(1,101); //This is used to calculate critical hit or not
 				bool wasCriticalHit = false; //If it was, then we do some game effects
 				bool wasHeadShot = false;
 

@@ -114,7 +114,7 @@ public partial class GameManager : MonoBehaviour
             
             if(currencyRecord > 150) // Gives the amount of coins gained in the level x2
             {
-                coinsGained = currencyRecord * 2;
+                coinsGained = currencyRecord * 2 - 1; // One short, as the loop below adds one before it looks for a round ten
 
                 for(int i = 0; i < 100; i++)
                 {

@@ -169,6 +169,8 @@ namespace UnityEngine
 
         public static float Abs(float f) => Math.Abs(f);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
+        public static int Min(int a, int b) => Math.Min(a, b);
+        public static float Min(float a, float b) => Math.Min(a, b);
         internal static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
     }
 

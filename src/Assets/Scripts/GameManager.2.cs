@@ -29,25 +29,25 @@ public partial class GameManager : MonoBehaviour {
             coinFlipForAd = UnityEngine.Random.Range(0, 11);
         }
 		bool showAdSafetyShirt = false;
-        if(PlayerPrefs.GetInt("AdsOn") == 1 && !tutorialIsOn && coinFlipForAd == 1 && gamesSinceAd > 3) // Coin flip
+        if(PlayerPrefs.GetInt("AdsOn") == 1 && !tutorialIsOn && coinFlipForAd == 1 && gamesSinceAd > 3 && UnityEngine.Advertisements.Advertisement.IsReady("video")) // Coin flip
         {
-            UnityEngine.Advertisements.Advertisement.Show();
             gamesSinceAd = 0;
             PlayerPrefs.SetInt("GamesSinceAd", gamesSinceAd);
 				if(UnityEngine.Advertisements.Advertisement.IsReady("video"))
 				{
 					DataManager.instance.WatchedRegularAd();
 				}
-        }
-        if(!PlayerPrefs.HasKey("AdsOn") && !tutorialIsOn && coinFlipForAd == 1 && gamesSinceAd > 3) // Coin flip
-        {
             UnityEngine.Advertisements.Advertisement.Show();
+        }
+        if(!PlayerPrefs.HasKey("AdsOn") && !tutorialIsOn && coinFlipForAd == 1 && gamesSinceAd > 3 && UnityEngine.Advertisements.Advertisement.IsReady("video")) // Coin flip
+        {
             gamesSinceAd = 0;
             PlayerPrefs.SetInt("GamesSinceAd", gamesSinceAd);
             if (UnityEngine.Advertisements.Advertisement.IsReady("video"))
             {
                 DataManager.instance.WatchedRegularAd();
             }
+            UnityEngine.Advertisements.Advertisement.Show();
         }
 
         gameOverNewWaveRecord.SetActive(false);

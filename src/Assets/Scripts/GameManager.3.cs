@@ -439,6 +439,11 @@ public partial class GameManager : MonoBehaviour
             {
                 thisWeaponAmmo = flares;
             }
+            //A FREE FLARE NEEDS NO FLARES
+            if (thisIsFreeFlare)
+            {
+                thisWeaponAmmo = 9999;
+            }
             if (thisWeaponAmmo > 0 && ammoIsOn == true)
             {
                 currentAmmoRb = null;

@@ -96,6 +96,7 @@ public class GooglePlayCrap : MonoBehaviour
         AddToAchievement(stagedAchiHunterBeginner, amountti);
         AddToAchievement(stagedAchiHunterAmateur, amountti);
         AddToAchievement(stagedAchiHunterHobbyist, amountti);
+        AddToAchievement(stagedAchiHunterSurvivor, amountti);
         AddToAchievement(stagedAchiHunterPro, amountti);
         AddToAchievement(stagedAchiHunterMaster, amountti);
         AddToAchievement(stagedAchiHunterJorg, amountti);
@@ -255,7 +256,7 @@ public class GooglePlayCrap : MonoBehaviour
 
                     if (loginWithButton == true)
                     {
-
+                        PlayerPrefs.SetInt("AutoLogin", 1);
                     }
                 }
             };

@@ -709,7 +709,7 @@ public partial class GameManager : MonoBehaviour
         numToDisplay += gap;
         currencyText.text = numToDisplay + "";
         yield return new WaitForSeconds(time);
-        numToDisplay += gap;
+        numToDisplay = endEntry; //the last step lands on the end amount, which the gaps may fall short of
         currencyText.text = numToDisplay + "";
     }
 
@@ -827,7 +827,7 @@ public partial class GameManager : MonoBehaviour
         int calculateRewardAmount = 0;
         if (currencyRecord > 150)
         {
-            calculateRewardAmount = currencyRecord * 2;
+            calculateRewardAmount = currencyRecord * 2 - 1; //one short, as the loop below adds one before it looks for a round ten
 
             for (int i = 0; i < 100; i++)
             {
@@ -868,8 +868,9 @@ public partial class GameManager : MonoBehaviour
 
         coinRwardFromAdText.text = "" + calculateRewardAmount;
 
-        experienceAmount.text = experience + "/" + levelRequirements[currentLevel];
-        experienceBar.rectTransform.localScale = new Vector2(((float)experience - levelRequirements[currentLevel - 1]) / ((float)levelRequirements[currentLevel] - levelRequirements[currentLevel - 1]), 1);
+        int nextLevel = Mathf.Min(currentLevel, levelRequirements.Count - 1); //the last level has no next one: its bar stays full
+        experienceAmount.text = experience + "/" + levelRequirements[nextLevel];
+        experienceBar.rectTransform.localScale = new Vector2(Mathf.Min(1f, ((float)experience - levelRequirements[nextLevel - 1]) / ((float)levelRequirements[nextLevel] - levelRequirements[nextLevel - 1])), 1);
     }
 
     public void UpdateCurrencyText()
