@@ -189,12 +189,9 @@ public class WeaponManager : MonoBehaviour
     public void UpgradePerk (int perkNumber)
     {
         int weaponIndex = EventSystem.current.currentSelectedGameObject.transform.parent.parent.GetSiblingIndex();
-        int cost = 0;
         int currentLevel = RequestWeaponPerkLevel(weaponIndex, perkNumber);
-        string saveString = string.Empty;
-        saveString = "WeaponPerks";
-        saveString += perkNumber.ToString();
-        cost = ((currentLevel + 1) * (100 * (weaponIndex + 1)));
+        string saveString = "WeaponPerks" + perkNumber;
+        int cost = ((currentLevel + 1) * (100 * (weaponIndex + 1)));
         GameManager.weaponChosenToUpgradeScreen = weaponIndex;
         GameManager.perkNumberChosenToUpgradeScreen = perkNumber;
         GameManager.perkLevelChosenToUpgradeScreen = currentLevel;
@@ -223,8 +220,6 @@ public class WeaponManager : MonoBehaviour
             GameManager.perkTypeChosenToUpgradeScreen = currentPerkName;
             string hasUpgradedPerkString = "hasUpgraded";
             hasUpgradedPerkString += currentPerkName;
-            bool spawnTutorial = false;
-
             if (GameManager.currency >= cost)
             {
                 if (GameManager.completedUpgradeAction == false)
@@ -255,11 +250,8 @@ public class WeaponManager : MonoBehaviour
 
     public int RequestWeaponPerkLevel (int weaponIndex, int perkNumber)
     {
-        int currentPerkLevel = 0;
-        string levelUpString = "WeaponPerks";
-        levelUpString += perkNumber.ToString();
-        currentPerkLevel = (DataManager.instance.IntFromAlphabet("" + PlayerPrefs.GetString(levelUpString)[weaponIndex]));
-        return currentPerkLevel;
+        string levelUpString = "WeaponPerks" + perkNumber;
+        return DataManager.instance.IntFromAlphabet("" + PlayerPrefs.GetString(levelUpString)[weaponIndex]);
     }
 
     // Called By Weapon/Ammo Button Through Inspector
@@ -622,380 +614,380 @@ public class WeaponManager : MonoBehaviour
         selectedWeapon4FireRateBonus = 0;
         selectedWeapon4PiercingBonus = 0;
         selectedWeapon4TrapDamageBonus = 0;
-        int perk1Level1 = RequestWeaponPerkLevel(selectedWeapon1, 1);
-        int perk1Level2 = RequestWeaponPerkLevel(selectedWeapon1, 2);
-        int perk1Level3 = RequestWeaponPerkLevel(selectedWeapon1, 3);
+        int weapon1Perk1Level = RequestWeaponPerkLevel(selectedWeapon1, 1);
+        int weapon1Perk2Level = RequestWeaponPerkLevel(selectedWeapon1, 2);
+        int weapon1Perk3Level = RequestWeaponPerkLevel(selectedWeapon1, 3);
 
         if (perk1s[selectedWeapon1] == "Ammo")
         {
-            selectedWeapon1AmmoBonus = perk1Level1;
+            selectedWeapon1AmmoBonus = weapon1Perk1Level;
         }
 
         if (perk1s[selectedWeapon1] == "Critical")
         {
-            selectedWeapon1CritBonus = perk1Level1;
+            selectedWeapon1CritBonus = weapon1Perk1Level;
         }
 
         if (perk1s[selectedWeapon1] == "Damage")
         {
-            selectedWeapon1PowerBonus = perk1Level1;
+            selectedWeapon1PowerBonus = weapon1Perk1Level;
         }
 
         if (perk1s[selectedWeapon1] == "FireRate")
         {
-            selectedWeapon1FireRateBonus = perk1Level1;
+            selectedWeapon1FireRateBonus = weapon1Perk1Level;
         }
 
         if (perk1s[selectedWeapon1] == "Piercing")
         {
-            selectedWeapon1PiercingBonus = perk1Level1;
+            selectedWeapon1PiercingBonus = weapon1Perk1Level;
         }
 
         if (perk1s[selectedWeapon1] == "TrapDamage")
         {
-            selectedWeapon1TrapDamageBonus = perk1Level1;
+            selectedWeapon1TrapDamageBonus = weapon1Perk1Level;
         }
 
         if (perk2s[selectedWeapon1] == "Ammo")
         {
-            selectedWeapon1AmmoBonus = perk1Level2;
+            selectedWeapon1AmmoBonus = weapon1Perk2Level;
         }
 
         if (perk2s[selectedWeapon1] == "Critical")
         {
-            selectedWeapon1CritBonus = perk1Level2;
+            selectedWeapon1CritBonus = weapon1Perk2Level;
         }
 
         if (perk2s[selectedWeapon1] == "Damage")
         {
-            selectedWeapon1PowerBonus = perk1Level2;
+            selectedWeapon1PowerBonus = weapon1Perk2Level;
         }
 
         if (perk2s[selectedWeapon1] == "FireRate")
         {
-            selectedWeapon1FireRateBonus = perk1Level2;
+            selectedWeapon1FireRateBonus = weapon1Perk2Level;
         }
 
         if (perk2s[selectedWeapon1] == "Piercing")
         {
-            selectedWeapon1PiercingBonus = perk1Level2;
+            selectedWeapon1PiercingBonus = weapon1Perk2Level;
         }
 
         if (perk2s[selectedWeapon1] == "TrapDamage")
         {
-            selectedWeapon1TrapDamageBonus = perk1Level2;
+            selectedWeapon1TrapDamageBonus = weapon1Perk2Level;
         }
 
         if (perk3s[selectedWeapon1] == "Ammo")
         {
-            selectedWeapon1AmmoBonus = perk1Level3;
+            selectedWeapon1AmmoBonus = weapon1Perk3Level;
         }
 
         if (perk3s[selectedWeapon1] == "Critical")
         {
-            selectedWeapon1CritBonus = perk1Level3;
+            selectedWeapon1CritBonus = weapon1Perk3Level;
         }
 
         if (perk3s[selectedWeapon1] == "Damage")
         {
-            selectedWeapon1PowerBonus = perk1Level3;
+            selectedWeapon1PowerBonus = weapon1Perk3Level;
         }
 
         if (perk3s[selectedWeapon1] == "FireRate")
         {
-            selectedWeapon1FireRateBonus = perk1Level3;
+            selectedWeapon1FireRateBonus = weapon1Perk3Level;
         }
 
         if (perk3s[selectedWeapon1] == "Piercing")
         {
-            selectedWeapon1PiercingBonus = perk1Level3;
+            selectedWeapon1PiercingBonus = weapon1Perk3Level;
         }
 
         if (perk3s[selectedWeapon1] == "TrapDamage")
         {
-            selectedWeapon1TrapDamageBonus = perk1Level3;
+            selectedWeapon1TrapDamageBonus = weapon1Perk3Level;
         }
 
-        int perk2Level1 = RequestWeaponPerkLevel(selectedWeapon2, 1);
-        int perk2Level2 = RequestWeaponPerkLevel(selectedWeapon2, 2);
-        int perk2Level3 = RequestWeaponPerkLevel(selectedWeapon2, 3);
+        int weapon2Perk1Level = RequestWeaponPerkLevel(selectedWeapon2, 1);
+        int weapon2Perk2Level = RequestWeaponPerkLevel(selectedWeapon2, 2);
+        int weapon2Perk3Level = RequestWeaponPerkLevel(selectedWeapon2, 3);
 
         if (perk1s[selectedWeapon2] == "Ammo")
         {
-            selectedWeapon2AmmoBonus = perk2Level1;
+            selectedWeapon2AmmoBonus = weapon2Perk1Level;
         }
 
         if (perk1s[selectedWeapon2] == "Critical")
         {
-            selectedWeapon2CritBonus = perk2Level1;
+            selectedWeapon2CritBonus = weapon2Perk1Level;
         }
 
         if (perk1s[selectedWeapon2] == "Damage")
         {
-            selectedWeapon2PowerBonus = perk2Level1;
+            selectedWeapon2PowerBonus = weapon2Perk1Level;
         }
 
         if (perk1s[selectedWeapon2] == "FireRate")
         {
-            selectedWeapon2FireRateBonus = perk2Level1;
+            selectedWeapon2FireRateBonus = weapon2Perk1Level;
         }
 
         if (perk1s[selectedWeapon2] == "Piercing")
         {
-            selectedWeapon2PiercingBonus = perk2Level1;
+            selectedWeapon2PiercingBonus = weapon2Perk1Level;
         }
 
         if (perk1s[selectedWeapon2] == "TrapDamage")
         {
-            selectedWeapon2TrapDamageBonus = perk2Level1;
+            selectedWeapon2TrapDamageBonus = weapon2Perk1Level;
         }
 
         if (perk2s[selectedWeapon2] == "Ammo")
         {
-            selectedWeapon2AmmoBonus = perk2Level2;
+            selectedWeapon2AmmoBonus = weapon2Perk2Level;
         }
 
         if (perk2s[selectedWeapon2] == "Critical")
         {
-            selectedWeapon2CritBonus = perk2Level2;
+            selectedWeapon2CritBonus = weapon2Perk2Level;
         }
 
         if (perk2s[selectedWeapon2] == "Damage")
         {
-            selectedWeapon2PowerBonus = perk2Level2;
+            selectedWeapon2PowerBonus = weapon2Perk2Level;
         }
 
         if (perk2s[selectedWeapon2] == "FireRate")
         {
-            selectedWeapon2FireRateBonus = perk2Level2;
+            selectedWeapon2FireRateBonus = weapon2Perk2Level;
         }
 
         if (perk2s[selectedWeapon2] == "Piercing")
         {
-            selectedWeapon2PiercingBonus = perk2Level2;
+            selectedWeapon2PiercingBonus = weapon2Perk2Level;
         }
 
         if (perk2s[selectedWeapon2] == "TrapDamage")
         {
-            selectedWeapon2TrapDamageBonus = perk2Level2;
+            selectedWeapon2TrapDamageBonus = weapon2Perk2Level;
         }
 
         if (perk3s[selectedWeapon2] == "Ammo")
         {
-            selectedWeapon2AmmoBonus = perk2Level3;
+            selectedWeapon2AmmoBonus = weapon2Perk3Level;
         }
 
         if (perk3s[selectedWeapon2] == "Critical")
         {
-            selectedWeapon2CritBonus = perk2Level3;
+            selectedWeapon2CritBonus = weapon2Perk3Level;
         }
 
         if (perk3s[selectedWeapon2] == "Damage")
         {
-            selectedWeapon2PowerBonus = perk2Level3;
+            selectedWeapon2PowerBonus = weapon2Perk3Level;
         }
 
         if (perk3s[selectedWeapon2] == "FireRate")
         {
-            selectedWeapon2FireRateBonus = perk2Level3;
+            selectedWeapon2FireRateBonus = weapon2Perk3Level;
         }
 
         if (perk3s[selectedWeapon2] == "Piercing")
         {
-            selectedWeapon2PiercingBonus = perk2Level3;
+            selectedWeapon2PiercingBonus = weapon2Perk3Level;
         }
 
         if (perk3s[selectedWeapon2] == "TrapDamage")
         {
-            selectedWeapon2TrapDamageBonus = perk2Level3;
+            selectedWeapon2TrapDamageBonus = weapon2Perk3Level;
         }
 
-        int perk3Level1 = RequestWeaponPerkLevel(selectedWeapon3, 1);
-        int perk3Level2 = RequestWeaponPerkLevel(selectedWeapon3, 2);
-        int perk3Level3 = RequestWeaponPerkLevel(selectedWeapon3, 3);
+        int weapon3Perk1Level = RequestWeaponPerkLevel(selectedWeapon3, 1);
+        int weapon3Perk2Level = RequestWeaponPerkLevel(selectedWeapon3, 2);
+        int weapon3Perk3Level = RequestWeaponPerkLevel(selectedWeapon3, 3);
 
         if (perk1s[selectedWeapon3] == "Ammo")
         {
-            selectedWeapon3AmmoBonus = perk3Level1;
+            selectedWeapon3AmmoBonus = weapon3Perk1Level;
         }
 
         if (perk1s[selectedWeapon3] == "Critical")
         {
-            selectedWeapon3CritBonus = perk3Level1;
+            selectedWeapon3CritBonus = weapon3Perk1Level;
         }
 
         if (perk1s[selectedWeapon3] == "Damage")
         {
-            selectedWeapon3PowerBonus = perk3Level1;
+            selectedWeapon3PowerBonus = weapon3Perk1Level;
         }
 
         if (perk1s[selectedWeapon3] == "FireRate")
         {
-            selectedWeapon3FireRateBonus = perk3Level1;
+            selectedWeapon3FireRateBonus = weapon3Perk1Level;
         }
 
         if (perk1s[selectedWeapon3] == "Piercing")
         {
-            selectedWeapon3PiercingBonus = perk3Level1;
+            selectedWeapon3PiercingBonus = weapon3Perk1Level;
         }
 
         if (perk1s[selectedWeapon3] == "TrapDamage")
         {
-            selectedWeapon3TrapDamageBonus = perk3Level1;
+            selectedWeapon3TrapDamageBonus = weapon3Perk1Level;
         }
 
         if (perk2s[selectedWeapon3] == "Ammo")
         {
-            selectedWeapon3AmmoBonus = perk3Level2;
+            selectedWeapon3AmmoBonus = weapon3Perk2Level;
         }
 
         if (perk2s[selectedWeapon3] == "Critical")
         {
-            selectedWeapon3CritBonus = perk3Level2;
+            selectedWeapon3CritBonus = weapon3Perk2Level;
         }
 
         if (perk2s[selectedWeapon3] == "Damage")
         {
-            selectedWeapon3PowerBonus = perk3Level2;
+            selectedWeapon3PowerBonus = weapon3Perk2Level;
         }
 
         if (perk2s[selectedWeapon3] == "FireRate")
         {
-            selectedWeapon3FireRateBonus = perk3Level2;
+            selectedWeapon3FireRateBonus = weapon3Perk2Level;
         }
 
         if (perk2s[selectedWeapon3] == "Piercing")
         {
-            selectedWeapon3PiercingBonus = perk3Level2;
+            selectedWeapon3PiercingBonus = weapon3Perk2Level;
         }
 
         if (perk2s[selectedWeapon3] == "TrapDamage")
         {
-            selectedWeapon3TrapDamageBonus = perk3Level2;
+            selectedWeapon3TrapDamageBonus = weapon3Perk2Level;
         }
 
         if (perk3s[selectedWeapon3] == "Ammo")
         {
-            selectedWeapon3AmmoBonus = perk3Level3;
+            selectedWeapon3AmmoBonus = weapon3Perk3Level;
         }
 
         if (perk3s[selectedWeapon3] == "Critical")
         {
-            selectedWeapon3CritBonus = perk3Level3;
+            selectedWeapon3CritBonus = weapon3Perk3Level;
         }
 
         if (perk3s[selectedWeapon3] == "Damage")
         {
-            selectedWeapon3PowerBonus = perk3Level3;
+            selectedWeapon3PowerBonus = weapon3Perk3Level;
         }
 
         if (perk3s[selectedWeapon3] == "FireRate")
         {
-            selectedWeapon3FireRateBonus = perk3Level3;
+            selectedWeapon3FireRateBonus = weapon3Perk3Level;
         }
 
         if (perk3s[selectedWeapon3] == "Piercing")
         {
-            selectedWeapon3PiercingBonus = perk3Level3;
+            selectedWeapon3PiercingBonus = weapon3Perk3Level;
         }
 
         if (perk3s[selectedWeapon3] == "TrapDamage")
         {
-            selectedWeapon3TrapDamageBonus = perk3Level3;
+            selectedWeapon3TrapDamageBonus = weapon3Perk3Level;
         }
 
-        int perk4Level1 = RequestWeaponPerkLevel(selectedWeapon4, 1);
-        int perk4Level2 = RequestWeaponPerkLevel(selectedWeapon4, 2);
-        int perk4Level3 = RequestWeaponPerkLevel(selectedWeapon4, 3);
+        int weapon4Perk1Level = RequestWeaponPerkLevel(selectedWeapon4, 1);
+        int weapon4Perk2Level = RequestWeaponPerkLevel(selectedWeapon4, 2);
+        int weapon4Perk3Level = RequestWeaponPerkLevel(selectedWeapon4, 3);
 
         if (perk1s[selectedWeapon4] == "Ammo")
         {
-            selectedWeapon4AmmoBonus = perk4Level1;
+            selectedWeapon4AmmoBonus = weapon4Perk1Level;
         }
 
         if (perk1s[selectedWeapon4] == "Critical")
         {
-            selectedWeapon4CritBonus = perk4Level1;
+            selectedWeapon4CritBonus = weapon4Perk1Level;
         }
 
         if (perk1s[selectedWeapon4] == "Damage")
         {
-            selectedWeapon4PowerBonus = perk4Level1;
+            selectedWeapon4PowerBonus = weapon4Perk1Level;
         }
 
         if (perk1s[selectedWeapon4] == "FireRate")
         {
-            selectedWeapon4FireRateBonus = perk4Level1;
+            selectedWeapon4FireRateBonus = weapon4Perk1Level;
         }
 
         if (perk1s[selectedWeapon4] == "Piercing")
         {
-            selectedWeapon4PiercingBonus = perk4Level1;
+            selectedWeapon4PiercingBonus = weapon4Perk1Level;
         }
 
         if (perk1s[selectedWeapon4] == "TrapDamage")
         {
-            selectedWeapon4TrapDamageBonus = perk4Level1;
+            selectedWeapon4TrapDamageBonus = weapon4Perk1Level;
         }
 
         if (perk2s[selectedWeapon4] == "Ammo")
         {
-            selectedWeapon4AmmoBonus = perk4Level2;
+            selectedWeapon4AmmoBonus = weapon4Perk2Level;
         }
 
         if (perk2s[selectedWeapon4] == "Critical")
         {
-            selectedWeapon4CritBonus = perk4Level2;
+            selectedWeapon4CritBonus = weapon4Perk2Level;
         }
 
         if (perk2s[selectedWeapon4] == "Damage")
         {
-            selectedWeapon4PowerBonus = perk4Level2;
+            selectedWeapon4PowerBonus = weapon4Perk2Level;
         }
 
         if (perk2s[selectedWeapon4] == "FireRate")
         {
-            selectedWeapon4FireRateBonus = perk4Level2;
+            selectedWeapon4FireRateBonus = weapon4Perk2Level;
         }
 
         if (perk2s[selectedWeapon4] == "Piercing")
         {
-            selectedWeapon4PiercingBonus = perk4Level2;
+            selectedWeapon4PiercingBonus = weapon4Perk2Level;
         }
 
         if (perk2s[selectedWeapon4] == "TrapDamage")
         {
-            selectedWeapon4TrapDamageBonus = perk4Level2;
+            selectedWeapon4TrapDamageBonus = weapon4Perk2Level;
         }
 
         if (perk3s[selectedWeapon4] == "Ammo")
         {
-            selectedWeapon4AmmoBonus = perk4Level3;
+            selectedWeapon4AmmoBonus = weapon4Perk3Level;
         }
 
         if (perk3s[selectedWeapon4] == "Critical")
         {
-            selectedWeapon4CritBonus = perk4Level3;
+            selectedWeapon4CritBonus = weapon4Perk3Level;
         }
 
         if (perk3s[selectedWeapon4] == "Damage")
         {
-            selectedWeapon4PowerBonus = perk4Level3;
+            selectedWeapon4PowerBonus = weapon4Perk3Level;
         }
 
         if (perk3s[selectedWeapon4] == "FireRate")
         {
-            selectedWeapon4FireRateBonus = perk4Level3;
+            selectedWeapon4FireRateBonus = weapon4Perk3Level;
         }
 
         if (perk3s[selectedWeapon4] == "Piercing")
         {
-            selectedWeapon4PiercingBonus = perk4Level3;
+            selectedWeapon4PiercingBonus = weapon4Perk3Level;
         }
 
         if (perk3s[selectedWeapon4] == "TrapDamage")
         {
-            selectedWeapon4TrapDamageBonus = perk4Level3;
+            selectedWeapon4TrapDamageBonus = weapon4Perk3Level;
         }
     }
 
@@ -1005,22 +997,22 @@ public class WeaponManager : MonoBehaviour
 
         if (PlayerPrefs.HasKey("WaveSave") == true && PlayerPrefs.GetString("WaveSave").Length > wave)
         {
-            int deathCount = DataManager.instance.IntFromAlphabet("" + PlayerPrefs.GetString("WaveSave")[wave]);
-            result = 0.04f * deathCount;
+            int timesCleared = DataManager.instance.IntFromAlphabet("" + PlayerPrefs.GetString("WaveSave")[wave]);
+            result = 0.04f * timesCleared;
 
             if (GameManager.instance.currentWave == 1)
             {
-                result = 0.1f * deathCount;
+                result = 0.1f * timesCleared;
             }
 
             if (GameManager.instance.currentWave == 2)
             {
-                result = 0.08f * deathCount;
+                result = 0.08f * timesCleared;
             }
 
             if (GameManager.instance.currentWave == 3)
             {
-                result = 0.06f * deathCount;
+                result = 0.06f * timesCleared;
             }
         }
         
@@ -1040,8 +1032,7 @@ public class WeaponManager : MonoBehaviour
     public void WriteWaveString (int wave)
     {
         string currentstring = PlayerPrefs.GetString("WaveSave");
-        string newString = string.Empty;
-        newString = currentstring;
+        string newString = currentstring;
 
         if (currentstring.Length < wave)
         {
@@ -1057,7 +1048,7 @@ public class WeaponManager : MonoBehaviour
         else
         {
             string currentLetter = currentstring[wave - 1].ToString();
-            int numberVersion = DataManager.instance.IntFromAlphabet("" + currentLetter);
+            int numberVersion = DataManager.instance.IntFromAlphabet(currentLetter);
 
             if (numberVersion < 20)
             {
@@ -1074,12 +1065,12 @@ public class WeaponManager : MonoBehaviour
     // Called By Write Save Methods Through Itself
     public void WriteSaveString (bool addOnlyNewZeros, string newState, int weaponIndex, string saveType)
     {
-        string newString = null;
+        string savedString = null;
         string ownageString = string.Empty;
 
         if (PlayerPrefs.HasKey(saveType) == true) // WeaponOwnage - WeaponPerks var ise
         {
-            newString = PlayerPrefs.GetString(saveType);
+            savedString = PlayerPrefs.GetString(saveType);
         }
         else // ilklendirme = ilk acilis anlari icin
         {
@@ -1096,12 +1087,10 @@ public class WeaponManager : MonoBehaviour
             }
         }
 
-        if (newString != null)
+        if (savedString != null)
         {
-            ownageString = newString;
+            ownageString = savedString;
         }
-
-        int ammoSpareContainer = 0;
 
         if (GameManager.instance.weaponsParent.transform.GetChild(0).transform.childCount > ownageString.Length)
         {
@@ -1110,15 +1099,12 @@ public class WeaponManager : MonoBehaviour
             for (int i = 0; i < differenceCount; i++)
             {
                 ownageString += "a";
-                ammoSpareContainer += 1;
             }
         }
 
         if (addOnlyNewZeros == false)
         {
-            int setIndex = weaponIndex;
-            string previousWeaponSave = "a";
-            previousWeaponSave = ownageString[setIndex].ToString();
+            string previousWeaponSave = ownageString[weaponIndex].ToString();
 
             if (DataManager.instance.IntFromAlphabet(previousWeaponSave) >= DataManager.instance.IntFromAlphabet(newState))
             {
@@ -1126,7 +1112,7 @@ public class WeaponManager : MonoBehaviour
             }
 
             var sb = new System.Text.StringBuilder(ownageString);
-            sb[setIndex] = System.Char.Parse(newState);
+            sb[weaponIndex] = System.Char.Parse(newState);
             ownageString = sb.ToString();
         }
         
@@ -1135,12 +1121,12 @@ public class WeaponManager : MonoBehaviour
 
     public void WriteAccessorySaveString (bool addOnlyNewZeros, string newState, int accessoryIndex, string saveType)
     {
-        string newString = null;
+        string savedString = null;
         string ownageString = string.Empty;
 
         if (PlayerPrefs.HasKey(saveType) == true)
         {
-            newString = PlayerPrefs.GetString(saveType);
+            savedString = PlayerPrefs.GetString(saveType);
         }
         else // ilklendirme = ilk acilis anlari icin
         {
@@ -1150,12 +1136,10 @@ public class WeaponManager : MonoBehaviour
             }
         }
 
-        if (newString != null)
+        if (savedString != null)
         {
-            ownageString = newString;
+            ownageString = savedString;
         }
-
-        int ammoSpareContainer = 0;
 
         if (accessoryUiHolder.transform.childCount > ownageString.Length)
         {
@@ -1164,23 +1148,20 @@ public class WeaponManager : MonoBehaviour
             for (int i = 0; i < differenceCount; i++)
             {
                 ownageString += "a";
-                ammoSpareContainer += 1;
             }
         }
 
         if (addOnlyNewZeros == false)
         {
-            int setIndex = accessoryIndex;
-            string previousWeaponSave = "a";
-            previousWeaponSave = ownageString[setIndex].ToString();
+            string previousAccessorySave = ownageString[accessoryIndex].ToString();
 
-            if (DataManager.instance.IntFromAlphabet(previousWeaponSave) >= DataManager.instance.IntFromAlphabet(newState))
+            if (DataManager.instance.IntFromAlphabet(previousAccessorySave) >= DataManager.instance.IntFromAlphabet(newState))
             {
-                newState = previousWeaponSave;
+                newState = previousAccessorySave;
             }
 
             var sb = new System.Text.StringBuilder(ownageString);
-            sb[setIndex] = System.Char.Parse(newState);
+            sb[accessoryIndex] = System.Char.Parse(newState);
             ownageString = sb.ToString();
         }
         
@@ -1192,48 +1173,48 @@ public class WeaponManager : MonoBehaviour
     {
         foreach (Transform child in weaponUiHolder.transform)
         {
-            int handler = child.transform.GetSiblingIndex();
+            int weaponIndex = child.transform.GetSiblingIndex();
 
-            if (GameManager.playerLevel + 1 >= weaponLevelRequirements[handler]) // Bu silah Acik ise
+            if (GameManager.playerLevel + 1 >= weaponLevelRequirements[weaponIndex]) // Bu silah Acik ise
             {
                 child.transform.GetChild(1).gameObject.SetActive(true); // Silah Bilgilerini Acar
                 child.transform.GetChild(2).gameObject.SetActive(false); // Silah Kilitli Bilgisini Kapatir
 
-                int perk1Level = RequestWeaponPerkLevel(handler, 1);
-                string perk1BonusType = string.Empty;
+                int perk1Level = RequestWeaponPerkLevel(weaponIndex, 1);
+                string perk1BonusText = string.Empty;
 
-                if (perk1s[handler] == "Critical")
+                if (perk1s[weaponIndex] == "Critical")
                 {
-                    perk1BonusType = ((weaponCritBases[handler] + (perk1Level * weaponCritIncreaseByLevel[handler])).ToString()) + "%";
+                    perk1BonusText = ((weaponCritBases[weaponIndex] + (perk1Level * weaponCritIncreaseByLevel[weaponIndex])).ToString()) + "%";
                 }
 
-                if (perk1s[handler] == "Damage")
+                if (perk1s[weaponIndex] == "Damage")
                 {
-                    perk1BonusType = (weaponPowerBases[handler] + (perk1Level * weaponPowerIncreaseByLevel[handler])).ToString();
+                    perk1BonusText = (weaponPowerBases[weaponIndex] + (perk1Level * weaponPowerIncreaseByLevel[weaponIndex])).ToString();
                 }
 
-                if (perk1s[handler] == "Piercing")
+                if (perk1s[weaponIndex] == "Piercing")
                 {
-                    perk1BonusType = (weaponPiercingBases[handler] + (perk1Level * weaponPiercingIncreaseByLevel[handler])).ToString();
+                    perk1BonusText = (weaponPiercingBases[weaponIndex] + (perk1Level * weaponPiercingIncreaseByLevel[weaponIndex])).ToString();
                 }
 
-                if (perk1s[handler] == "Ammo")
+                if (perk1s[weaponIndex] == "Ammo")
                 {
-                    perk1BonusType = (weaponAmmoBases[handler] + (perk1Level * weaponAmmoIncreaseByLevel[handler])).ToString();
+                    perk1BonusText = (weaponAmmoBases[weaponIndex] + (perk1Level * weaponAmmoIncreaseByLevel[weaponIndex])).ToString();
                 }
 
-                if (perk1s[handler] == "FireRate")
+                if (perk1s[weaponIndex] == "FireRate")
                 {
-                    perk1BonusType = ((weaponFireRateBases[handler] - (perk1Level * weaponFireRateDecreaseByLevel[handler])).ToString()) + "s";
+                    perk1BonusText = ((weaponFireRateBases[weaponIndex] - (perk1Level * weaponFireRateDecreaseByLevel[weaponIndex])).ToString()) + "s";
                 }
 
-                if (perk1s[handler] == "TrapDamage")
+                if (perk1s[weaponIndex] == "TrapDamage")
                 {
-                    perk1BonusType = (weaponTrapDamageBases[handler] + (perk1Level * weaponTrapDamageIncreaseByLevel[handler])).ToString();
+                    perk1BonusText = (weaponTrapDamageBases[weaponIndex] + (perk1Level * weaponTrapDamageIncreaseByLevel[weaponIndex])).ToString();
                 }
 
-                child.transform.GetChild(1).GetChild(4).GetChild(0).GetChild(0).GetComponent<Text>().text = perk1BonusType; // Silah Ozelligi olarak yaziyor
-                string perk1Cost = (((perk1Level + 1) * (100 * (handler + 1))) + string.Empty);
+                child.transform.GetChild(1).GetChild(4).GetChild(0).GetChild(0).GetComponent<Text>().text = perk1BonusText; // Silah Ozelligi olarak yaziyor
+                string perk1Cost = (((perk1Level + 1) * (100 * (weaponIndex + 1))) + string.Empty);
 
                 if (perk1Level > 9) // Silah Ozelligi 10dan buyuk ise Seviye atlatmayi engeller
                 {
@@ -1242,41 +1223,41 @@ public class WeaponManager : MonoBehaviour
 
                 child.transform.GetChild(1).GetChild(4).GetChild(2).GetComponent<Text>().text = perk1Cost + string.Empty; // Upgrade Fiyatini yaziyor
 
-                int perk2Level = RequestWeaponPerkLevel(handler, 2);
-                string perk2BonusType = string.Empty;
+                int perk2Level = RequestWeaponPerkLevel(weaponIndex, 2);
+                string perk2BonusText = string.Empty;
 
-                if (perk2s[handler] == "Critical")
+                if (perk2s[weaponIndex] == "Critical")
                 {
-                    perk2BonusType = ((weaponCritBases[handler] + (perk2Level * weaponCritIncreaseByLevel[handler])).ToString()) + "%";
+                    perk2BonusText = ((weaponCritBases[weaponIndex] + (perk2Level * weaponCritIncreaseByLevel[weaponIndex])).ToString()) + "%";
                 }
 
-                if (perk2s[handler] == "Damage")
+                if (perk2s[weaponIndex] == "Damage")
                 {
-                    perk2BonusType = (weaponPowerBases[handler] + (perk2Level * weaponPowerIncreaseByLevel[handler])).ToString();
+                    perk2BonusText = (weaponPowerBases[weaponIndex] + (perk2Level * weaponPowerIncreaseByLevel[weaponIndex])).ToString();
                 }
 
-                if (perk2s[handler] == "Piercing")
+                if (perk2s[weaponIndex] == "Piercing")
                 {
-                    perk2BonusType = (weaponPiercingBases[handler] + (perk2Level * weaponPiercingIncreaseByLevel[handler])).ToString();
+                    perk2BonusText = (weaponPiercingBases[weaponIndex] + (perk2Level * weaponPiercingIncreaseByLevel[weaponIndex])).ToString();
                 }
 
-                if (perk2s[handler] == "Ammo")
+                if (perk2s[weaponIndex] == "Ammo")
                 {
-                    perk2BonusType = (weaponAmmoBases[handler] + (perk2Level * weaponAmmoIncreaseByLevel[handler])).ToString();
+                    perk2BonusText = (weaponAmmoBases[weaponIndex] + (perk2Level * weaponAmmoIncreaseByLevel[weaponIndex])).ToString();
                 }
 
-                if (perk2s[handler] == "FireRate")
+                if (perk2s[weaponIndex] == "FireRate")
                 {
-                    perk2BonusType = ((weaponFireRateBases[handler] - (perk2Level * weaponFireRateDecreaseByLevel[handler])).ToString()) + "s";
+                    perk2BonusText = ((weaponFireRateBases[weaponIndex] - (perk2Level * weaponFireRateDecreaseByLevel[weaponIndex])).ToString()) + "s";
                 }
 
-                if (perk2s[handler] == "TrapDamage")
+                if (perk2s[weaponIndex] == "TrapDamage")
                 {
-                    perk2BonusType = (weaponTrapDamageBases[handler] + (perk2Level * weaponTrapDamageIncreaseByLevel[handler])).ToString();
+                    perk2BonusText = (weaponTrapDamageBases[weaponIndex] + (perk2Level * weaponTrapDamageIncreaseByLevel[weaponIndex])).ToString();
                 }
 
-                child.transform.GetChild(1).GetChild(5).GetChild(0).GetChild(0).GetComponent<Text>().text = perk2BonusType; // Silah Ozelligi olarak yaziyor
-                string perk2Cost = (((perk2Level + 1) * (100 * (handler + 1))) + string.Empty);
+                child.transform.GetChild(1).GetChild(5).GetChild(0).GetChild(0).GetComponent<Text>().text = perk2BonusText; // Silah Ozelligi olarak yaziyor
+                string perk2Cost = (((perk2Level + 1) * (100 * (weaponIndex + 1))) + string.Empty);
 
                 if (perk2Level > 9) // silah ozelligi 10dan buyuk ise seviye atlatmayi engeller
                 {
@@ -1285,41 +1266,41 @@ public class WeaponManager : MonoBehaviour
 
                 child.transform.GetChild(1).GetChild(5).GetChild(2).GetComponent<Text>().text = perk2Cost + string.Empty; // Upgrade Fiyatini yaziyor
 
-                int perk3Level = RequestWeaponPerkLevel(handler, 3);
-                string perk3BonusType = string.Empty;
+                int perk3Level = RequestWeaponPerkLevel(weaponIndex, 3);
+                string perk3BonusText = string.Empty;
 
-                if (perk3s[handler] == "Critical")
+                if (perk3s[weaponIndex] == "Critical")
                 {
-                    perk3BonusType = ((weaponCritBases[handler] + (perk3Level * weaponCritIncreaseByLevel[handler])).ToString()) + "%";
+                    perk3BonusText = ((weaponCritBases[weaponIndex] + (perk3Level * weaponCritIncreaseByLevel[weaponIndex])).ToString()) + "%";
                 }
 
-                if (perk3s[handler] == "Damage")
+                if (perk3s[weaponIndex] == "Damage")
                 {
-                    perk3BonusType = (weaponPowerBases[handler] + (perk3Level * weaponPowerIncreaseByLevel[handler])).ToString();
+                    perk3BonusText = (weaponPowerBases[weaponIndex] + (perk3Level * weaponPowerIncreaseByLevel[weaponIndex])).ToString();
                 }
 
-                if (perk3s[handler] == "Piercing")
+                if (perk3s[weaponIndex] == "Piercing")
                 {
-                    perk3BonusType = (weaponPiercingBases[handler] + (perk3Level * weaponPiercingIncreaseByLevel[handler])).ToString();
+                    perk3BonusText = (weaponPiercingBases[weaponIndex] + (perk3Level * weaponPiercingIncreaseByLevel[weaponIndex])).ToString();
                 }
 
-                if (perk3s[handler] == "Ammo")
+                if (perk3s[weaponIndex] == "Ammo")
                 {
-                    perk3BonusType = (weaponAmmoBases[handler] + (perk3Level * weaponAmmoIncreaseByLevel[handler])).ToString();
+                    perk3BonusText = (weaponAmmoBases[weaponIndex] + (perk3Level * weaponAmmoIncreaseByLevel[weaponIndex])).ToString();
                 }
 
-                if (perk3s[handler] == "FireRate")
+                if (perk3s[weaponIndex] == "FireRate")
                 {
-                    perk3BonusType = ((weaponFireRateBases[handler] - (perk3Level * weaponFireRateDecreaseByLevel[handler])).ToString()) + "s";
+                    perk3BonusText = ((weaponFireRateBases[weaponIndex] - (perk3Level * weaponFireRateDecreaseByLevel[weaponIndex])).ToString()) + "s";
                 }
 
-                if (perk3s[handler] == "TrapDamage")
+                if (perk3s[weaponIndex] == "TrapDamage")
                 {
-                    perk3BonusType = (weaponTrapDamageBases[handler] + (perk3Level * weaponTrapDamageIncreaseByLevel[handler])).ToString();
+                    perk3BonusText = (weaponTrapDamageBases[weaponIndex] + (perk3Level * weaponTrapDamageIncreaseByLevel[weaponIndex])).ToString();
                 }
 
-                child.transform.GetChild(1).GetChild(6).GetChild(0).GetChild(0).GetComponent<Text>().text = perk3BonusType; // Silah Ozelligi olarak yaziyor
-                string perk3Cost = (((perk3Level + 1) * (100 * (handler + 1))) + string.Empty);
+                child.transform.GetChild(1).GetChild(6).GetChild(0).GetChild(0).GetComponent<Text>().text = perk3BonusText; // Silah Ozelligi olarak yaziyor
+                string perk3Cost = (((perk3Level + 1) * (100 * (weaponIndex + 1))) + string.Empty);
 
                 if (perk3Level > 9) // silah ozelligi 10dan buyuk ise seviye atlatmayi engeller
                 {
@@ -1329,13 +1310,13 @@ public class WeaponManager : MonoBehaviour
                 child.transform.GetChild(1).GetChild(6).GetChild(2).GetComponent<Text>().text = perk3Cost + string.Empty; // Upgrade Fiyatini yaziyor
 
                 child.transform.GetChild(1).GetChild(1).GetComponent<Text>().text = Translator.instance.LevelCaps() + " " + (perk1Level + perk2Level + perk3Level) + string.Empty; //level indicatoru yaziyor
-                child.transform.GetChild(1).GetChild(3).GetComponent<Text>().text = Translator.instance.GetWeaponName(handler); // Silah Ismi
+                child.transform.GetChild(1).GetChild(3).GetComponent<Text>().text = Translator.instance.GetWeaponName(weaponIndex); // Silah Ismi
             }
             else
             {
                 child.transform.GetChild(1).gameObject.SetActive(false);
                 child.transform.GetChild(2).gameObject.SetActive(true);
-                child.transform.GetChild(2).GetChild(3).GetChild(1).GetComponent<Text>().text = weaponLevelRequirements[handler] + string.Empty;
+                child.transform.GetChild(2).GetChild(3).GetChild(1).GetComponent<Text>().text = weaponLevelRequirements[weaponIndex] + string.Empty;
                 child.transform.GetChild(2).GetChild(3).GetChild(0).GetComponent<Text>().text = Translator.instance.UnlockedAtLevel();
                 child.transform.GetChild(2).GetChild(2).GetComponent<Text>().text = Translator.instance.Locked();
             }
@@ -1453,11 +1434,8 @@ public class WeaponManager : MonoBehaviour
 
     public void SwitchBackground ()
     {
-        bool fullFill = false;
-
         if (DataManager.instance.CheckBackgroundAvailability(backgroundStoreUiHolder.transform.GetChild(highlightedBackgroundItemInStore).GetComponent<WeaponElementScript>().backgroundRequirementString, backgroundStoreUiHolder.transform.GetChild(highlightedBackgroundItemInStore).GetComponent<WeaponElementScript>().backgroundRequirementAmount) == true)
         {
-            fullFill = true;
             WorldManager.selectedBackgroundNumber = highlightedBackgroundItemInStore;
             PlayerPrefs.SetInt("selectedBackground", WorldManager.selectedBackgroundNumber);
             backgroundStoreUiHolder.transform.GetChild(highlightedBackgroundItemInStore).GetChild(1).GetChild(3).GetChild(1).GetChild(0).GetComponent<Animator>().SetInteger("State", 1);
@@ -1491,7 +1469,7 @@ public class WeaponManager : MonoBehaviour
                     child.GetChild(2).gameObject.SetActive(true);
                     unlockedCount += 1;
                     var sb = new System.Text.StringBuilder(backgroundsState);
-                    sb[child.GetSiblingIndex()] = System.Char.Parse("1");
+                    sb[child.GetSiblingIndex()] = '1';
                     backgroundsState = sb.ToString();
                 }
             }
@@ -1923,8 +1901,8 @@ public class WeaponManager : MonoBehaviour
             float currentHeight = entry.rectTransform.sizeDelta.y;
             float currentWidth = entry.rectTransform.sizeDelta.x;
             float focusedWidth = 250f;
-            float doubleSummer = currentHeight * (focusedWidth / currentWidth);
-            entry.rectTransform.sizeDelta = new Vector2(focusedWidth, doubleSummer);
+            float scaledHeight = currentHeight * (focusedWidth / currentWidth);
+            entry.rectTransform.sizeDelta = new Vector2(focusedWidth, scaledHeight);
         }
     }
 
@@ -1935,8 +1913,8 @@ public class WeaponManager : MonoBehaviour
             float currentHeight = entry.rectTransform.sizeDelta.y;
             float currentWidth = entry.rectTransform.sizeDelta.x;
             float focusedHeight = 230f;
-            float doubleSummer = currentWidth * (focusedHeight / currentHeight);
-            entry.rectTransform.sizeDelta = new Vector2(doubleSummer, focusedHeight);
+            float scaledWidth = currentWidth * (focusedHeight / currentHeight);
+            entry.rectTransform.sizeDelta = new Vector2(scaledWidth, focusedHeight);
         }
 
         if (entry.rectTransform.sizeDelta.x > 200f)
@@ -1944,8 +1922,8 @@ public class WeaponManager : MonoBehaviour
             float currentHeight = entry.rectTransform.sizeDelta.y;
             float currentWidth = entry.rectTransform.sizeDelta.x;
             float focusedWidth = 200f;
-            float doubleSummer = currentHeight * (focusedWidth / currentWidth);
-            entry.rectTransform.sizeDelta = new Vector2(focusedWidth, doubleSummer);
+            float scaledHeight = currentHeight * (focusedWidth / currentWidth);
+            entry.rectTransform.sizeDelta = new Vector2(focusedWidth, scaledHeight);
         }
     }
 
@@ -2078,8 +2056,8 @@ public class WeaponManager : MonoBehaviour
             float currentHeight = xpTreeImage.rectTransform.sizeDelta.y;
             float currentWidth = xpTreeImage.rectTransform.sizeDelta.x;
             float focusedHeight = 180f;
-            float doubleSummer = currentWidth * (focusedHeight / currentHeight);
-            xpTreeImage.rectTransform.sizeDelta = new Vector2(doubleSummer, focusedHeight);
+            float scaledWidth = currentWidth * (focusedHeight / currentHeight);
+            xpTreeImage.rectTransform.sizeDelta = new Vector2(scaledWidth, focusedHeight);
         }
 
         if (GameManager.xpTreePriceFloat > 0.1f)
