@@ -28,7 +28,7 @@ public partial class GameManager : MonoBehaviour {
         {
             coinFlipForAd = UnityEngine.Random.Range(0, 11);
         }
-		bool showAdSafetyShirt = false;
+		bool justCompletedTutorial = false;
         if(PlayerPrefs.GetInt("AdsOn") == 1 && !tutorialIsOn && coinFlipForAd == 1 && gamesSinceAd > 3 && UnityEngine.Advertisements.Advertisement.IsReady("video")) // Coin flip
         {
             gamesSinceAd = 0;
@@ -71,7 +71,7 @@ public partial class GameManager : MonoBehaviour {
 			GooglePlayCrap.googlePlayInstance.achievementButtonEndScreen.SetActive(false);
 			GooglePlayCrap.googlePlayInstance.leaderBoardButtonEndScreen.SetActive(false);
             StartCoroutine("ActivateMenuTipAfter5seconds");
-            showAdSafetyShirt = true;
+            justCompletedTutorial = true;
             iapStoreNotification.SetActive(true);
             PlayerPrefs.SetInt("CompletedTutorial", 1);
             tutorialIsOn = false;
@@ -151,7 +151,7 @@ public partial class GameManager : MonoBehaviour {
         gameOverWatchAdForDoubleXp.SetActive(false);
 		if (weapon1ammoAmount > 0 || weapon2ammoAmount > 0 || weapon3ammoAmount > 0 || weapon4ammoAmount > 0) 
         { 
-            if(showAdSafetyShirt == false && forcedEnding == false)
+            if(justCompletedTutorial == false && forcedEnding == false)
             {
                 gameOverContinueWithAd.SetActive(true);
                 return;
@@ -159,7 +159,7 @@ public partial class GameManager : MonoBehaviour {
         }
 
         int offerNumber = UnityEngine.Random.Range(1, 6);
-        if (showAdSafetyShirt)
+        if (justCompletedTutorial)
         {
             offerNumber = 1;
         }

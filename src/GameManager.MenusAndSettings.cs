@@ -480,7 +480,7 @@ public partial class GameManager : MonoBehaviour
 			perkType = WeaponManager.instance.perk3s [weaponChosenToUpgradeScreen];
 		}
         float shownAmount = 0;
-        string type = string.Empty;
+        string unit = string.Empty;
 		if (perkType == "Ammo") {
             upgradeConfirmationMessage.text = Translator.instance.Ammo2();
 			textContents += Translator.instance.Ammo2() + " ";
@@ -500,7 +500,7 @@ public partial class GameManager : MonoBehaviour
             upgradeConfirmationMessage.text = Translator.instance.Crit();
             upgradeConfirmationDesc.text = Translator.instance.CritDesc();
             shownAmount = WeaponManager.instance.weaponCritBases [weaponChosenToUpgradeScreen] + WeaponManager.instance.weaponCritIncreaseByLevel [weaponChosenToUpgradeScreen] * (perkLevelChosenToUpgradeScreen+1);
-            type = "%";
+            unit = "%";
             upgradeConfirmationCritSymbol1.SetActive(true);
             upgradeConfirmationCritSymbol2.SetActive(true);
         }
@@ -521,7 +521,7 @@ public partial class GameManager : MonoBehaviour
         }
 		if (perkType == "FireRate") {
 			textContents += Translator.instance.FireRate () + " ";
-            type  = "s";
+            unit  = "s";
             upgradeConfirmationMessage.text = Translator.instance.FireRate();
             shownAmount = WeaponManager.instance.weaponFireRateBases [weaponChosenToUpgradeScreen] - WeaponManager.instance.weaponFireRateDecreaseByLevel [weaponChosenToUpgradeScreen] * (perkLevelChosenToUpgradeScreen+1);
             upgradeConfirmationFirerateSymbol1.SetActive(true);
@@ -530,7 +530,7 @@ public partial class GameManager : MonoBehaviour
 		textContents += Translator.instance.UpgradedTo() + " ";
         upgradeConfirmationMessage.text = textContents;
         upgradeConfirmationWeaponName.text =  Translator.instance.GetWeaponName(weaponChosenToUpgradeScreen);
-        upgradeConfirmationCurrentAmount.text = shownAmount + ""  + type + "";
+        upgradeConfirmationCurrentAmount.text = shownAmount + ""  + unit;
 	}
     public void CloseUpgradeConfirmation()
     {
@@ -653,7 +653,7 @@ public partial class GameManager : MonoBehaviour
         StopCoroutine("HidePopupAfter");
         popUpAnimator.SetInteger("State", 0);
     }
-    public void PressButtonsInStatistics (string idd) {
-        ShowPopUpMessage(idd, true);
+    public void PressButtonsInStatistics (string id) {
+        ShowPopUpMessage(id, true);
     }
 }

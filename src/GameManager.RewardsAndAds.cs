@@ -46,11 +46,11 @@ public partial class GameManager : MonoBehaviour
                 
                 if (rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.y > 160) // Limits png dimensions to fit in holder
                 {
-                    var x = rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.y; // Height
-                    var y = rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.x; // Width
-                    var textHeight = 160f; // Limits height to 160
-                    var textWidth = y * (textHeight / x); // Reduces width based on new amount of y
-                    rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta = new Vector2(textWidth, textHeight); // Finally puts together new x and y dimensions
+                    var height = rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.y; // Height
+                    var width = rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.x; // Width
+                    var newHeight = 160f; // Limits height to 160
+                    var newWidth = width * (newHeight / height); // Reduces width based on new amount of y
+                    rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta = new Vector2(newWidth, newHeight); // Finally puts together new x and y dimensions
                 }
 
                 rewardScreenLevelHolder.GetComponent<RectTransform>().anchoredPosition = new Vector2(-400, 0);  // Changes position of level object
@@ -67,11 +67,11 @@ public partial class GameManager : MonoBehaviour
                 rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta = new Vector2(rewardScreenWeaponImage.sprite.texture.width, rewardScreenWeaponImage.sprite.texture.height); // Changes sprite size based on its size
                 if (rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.y > 160) // Limits png dimensions to fit in holder
                 {
-                    var x = rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.y; // Height
-                    var y = rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.x; // Width
-                    var textHeight = 160f; // Limits height to 160
-                    var textWidth = y * (textHeight / x); // Reduces width based on new amount of y
-                    rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta = new Vector2(textWidth, textHeight); // Finally puts together new x and y dimensions
+                    var height = rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.y; // Height
+                    var width = rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.x; // Width
+                    var newHeight = 160f; // Limits height to 160
+                    var newWidth = width * (newHeight / height); // Reduces width based on new amount of y
+                    rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta = new Vector2(newWidth, newHeight); // Finally puts together new x and y dimensions
                 }
 
                 rewardScreenLevelHolder.GetComponent<RectTransform>().anchoredPosition = new Vector2(-400, 0);  // Changes position of level object
@@ -95,11 +95,11 @@ public partial class GameManager : MonoBehaviour
             rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta = new Vector2(rewardScreenWeaponImage.sprite.texture.width, rewardScreenWeaponImage.sprite.texture.height); // Changes sprite size based on its size
             if (rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.y > 160) // Limits png dimensions to fit in holder
             {
-                var x = rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.y; // Height
-                var y = rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.x; // Width
-                var textHeight = 160f; // Limits height to 160
-                var textWidth = y * (textHeight / x); // Reduces width based on new amount of y
-                rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta = new Vector2(textWidth, textHeight); // Finally puts together new x and y dimensions
+                var height = rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.y; // Height
+                var width = rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta.x; // Width
+                var newHeight = 160f; // Limits height to 160
+                var newWidth = width * (newHeight / height); // Reduces width based on new amount of y
+                rewardScreenWeaponImage.GetComponent<RectTransform>().sizeDelta = new Vector2(newWidth, newHeight); // Finally puts together new x and y dimensions
             }
 
             rewardScreenWeaponUnlock.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);  // Changes position of weapon object
@@ -436,11 +436,11 @@ public partial class GameManager : MonoBehaviour
             purchaseScreenXpTreeImage.GetComponent<RectTransform>().sizeDelta = new Vector2(purchaseScreenXpTreeImage.sprite.texture.width, purchaseScreenXpTreeImage.sprite.texture.height); // Changes sprite size based on its size
             if (purchaseScreenXpTreeImage.GetComponent<RectTransform>().sizeDelta.y > 180) // Limits png dimensions to fit in holder
             {
-                var x = purchaseScreenXpTreeImage.GetComponent<RectTransform>().sizeDelta.y; // Height
-                var y = purchaseScreenXpTreeImage.GetComponent<RectTransform>().sizeDelta.x; // Width
-                var textHeight = 180f; // Limits height to 180
-                var textWidth = y * (textHeight / x); // Reduces width based on new amount of y
-                purchaseScreenXpTreeImage.GetComponent<RectTransform>().sizeDelta = new Vector2(textWidth, textHeight); // Finally puts together new x and y dimensions
+                var height = purchaseScreenXpTreeImage.GetComponent<RectTransform>().sizeDelta.y; // Height
+                var width = purchaseScreenXpTreeImage.GetComponent<RectTransform>().sizeDelta.x; // Width
+                var newHeight = 180f; // Limits height to 180
+                var newWidth = width * (newHeight / height); // Reduces width based on new amount of y
+                purchaseScreenXpTreeImage.GetComponent<RectTransform>().sizeDelta = new Vector2(newWidth, newHeight); // Finally puts together new x and y dimensions
             }
         }
 

@@ -202,11 +202,11 @@ public partial class GameManager : MonoBehaviour
             }
 
             //FEEDBACK LINE
-            Vector3 pos1 = new Vector3(startPos.x, startPos.y, 0);
-            Vector3 pos3 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            pos3 = new Vector3(pos3.x, pos3.y, 0);
-            touchFeedbackLine.SetPosition(0, pos1);
-            touchFeedbackLine.SetPosition(1, pos3);
+            Vector3 feedbackLineStart = new Vector3(startPos.x, startPos.y, 0);
+            Vector3 feedbackLineEnd = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            feedbackLineEnd = new Vector3(feedbackLineEnd.x, feedbackLineEnd.y, 0);
+            touchFeedbackLine.SetPosition(0, feedbackLineStart);
+            touchFeedbackLine.SetPosition(1, feedbackLineEnd);
             
             //WEAPON SHOOT POWER
             float distance = Vector3.Distance(startPosViewport, Camera.main.ScreenToViewportPoint(Input.mousePosition));
@@ -226,10 +226,7 @@ public partial class GameManager : MonoBehaviour
             pebbleHandHolder.transform.localPosition = new Vector3(0.5f + distance / 4, 0, 0);
             pebbleHand2Holder.transform.localPosition = new Vector3(-0.3f - distance / 1, 0, 0);
 
-            float characterPosePercentageTargetValue = Mathf.Abs(distance);
-            characterPosePercentageTargetValue = 1f - characterPosePercentageTargetValue;
-            
-            characterPosePercentageTarget = characterPosePercentageTargetValue;
+            characterPosePercentageTarget = 1f - Mathf.Abs(distance);
 
             if (Mathf.Abs(dragX) > 0.02f)
             {
@@ -275,10 +272,10 @@ public partial class GameManager : MonoBehaviour
         //MOUSE DETECTOR TO UP CLICK
         if (Input.GetMouseButtonUp(0))
         {
-            Vector3 position2 = Camera.main.ScreenToViewportPoint(Input.mousePosition);
-            var distance = Vector3.Distance(position2, startPosViewport);
+            Vector3 endPosViewport = Camera.main.ScreenToViewportPoint(Input.mousePosition);
+            var distance = Vector3.Distance(endPosViewport, startPosViewport);
 
-            Vector2 direction = startPosViewport - position2;
+            Vector2 direction = startPosViewport - endPosViewport;
             direction = launcherRotationRotator.transform.position - launcherRotationMiddle.transform.position;
 
             //STOP PLAYING STRETCH SOUND
@@ -460,7 +457,7 @@ public partial class GameManager : MonoBehaviour
                     //BUFF - GOLD BULLETS
                     int randomInt = UnityEngine.Random.Range(0, 101);
                     int goldenBulletChance = 0;
-                    int indexSortOnAmmoArray = -1;
+                    int ammoChange = -1;
                     if (WeaponManager.instance.accessoryEnabledList[1] == 1)
                     {
                         goldenBulletChance += 5;
@@ -475,12 +472,12 @@ public partial class GameManager : MonoBehaviour
                     }
                     if (randomInt < goldenBulletChance)
                     {
-                        indexSortOnAmmoArray = 0;
+                        ammoChange = 0;
                         byAccessoriesThisShouldntConsumeBullet = true;
                     }
                     if (thereAreNoWeaponsAvailablesAndIsInktober)
                     {
-                        indexSortOnAmmoArray = 0;
+                        ammoChange = 0;
                     }
 
                     //consume ammo
@@ -488,19 +485,19 @@ public partial class GameManager : MonoBehaviour
                     {
                         if(thisIsFreeFlare == false)
                         {
-                            indexSortOnAmmoArray = -1;
+                            ammoChange = -1;
                         }
                         else
                         {
-                            indexSortOnAmmoArray = 0;
+                            ammoChange = 0;
                         }
 
                         byAccessoriesThisShouldntConsumeBullet = false;
-                        ConsumeOrAddFlares(indexSortOnAmmoArray);
+                        ConsumeOrAddFlares(ammoChange);
                     }
                     else
                     {
-                        ConsumeOrAddAmmo(indexSortOnAmmoArray);
+                        ConsumeOrAddAmmo(ammoChange);
                     }
 
                     currentAmmoRb.gameObject.SetActive(true);
@@ -679,7 +676,7 @@ public partial class GameManager : MonoBehaviour
                         power = 1f;
 
                         bool unkilledCrateFound = false;
-                        GameObject unkilledCratePosition = null;
+                        GameObject unkilledCrate = null;
                         foreach (Transform crate in crateHolder.transform)
                         {
                             if (crate.gameObject.activeInHierarchy == true)
@@ -687,7 +684,7 @@ public partial class GameManager : MonoBehaviour
                                 if (crate.gameObject.GetComponent<CrateScript>().crateOnline == true)
                                 {
                                     unkilledCrateFound = true;
-                                    unkilledCratePosition = crate.gameObject;
+                                    unkilledCrate = crate.gameObject;
                                     break;
                                 }
                             }
@@ -695,7 +692,7 @@ public partial class GameManager : MonoBehaviour
 
                         if (unkilledCrateFound == true)
                         {
-                            Vector2 direction = launcherRotationMiddle.transform.position - unkilledCratePosition.transform.position;
+                            Vector2 direction = launcherRotationMiddle.transform.position - unkilledCrate.transform.position;
                             force = -direction / 5;
                         }
                         else

@@ -32,19 +32,19 @@ public partial class GameManager : MonoBehaviour
             }
         }
 
-        foreach (GameObject obj in listerino)
+        foreach (GameObject enemy in listerino)
         {
-            if (obj.transform.position.y > 0)
+            if (enemy.transform.position.y > 0)
             {
-                obj.transform.position = new Vector2(obj.transform.position.x, obj.transform.position.y + 3);
+                enemy.transform.position = new Vector2(enemy.transform.position.x, enemy.transform.position.y + 3);
             }
-            else if (obj.transform.position.x > 0)
+            else if (enemy.transform.position.x > 0)
             {
-                obj.transform.position = new Vector2(obj.transform.position.x + 3, obj.transform.position.y);
+                enemy.transform.position = new Vector2(enemy.transform.position.x + 3, enemy.transform.position.y);
             }
             else
             {
-                obj.transform.position = new Vector2(obj.transform.position.x - 3, obj.transform.position.y);
+                enemy.transform.position = new Vector2(enemy.transform.position.x - 3, enemy.transform.position.y);
             }
         }
     }
@@ -283,7 +283,7 @@ public partial class GameManager : MonoBehaviour
         }
 
         //Spawns enemies
-        List<string> enemiesSpawnedHits = new List<string>();
+        List<string> enemiesToSpawn = new List<string>();
 
         //Official max is 50 * wave number
         int maxHealthInRound = 50 * currentWave;
@@ -301,9 +301,9 @@ public partial class GameManager : MonoBehaviour
             {
                 bossIndex = allbossStrings.Count - 1;
             }
-            enemiesSpawnedHits.Add(allbossStrings[bossIndex]);
+            enemiesToSpawn.Add(allbossStrings[bossIndex]);
 
-            healthInRoundCurrent = healthInRoundCurrent + currentWave * 50;
+            healthInRoundCurrent = healthInRoundCurrent + maxHealthInRound;
             currentBossHealth = healthInRoundCurrent;
             currentBossStartHealth = healthInRoundCurrent;
         }
@@ -327,7 +327,7 @@ public partial class GameManager : MonoBehaviour
 
                 if (currentWave >= allEnemyWaveRequirements[randomNum])
                 {
-                    enemiesSpawnedHits.Add(allEnemyStrings[randomNum]);
+                    enemiesToSpawn.Add(allEnemyStrings[randomNum]);
                     healthInRoundCurrent = healthInRoundCurrent + allEnemyHealths[randomNum];
                 }
 
@@ -342,7 +342,7 @@ public partial class GameManager : MonoBehaviour
 
         amountOfHealthInTheRound = healthInRoundCurrent;
 
-        foreach (string enemyString in enemiesSpawnedHits)
+        foreach (string enemyString in enemiesToSpawn)
         {
             currentWaveEnemiesStrings.Add(enemyString);
         }
@@ -460,7 +460,7 @@ public partial class GameManager : MonoBehaviour
             {
                 foreach (GameObject boss in bosses)
                 {
-                    if (boss.gameObject.tag == currentEnemyString)
+                    if (boss.tag == currentEnemyString)
                     {
                         if (!boss.activeInHierarchy)
                         {
@@ -481,7 +481,7 @@ public partial class GameManager : MonoBehaviour
             {
                 foreach (GameObject enemy in enemies)
                 {
-                    if (enemy.gameObject.tag == currentEnemyString)
+                    if (enemy.tag == currentEnemyString)
                     {
                         if (!enemy.activeInHierarchy)
                         {
@@ -782,9 +782,7 @@ public partial class GameManager : MonoBehaviour
 
     public void AddExperience(int amount)
     {
-        float multiAmount = amount;
-        multiAmount = multiAmount * xpTreeBonusAmount;
-        amount = (int)multiAmount;
+        amount = (int)(amount * xpTreeBonusAmount);
 
 
         if (amount > 0 && gameOn)
@@ -847,22 +845,22 @@ public partial class GameManager : MonoBehaviour
             calculateRewardAmount = 300;
         }
 
-        foreach (Text text1 in coinRewardFromAdTexts)
+        foreach (Text rewardText in coinRewardFromAdTexts)
         {
-            text1.text = "+" + calculateRewardAmount + "";
-            text1.fontSize = 60;
+            rewardText.text = "+" + calculateRewardAmount + "";
+            rewardText.fontSize = 60;
 
-            if (text1.text.ToString().Length > 4)
+            if (rewardText.text.Length > 4)
             {
-                text1.fontSize = 55;
+                rewardText.fontSize = 55;
             }
-            if (text1.text.ToString().Length > 5)
+            if (rewardText.text.Length > 5)
             {
-                text1.fontSize = 45;
+                rewardText.fontSize = 45;
             }
-            if (text1.text.ToString().Length > 6)
+            if (rewardText.text.Length > 6)
             {
-                text1.fontSize = 40;
+                rewardText.fontSize = 40;
             }
         }
 
@@ -905,9 +903,9 @@ public partial class GameManager : MonoBehaviour
         {
             if (!child.gameObject.activeInHierarchy)
             {
-                foreach (Transform child1 in child.transform)
+                foreach (Transform remainsPart in child.transform)
                 {
-                    child1.gameObject.SetActive(false);
+                    remainsPart.gameObject.SetActive(false);
                 }
                 child.GetChild(enemyIdNum).gameObject.SetActive(true);
 
@@ -919,9 +917,9 @@ public partial class GameManager : MonoBehaviour
             }
         }
     }
-    IEnumerator disableRemains(GameObject g)
+    IEnumerator disableRemains(GameObject remains)
     {
         yield return new WaitForSeconds(1f);
-        g.SetActive(false);
+        remains.SetActive(false);
     }
 }

@@ -399,16 +399,16 @@ public partial class GameManager : MonoBehaviour {
         levelRequirements.Clear();
         for (int i = 0; i < 100; i++) {
 
-            float a = 1.33f;
-            a -= 0.005f * i;
-            if (a < 1.1f) {
-                a = 1.1f;
+            float growthFactor = 1.33f;
+            growthFactor -= 0.005f * i;
+            if (growthFactor < 1.1f) {
+                growthFactor = 1.1f;
             }
 
             if (i == 0) { levelRequirements.Add(0); } else if (i == 1) { levelRequirements.Add(50); } else {
-                int b = (int)(levelRequirements[i - 1] + ((float)levelRequirements[i - 1] - (float)levelRequirements[i - 2]) * a);
-                if (b % 5 != 0) { b++; } if (b % 5 != 0) { b++; } if (b % 5 != 0) { b++; } if (b % 5 != 0) { b++; }
-                levelRequirements.Add(b);
+                int requirement = (int)(levelRequirements[i - 1] + ((float)levelRequirements[i - 1] - (float)levelRequirements[i - 2]) * growthFactor);
+                if (requirement % 5 != 0) { requirement++; } if (requirement % 5 != 0) { requirement++; } if (requirement % 5 != 0) { requirement++; } if (requirement % 5 != 0) { requirement++; }
+                levelRequirements.Add(requirement);
             }
         }
 
@@ -475,36 +475,36 @@ public partial class GameManager : MonoBehaviour {
 
         wavePercentageRecord = PlayerPrefs.GetFloat(DataManager.instance.wavePercentageFloatFunnyString);
 
-        int counter = 0;
-        int childCount = enemiesHolder.transform.childCount;
+        int enemyClones = 0;
+        int enemyOriginals = enemiesHolder.transform.childCount;
         foreach (Transform child in enemiesHolder.transform) {
-            counter++;
+            enemyClones++;
             Instantiate(child.gameObject, enemiesHolder.transform);
-            if (counter > childCount * 5) { break; }
+            if (enemyClones > enemyOriginals * 5) { break; }
         }
 
-        int counter2 = 0;
-        int childCount2 = remainsHolder.transform.childCount;
+        int remainsClones = 0;
+        int remainsOriginals = remainsHolder.transform.childCount;
         foreach (Transform child in remainsHolder.transform) {
-            counter2++;
+            remainsClones++;
             Instantiate(child.gameObject, remainsHolder.transform);
-            if (counter2 > childCount2 * 5) { break; }
+            if (remainsClones > remainsOriginals * 5) { break; }
         }
 
-        int counter3 = 0;
-        int childCount3 = ammosHolder.transform.childCount;
+        int ammoClones = 0;
+        int ammoOriginals = ammosHolder.transform.childCount;
         foreach (Transform child in ammosHolder.transform) {
-            counter3++;
+            ammoClones++;
             Instantiate(child.gameObject, ammosHolder.transform);
-            if (counter3 > childCount3 * 50) { break; }
+            if (ammoClones > ammoOriginals * 50) { break; }
         }
 
-        int counter4 = 0;
-        int childCount4 = crateHolder.transform.childCount;
+        int crateClones = 0;
+        int crateOriginals = crateHolder.transform.childCount;
         foreach (Transform child in crateHolder.transform) {
-            counter4++;
+            crateClones++;
             Instantiate(child.gameObject, crateHolder.transform);
-            if (counter4 > childCount4 * 5) { break; }
+            if (crateClones > crateOriginals * 5) { break; }
         }
 
         greenHealth = greenHealthTemp;
