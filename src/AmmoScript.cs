@@ -90,7 +90,7 @@ public class AmmoScript : MonoBehaviour
         pos2 = transform.position;
     }
 
-    public void ResetAndSetStats(int aType, int basePower, int basePiercing, int baseCritical, int power, int piercing, int critical, float testi, int baseTrapDamage, int trapDamage, bool lucky, bool flare, bool pebble)
+    public void ResetAndSetStats(int aType, int basePower, int basePiercing, int baseCritical, int power, int piercing, int critical, float launcherAngle, int baseTrapDamage, int trapDamage, bool lucky, bool flare, bool pebble)
     {
         freezeX = false;
         isFlare = flare;
@@ -158,7 +158,7 @@ public class AmmoScript : MonoBehaviour
         ammoTrapDamage = trapDamage + baseTrapDamage;
         if (isTrap)
         {
-            trapCounter.text = (ammoTrapDamage).ToString();
+            trapCounter.text = ammoTrapDamage.ToString();
         }
 
         ammoImage.enabled = true; // this is a visibility switch, not Enable/Disable
@@ -169,7 +169,7 @@ public class AmmoScript : MonoBehaviour
     {
         ammoPiercing--;
         luckyParticles.Stop();
-        trapCounter.text = (ammoTrapDamage).ToString();
+        trapCounter.text = ammoTrapDamage.ToString();
 
         if (ammoPiercing <= 0 || (isTrap && ammoTrapDamage == 0))
         {

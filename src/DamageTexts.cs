@@ -8,16 +8,16 @@ public class DamageTexts : MonoBehaviour
     public GameObject textHolder;
 
     public static DamageTexts instance;
-    int test;
+    int clonesMade;
 
     public Color normalHitColor, headShotHitColor, criticalHitColor, headShotCritColor, selfDamageColor;
 
     private void Awake() {
         instance = this;
         foreach(Transform child in textHolder.transform){
-            test++;
+            clonesMade++;
             Instantiate(child.gameObject ,textHolder.transform);
-            if(test > 50)
+            if(clonesMade > 50)
                 break;
         }
 
@@ -55,7 +55,7 @@ public class DamageTexts : MonoBehaviour
                 }
 
                 
-                textMesh.text = damage.ToString()+ string.Empty;
+                textMesh.text = damage.ToString();
                 textMesh.transform.parent.gameObject.SetActive(true);
                 textMesh.transform.parent.gameObject.transform.position = pos;
                 StartCoroutine(DisableAfter(textMesh.transform.parent.gameObject));

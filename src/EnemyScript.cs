@@ -67,8 +67,7 @@ public class EnemyScript : MonoBehaviour {
 			}
 			if(extraRewardChance == 1) //this means we give a power boost
 			{
-				int randomRewardChild = Random.Range(0, rewardVisualItemsParent.transform.childCount);
-				extraRewardIdentifier = randomRewardChild;
+				extraRewardIdentifier = Random.Range(0, rewardVisualItemsParent.transform.childCount);
 				//ablity to choose what the reward is separately
 				int xpCoinsSpread = Random.Range(0, 101);
 				if(GameManager.tutorialPhaseNumber == 11)
@@ -497,13 +496,13 @@ public class EnemyScript : MonoBehaviour {
 					wasCriticalHit = true; //damage popup number also changes color.
 				}
 
-				bool isProthesis = true;
+				bool hitCountsInTutorial = true;
 				if(!wasHeadShot && GameManager.tutorialPhaseNumber == 6)
 				{
-					isProthesis = false;
+					hitCountsInTutorial = false;
 				}
 
-				if(ableToTakeDamage && GameManager.tutorialPhaseNumber != 8 && isProthesis) //if zombies are able to take damage and can be damaged
+				if(ableToTakeDamage && GameManager.tutorialPhaseNumber != 8 && hitCountsInTutorial) //if zombies are able to take damage and can be damaged
 				{	if(currentBulletMaxTrapDurability > 0 || didHitPlayer) //for flame trap
 					{
 						int currentBulletMaxTrapDurabilityPassed = 0;

@@ -74,11 +74,9 @@ public class GooglePlayCrap : MonoBehaviour
         AddToAllKillAchis(kills);
     }
 
-    public void AddHiscoreToLeaderboard(int scoreToSubmit, string hiscoreString)
+    public void AddHiscoreToLeaderboard(int scoreToSubmit, string leaderboardId)
     {
-        long scoreString = (long)scoreToSubmit;
-
-        Social.ReportScore(scoreString, hiscoreString, (bool success) =>
+        Social.ReportScore(scoreToSubmit, leaderboardId, (bool success) =>
         {
         });
     }

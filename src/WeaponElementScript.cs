@@ -88,13 +88,13 @@ public class WeaponElementScript : MonoBehaviour {
 				gameObject.GetComponent<Animator> ().SetInteger ("State", 1);
 
 				if(!thisElementHasIapStoreItem){
-					int infoInfoObjectIndex = 3;
+					int infoObjectIndex = 3;
 					if(thisElementHasBackground){
-						infoInfoObjectIndex = 2;
+						infoObjectIndex = 2;
 					}
 
-					if(gameObject.transform.GetChild (infoInfoObjectIndex).gameObject.activeInHierarchy){
-						gameObject.transform.GetChild (infoInfoObjectIndex).gameObject.SetActive (false); //inactive the required info object
+					if(gameObject.transform.GetChild (infoObjectIndex).gameObject.activeInHierarchy){
+						gameObject.transform.GetChild (infoObjectIndex).gameObject.SetActive (false); //inactive the required info object
 					}
 				}
 			}
