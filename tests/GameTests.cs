@@ -6,8 +6,8 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// A game (job 3: waves, shooting, damage), weapons in a game (job 4: slots, automatic fire, pebbles, the flare) and
-// supply crates (job 5), played through the player's scene and commands. Each launch starts after a completed
+// A game (waves, shooting, damage), weapons in a game (slots, automatic fire, pebbles, the flare) and
+// supply crates, played through the player's scene and commands. Each launch starts after a completed
 // tutorial, on the store menu; a saved game's progress is written with the keys the game itself saves.
 public class GameTests
 {
@@ -117,7 +117,7 @@ public class GameTests
         return 0;
     }
 
-    // Job 3: a game starts on wave 1, a zombie walks in, is shot dead by dragging at it, and gives its XP and coins.
+    // A game starts on wave 1, a zombie walks in, is shot dead by dragging at it, and gives its XP and coins.
     [Fact]
     public void AGameStartsAndAZombieShotDeadByDraggingGivesXpAndCoins()
     {
@@ -143,7 +143,7 @@ public class GameTests
         }
     }
 
-    // Job 4: slot 2's weapon is taken in the game; an empty slot says "out of ammo"; when every slot is empty Jorg
+    // Slot 2's weapon is taken in the game; an empty slot says "out of ammo"; when every slot is empty Jorg
     // throws pebbles from a rock pile; a flare freezes the zombies and flies at the falling crate, whose ammo (for
     // slot 2, here) turns him back to that weapon; with no flare left, the flare button says so. (The dice are set
     // so that wave 1 drops an ammo crate.)
@@ -191,7 +191,7 @@ public class GameTests
         }
     }
 
-    // Job 5: a crate parachutes in during wave 1 (the dice are set for it: one wave start in eight drops one) and a
+    // A crate parachutes in during wave 1 (the dice are set for it: one wave start in eight drops one) and a
     // pebble shot at it gives its reward.
     [Fact]
     public void ACrateShotOnItsWayDownGivesItsReward()

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// The in-app store through the store stand-in (job 11) and the rewarded ads through the ads stand-in (job 12), each
+// The in-app store through the store stand-in and the rewarded ads through the ads stand-in, each
 // from a launch after the tutorial, which opens on the store menu.
 public class IapAndAdsTests
 {

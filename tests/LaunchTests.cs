@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Launch (job 1): a first launch greets with the welcome screen; a later one, after the tutorial and two games,
+// Launch: a first launch greets with the welcome screen; a later one, after the tutorial and two games,
 // restores the saved progress (coins, XP and level, wave record, language, sound) and opens on the store menu.
 public class LaunchTests
 {

@@ -4,8 +4,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Pause, resume and Back (job 6) and the game's end: a zombie reaching Jorg, armor, the end screen, the continue by
-// an ad and the way back to the menu with its reward screens (job 7). Each launch starts after a completed tutorial,
+// Pause, resume and Back and the game's end: a zombie reaching Jorg, armor, the end screen, the continue by
+// an ad and the way back to the menu with its reward screens. Each launch starts after a completed tutorial,
 // on the store menu; a saved game's progress is written with the keys the game itself saves.
 public class PauseAndGameOverTests
 {

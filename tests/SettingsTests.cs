@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// Jobs 13 and 14: the settings (sound, language, the roses secret) and Google Play through its stand-in, each from a
+// The settings (sound, language, the roses secret) and Google Play through its stand-in, each from a
 // launch after the tutorial, which opens on the store menu.
 public class SettingsTests
 {

@@ -1,12 +1,12 @@
 using Xunit;
 
-// The store menu: weapon perk upgrades (job 8), the weapon and accessory slots (job 9), the themes (job 10). Each
+// The store menu: weapon perk upgrades, the weapon and accessory slots, the themes. Each
 // launch starts after a completed tutorial, on the store menu; a saved game's progress is written with the keys the
 // game itself saves.
 public class StoreTests
 {
     [Fact]
-    public void Job8_CoinsFromAnAdUpgradeTheSlingshotsDamage()
+    public void CoinsFromAnAdUpgradeTheSlingshotsDamage()
     {
         using (GameHost game = new GameHost(afterTutorial: true))
         {
@@ -30,7 +30,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void Job9_AnEquippedWeaponAndAccessoryGoIntoTheNextGame()
+    public void AnEquippedWeaponAndAccessoryGoIntoTheNextGame()
     {
         using (GameHost game = new GameHost(saved: new() { ["C1"] = 2000, ["D1"] = 4 }))
         {
@@ -50,7 +50,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void Job10_AnUnlockedThemeIsTheWorldOfTheNextGame()
+    public void AnUnlockedThemeIsTheWorldOfTheNextGame()
     {
         using (GameHost game = new GameHost(saved: new() { ["C1"] = 2000 }))
         {

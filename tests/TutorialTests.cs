@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// The tutorial (job 2): from the welcome screen, dragging at the dummies as the hints ask, to "tutorial completed".
+// The tutorial: from the welcome screen, dragging at the dummies as the hints ask, to "tutorial completed".
 public class TutorialTests
 {
     // A flatter, longer drag from the right that meets a zombie at x 4..6.5 low on the body.
